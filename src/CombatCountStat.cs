@@ -1,0 +1,5 @@
+public class CombatCountStat : TallenorOnlineStat {
+	public CombatCountStat() {
+		base.apiName = "STAT_COMBATCOUNT";
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class GUICancelMoveForcesStrings : MonoBehaviour {
+	
+	// Use this for initialization
+	void Start () {
+	}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class GUICombatResultStrings : MonoBehaviour {
+
+	void Start () {
+	}
+	
+	void Update () {
+	
+	}
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+
+using UnityEngine.UI;
+
+public class GUILanguageBox : MonoBehaviour {
+	public GUILanguageBox() {}
+	
+	#region Buttons behaviors
+	public void onClose() {
+        MonoSingleton<GameController>.Instance.closeCurrentScene();
+    }
+	#endregion
+} // class GUILanguageBox

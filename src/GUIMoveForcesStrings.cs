@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class GUIMoveForcesStrings : MonoBehaviour {
+	private void Start() {
+	}
+}

@@ -1,0 +1,308 @@
+using System;
+using System.Collections;
+using UnityEngine;
+
+[RequireComponent(typeof(UITablePositioned))]
+public class GamePhaseCommands : MonoBehaviour
+{
+	public UIButton move;
+
+	public UIButton build;
+
+	public UIButton spy;
+
+	public UIButton ecoHelp;
+
+	public UIButton fortify;
+
+	public UIButton subversion;
+
+	public UIButton infos;
+
+	public GameObject[] positionGizmos;
+
+	public bool hidden { get; protected set; }
+
+	private void Start()
+	{
+		hidden = true;
+	}
+
+	public void setUserInteractions(bool allowed)
+	{
+		if (move != null)
+		{
+			enableButton(move, allowed);
+		}
+		if (build != null)
+		{
+			enableButton(build, allowed);
+		}
+		if (spy != null)
+		{
+			enableButton(spy, allowed);
+		}
+		if (ecoHelp != null)
+		{
+			enableButton(ecoHelp, allowed);
+		}
+		if (fortify != null)
+		{
+			enableButton(fortify, allowed);
+		}
+		if (subversion != null)
+		{
+			enableButton(subversion, allowed);
+		}
+		if (infos != null)
+		{
+			enableButton(infos, allowed);
+		}
+	}
+
+	public void show(bool show = true)
+	{
+		Region region = ((MonoSingleton<GameController>.Instance.regions != null) ? MonoSingleton<GameController>.Instance.regions.currentSelected : null);
+		Player player = null;
+		Nation nation = null;
+		Nation nation2 = null;
+		SeasonType season = SeasonType.Spring;
+		int year = 0;
+		bool allowAdvCommand = false;
+		hidden = !show;
+		if (show)
+		{
+			string text = "Commands To Show :";
+			ArrayList arrayList = new ArrayList();
+			if (region != null)
+			{
+				if (infos != null)
+				{
+					infos.gameObject.SetActive(show);
+					arrayList.Add(infos);
+				}
+				nation = (region.nationId.valid() ? region.nationId.toNation() : null);
+				player = ((MonoSingleton<GameController>.Instance.players != null) ? MonoSingleton<GameController>.Instance.players.current : null);
+				nation2 = ((player == null) ? null : (player.nationId.valid() ? player.nationId.toNation() : null));
+				season = ((MonoSingleton<GameController>.Instance.scenario.current == null) ? season : MonoSingleton<GameController>.Instance.scenario.current.season);
+				allowAdvCommand = ((MonoSingleton<GameController>.Instance.scenario.current == null) ? allowAdvCommand : MonoSingleton<GameController>.Instance.scenario.current.allowAdvCommand);
+				year = ((MonoSingleton<GameController>.Instance.scenario.current == null) ? year : MonoSingleton<GameController>.Instance.scenario.current.year);
+				if (nation != null && player != null && nation2 != null)
+				{
+					if (move != null)
+					{
+						if (!(region is GroundRegion) || nation.id != nation2.id || region.nbConnections() == 0 || (region.connectionsForType(RegionConnectionType.AdjacentGround) == null && !region.unitTypePresent(UnitType.Navy)))
+						{
+							move.gameObject.SetActive(false);
+						}
+						else
+						{
+							move.gameObject.SetActive(true);
+							UnitId unitId = region.unitIdForType(UnitType.Army);
+							bool flag = (unitId.valid() ? (unitId.toUnit().lifePoints > Preferences.groundRegionsMinArmyAllowedInLifePoints) : false);
+							unitId = region.unitIdForType(UnitType.Navy);
+							flag = flag || (unitId.valid() ? (unitId.toUnit().lifePoints > Preferences.groundRegionsMinNavyAllowedInLifePoints) : false);
+							flag = flag && player.orderCountLeft(UnitType.Army) != 0;
+							enableButton(move, flag);
+							arrayList.Add(move);
+						}
+						text = text + " Move ? " + move.gameObject.activeSelf;
+					}
+					if (build != null)
+					{
+						if (season != 0 || !region.supplyCenter || !(region is GroundRegion) || nation.id != nation2.id || !allowAdvCommand)
+						{
+							build.gameObject.SetActive(false);
+						}
+						else
+						{
+							build.gameObject.SetActive(true);
+							bool flag2 = (float)nation2.treasury > Mathf.Min(nation.costForUnitType(UnitType.Army, 1u), nation.costForUnitType(UnitType.Navy, 1u));
+							enableButton(build, flag2);
+							arrayList.Add(build);
+						}
+						text = text + " Build ? " + build.gameObject.activeSelf;
+					}
+					if (spy != null)
+					{
+						if (season != 0 || !(region is GroundRegion) || nation.id == nation2.id || player.spiedOnYear(region.id, year) || !allowAdvCommand)
+						{
+							spy.gameObject.SetActive(false);
+						}
+						else
+						{
+							spy.gameObject.SetActive(true);
+							bool flag3 = (float)nation2.treasury > Mathf.Min(Preferences.spyUnfortifiedRegionCost, Preferences.spyFortifiedRegionCost);
+							enableButton(spy, flag3);
+							arrayList.Add(spy);
+						}
+						text = text + " Spy ? " + spy.gameObject.activeSelf;
+					}
+					if (ecoHelp != null)
+					{
+						if (season != 0 || !(region is GroundRegion) || nation.id == nation2.id || (!nation.isMinor && !region.supplyCenter) || !allowAdvCommand)
+						{
+							ecoHelp.gameObject.SetActive(false);
+						}
+						else
+						{
+							ecoHelp.gameObject.SetActive(true);
+							bool flag4 = nation2.treasury != 0;
+							enableButton(ecoHelp, flag4);
+							arrayList.Add(ecoHelp);
+						}
+						text = text + " EcoHelp ? " + ecoHelp.gameObject.activeSelf;
+					}
+					if (fortify != null)
+					{
+						if (season != 0 || !(region is GroundRegion) || region.fortified || nation.id != nation2.id || !allowAdvCommand)
+						{
+							fortify.gameObject.SetActive(false);
+						}
+						else
+						{
+							fortify.gameObject.SetActive(true);
+							bool flag5 = nation2.treasury > Preferences.fortifyAmount;
+							enableButton(fortify, flag5);
+							arrayList.Add(fortify);
+						}
+						text = text + " Fortify ? " + fortify.gameObject.activeSelf;
+					}
+					if (subversion != null)
+					{
+						if (season != 0 || !(region is GroundRegion) || !nation.isMinor || !allowAdvCommand)
+						{
+							subversion.gameObject.SetActive(false);
+						}
+						else
+						{
+							subversion.gameObject.SetActive(true);
+							bool flag6 = nation2.treasury > Preferences.subversionAmountStep;
+							enableButton(subversion, flag6);
+							arrayList.Add(subversion);
+						}
+						text = text + " Subversion ? " + subversion.gameObject.activeSelf;
+					}
+				}
+				else
+				{
+					if (move != null)
+					{
+						move.gameObject.SetActive(false);
+					}
+					if (build != null)
+					{
+						build.gameObject.SetActive(false);
+					}
+					if (spy != null)
+					{
+						spy.gameObject.SetActive(false);
+					}
+					if (ecoHelp != null)
+					{
+						ecoHelp.gameObject.SetActive(false);
+					}
+					if (subversion != null)
+					{
+						subversion.gameObject.SetActive(false);
+					}
+					if (fortify != null)
+					{
+						fortify.gameObject.SetActive(false);
+					}
+				}
+				region = null;
+				player = null;
+				nation = null;
+				nation2 = null;
+				if (positionGizmos != null && positionGizmos.Length != 0)
+				{
+					int num = 0;
+					foreach (UIButton item in arrayList)
+					{
+						item.transform.position = positionGizmos[Mathf.Min(arrayList.Count, positionGizmos.Length) - 1].transform.GetChild(num).position;
+						num++;
+					}
+				}
+			}
+			else
+			{
+				show = false;
+			}
+		}
+		if (show)
+		{
+			return;
+		}
+		if (infos != null)
+		{
+			infos.gameObject.SetActive(show);
+		}
+		if (move != null)
+		{
+			move.gameObject.SetActive(show);
+		}
+		if (build != null)
+		{
+			build.gameObject.SetActive(show);
+		}
+		if (spy != null)
+		{
+			spy.gameObject.SetActive(show);
+		}
+		if (ecoHelp != null)
+		{
+			ecoHelp.gameObject.SetActive(show);
+		}
+		if (subversion != null)
+		{
+			subversion.gameObject.SetActive(show);
+		}
+		if (fortify != null)
+		{
+			fortify.gameObject.SetActive(show);
+		}
+	}
+
+	public void enableButton(UIButton button, bool enabled)
+	{
+		button.enabled = enabled;
+		button.SetState(enabled ? UIButtonColor.State.Normal : UIButtonColor.State.Disabled, true);
+		button.defaultColor = (enabled ? Color.white : new Color(1f, 1f, 1f, Preferences.hudDisabledCommandButtonAlpha));
+	}
+
+	public bool commandEcoHelpEnabled()
+	{
+		return ecoHelp != null && ecoHelp.gameObject.activeSelf && ecoHelp.enabled;
+	}
+
+	public bool commandInfosEnabled()
+	{
+		return infos != null && infos.gameObject.activeSelf && infos.enabled;
+	}
+
+	public bool commandBuildEnabled()
+	{
+		return build != null && build.gameObject.activeSelf && build.enabled;
+	}
+
+	public bool commandMoveEnabled()
+	{
+		return move != null && move.gameObject.activeSelf && move.enabled;
+	}
+
+	public bool commandSpyEnabled()
+	{
+		return spy != null && spy.gameObject.activeSelf && spy.enabled;
+	}
+
+	public bool commandSubversionEnabled()
+	{
+		return subversion != null && subversion.gameObject.activeSelf && subversion.enabled;
+	}
+
+	public bool commandFortifyEnabled()
+	{
+		return fortify != null && fortify.gameObject.activeSelf && fortify.enabled;
+	}
+}

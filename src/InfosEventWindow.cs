@@ -1,0 +1,138 @@
+using System.Collections;
+using UnityEngine;
+
+public class InfosEventWindow : MonoBehaviour
+{
+	public UITexture backgroundMainImage;
+
+	public UITexture foregroundMainImage;
+
+	public UILabel description;
+
+	public UILabel title;
+
+	public UILabel closeLabel;
+
+	public TweenAlpha backgroundTweenAlpha;
+
+	public TweenAlpha foregroundTweenAlpha;
+
+	private bool inited;
+
+	private string sBackgroundMainPath;
+
+	private string sForegroundMainPath;
+
+	public void Start()
+	{
+		if (!inited)
+		{
+			show(false);
+		}
+	}
+
+	public void setInfosEvents(TallenorFlashInfo fInfo)
+	{
+		if (fInfo == null)
+		{
+			show(false);
+			return;
+		}
+		sBackgroundMainPath = string.Empty;
+		sForegroundMainPath = string.Empty;
+		if (title != null)
+		{
+			title.text = fInfo.title;
+		}
+		if (description != null)
+		{
+			description.text = fInfo.description;
+		}
+		if (closeLabel != null)
+		{
+			closeLabel.text = string.Format("{0}", MonoSingleton<LocalizeManager>.Instance.strFor(LocalizedStrCode.GUIInfoBox_ClicToClose));
+		}
+		if (backgroundMainImage != null && !string.IsNullOrEmpty(fInfo.background))
+		{
+			string text = SystemUtil.combineResourcesPath(Preferences.pathToGameGraphicsData, TallenorFlashInfoManager.isFlashInfo(fInfo.type) ? Preferences.gameFlashInfosDir : Preferences.gameRandomEventsDir, fInfo.backgroundFilename());
+			if (!SystemUtil.isOnAndroidDevice())
+			{
+				text = SystemUtil.ressourceFilePath(text);
+			}
+			sBackgroundMainPath = text;
+		}
+		if (foregroundMainImage != null && !string.IsNullOrEmpty(fInfo.foreground))
+		{
+			string text2 = SystemUtil.combineResourcesPath(Preferences.pathToGameGraphicsData, TallenorFlashInfoManager.isFlashInfo(fInfo.type) ? Preferences.gameFlashInfosDir : Preferences.gameRandomEventsDir, fInfo.foreground);
+			if (!SystemUtil.isOnAndroidDevice())
+			{
+				text2 = SystemUtil.ressourceFilePath(text2);
+			}
+			sForegroundMainPath = text2;
+		}
+		inited = true;
+	}
+
+	public void show(bool show = true)
+	{
+		if (base.gameObject.activeSelf != show)
+		{
+			base.gameObject.SetActive(show);
+		}
+	}
+
+	public void close()
+	{
+		MonoSingleton<SoundManager>.Instance.playSFX(Preferences.GUI_DefaultCloseClic);
+		show(false);
+	}
+
+	private void OnEnable()
+	{
+		backgroundMainImage.mainTexture = null;
+		foregroundMainImage.mainTexture = null;
+		if (!string.IsNullOrEmpty(sBackgroundMainPath))
+		{
+			StartCoroutine(loadGraphic(sBackgroundMainPath, backgroundMainImage, backgroundTweenAlpha));
+		}
+		if (!string.IsNullOrEmpty(sForegroundMainPath))
+		{
+			StartCoroutine(loadGraphic(sForegroundMainPath, foregroundMainImage, foregroundTweenAlpha));
+		}
+	}
+
+	private IEnumerator loadGraphic(string path, UITexture destTexture, TweenAlpha tweenAlpha)
+	{
+		if (destTexture == null)
+		{
+			yield break;
+		}
+		string fullPath = "file://" + path;
+		WWW loader = new WWW(fullPath);
+		float elapsedTime = 0f;
+		while (!loader.isDone)
+		{
+			elapsedTime += Time.deltaTime;
+			if (elapsedTime >= 10f)
+			{
+				break;
+			}
+			yield return null;
+		}
+		if (!loader.isDone || !string.IsNullOrEmpty(loader.error))
+		{
+			Debugger.LogError("Loading failed (" + loader.error + ") for image " + fullPath);
+			yield break;
+		}
+		Debugger.Log("Loading success for image " + fullPath);
+		destTexture.mainTexture = loader.texture;
+		if (tweenAlpha != null)
+		{
+			tweenAlpha.enabled = true;
+			tweenAlpha.ResetToBeginning();
+			tweenAlpha.PlayForward();
+		}
+		loader.Dispose();
+		loader = null;
+	}
+}

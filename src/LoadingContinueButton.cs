@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class LoadingContinueButton : MonoBehaviour
+{
+	private void OnClick()
+	{
+		MonoSingleton<GameController>.Instance.sceneLoader.showLastLoadedScene();
+	}
+}

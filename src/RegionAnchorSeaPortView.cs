@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class RegionAnchorSeaPortView : RegionAnchorView
+{
+
+    public RegionAnchorSeaPortView() : base()
+    { }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class SelectedHUDNationFlag : MonoBehaviour
+{
+	private void OnClick()
+	{
+		GameController.Instance.showGUINationsInfos();
+	}
+}

@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class ShiftNationType : MonoBehaviour
+{
+	void Start()
+	{
+	
+	}
+
+	void Update()
+	{
+	
+	}
+	
+	void OnClick()
+	{
+	}
+}

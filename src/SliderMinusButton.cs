@@ -1,0 +1,6 @@
+using UnityEngine;
+
+[RequireComponent(typeof(UIButton))]
+public class SliderMinusButton : MonoBehaviour
+{
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class SliderPlusButton : MonoBehaviour
+{
+    void Start()
+	{
+
+    }
+
+    void Update()
+	{
+
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class UnselectedHUDNationFlag : MonoBehaviour
+{
+	
+	private void OnClick()
+	{
+		GameController.Instance.showGUIWarTable();
+	}
+	
+}
