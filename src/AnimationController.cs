@@ -3,8 +3,6 @@ using System;
 using System.Text;
 using System.Collections;
 using System.Collections.Generic;
-using TallenorPlan;
-using SmartLocalization;
 
 public delegate bool EventAnimationFinRound(bool b);
 
@@ -2431,7 +2429,7 @@ public class AnimationController : MonoBehaviour {
         unitMoralSliderGO.transform.localScale = Vector3.one;
         UnitMoralSlider unitMoralSlider = unitMoralSliderGO.GetComponent<UnitMoralSlider>();
         if (unitMoralSlider != null) {
-            yield return StartCoroutine(unitMoralSlider.SliderAnimate(moralFrom, moralTo, moralMax));
+            yield return StartCoroutine(unitMoralSlider.SliderAnimate(moralFrom, moralTo, moralMax, moralAnimationWaitTime, refreshRate));
         }
         yield return new WaitForSeconds(retreatingAnimationWaitTime/2);
         Destroy(unitMoralSliderGO);

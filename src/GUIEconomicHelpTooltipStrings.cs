@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 
-using UnityEngine.UI;
 
 public class GUIEconomicHelpTooltipStrings : MonoBehaviour {
     

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using UnityEngine.UI;
 
 public class GUIMessageBoxStrings : MonoBehaviour {
 	#region Unity3d API functions

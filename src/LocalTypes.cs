@@ -448,7 +448,7 @@ public static class LocalTypes
 		}
 	}
 
-	public static SeasonType shiftSeasonTypeFrom(SeasonType s)
+	public static SeasonType shiftSeasonTypeFrom(this SeasonType s)
 	{
 		int sLen = System.Enum.GetValues(typeof(SeasonType)).Length;
 		int s2i = (seasonType2Int(s) + 1) % sLen;

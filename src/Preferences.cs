@@ -57,6 +57,10 @@ public static class Preferences
 	public static string sceneNameOptionsMainMenuScene = "S_OptionsMainMenu";
 	public static string sceneNameCreditsScene = "S_Credits";
 	public static string sceneNameLoadingsScene = "S_Loading";
+	public static string sceneNameRankScene = "S_RankScreen";
+	public static string sceneNameWinGameScene = "S_WinGame";
+	public static string sceneNameLoseGameScene = "S_LoseGame";
+	public static string sceneNameStatisticsScene = "S_Statistics";
 	
 	public static string gameConfigDir = "Config";
 	public static string gameAIDir = "AI";

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using P31RestKit;
 
 /// <summary>
 /// Abstraction of a flash information.

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using P31RestKit;
 
 /// <summary>
 /// Main manager for the flash info component. 

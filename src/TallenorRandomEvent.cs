@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using P31RestKit;
 
 /// <summary>
 /// <para>Obsolete and replaced by <see cref="TallenorFlashInfo"/>.</para>

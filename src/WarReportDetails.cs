@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using P31RestKit;
 using UnityEngine;
 
 [RequireComponent(typeof(UIPanel))]

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using UnityEngine;
-using P31RestKit;
 
 public class WarReportEntryDefense: MonoBehaviour
 {

@@ -1,0 +1,15 @@
+/*
+ * Thrown by an order that costs more than the player's treasury holds.
+ */
+using System;
+
+public class NotEnoughTreasuryException : Exception
+{
+	public NotEnoughTreasuryException() : base("Not enough treasury.")
+	{
+	}
+
+	public NotEnoughTreasuryException(string message) : base(message)
+	{
+	}
+}

@@ -1,0 +1,15 @@
+/*
+ * Thrown by an order given on a region it can't apply to.
+ */
+using System;
+
+public class UnvalidRegionException : Exception
+{
+	public UnvalidRegionException() : base("Region selected is not valid.")
+	{
+	}
+
+	public UnvalidRegionException(string message) : base(message)
+	{
+	}
+}

@@ -1,0 +1,4 @@
+/*
+ * Callback of a message box button (OK or Cancel).
+ */
+public delegate void simpleMsBoxEvent();

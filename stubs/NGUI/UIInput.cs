@@ -1,0 +1,55 @@
+// Stand-in for NGUI's UIInput: a text field with its text, the text shown while empty, whether it
+// has the keyboard focus (one field at a time) and the onSubmit delegates that Submit runs.
+using System.Collections.Generic;
+using UnityEngine;
+
+public class UIInput : MonoBehaviour
+{
+	protected static UIInput pSelection;
+
+	public List<EventDelegate> onSubmit = new List<EventDelegate>();
+
+	protected string pValue = "";
+	protected string pDefaultText = "";
+
+	public string value
+	{
+		get { return pValue; }
+		set { pValue = value ?? ""; }
+	}
+
+	public string defaultText
+	{
+		get { return pDefaultText; }
+		set { pDefaultText = value ?? ""; }
+	}
+
+	public bool isSelected
+	{
+		get { return pSelection == this; }
+		set
+		{
+			if (value)
+			{
+				pSelection = this;
+			}
+			else if (pSelection == this)
+			{
+				pSelection = null;
+			}
+		}
+	}
+
+	public void Submit()
+	{
+		EventDelegate.Execute(onSubmit);
+	}
+
+	void OnDisable()
+	{
+		if (pSelection == this)
+		{
+			pSelection = null;
+		}
+	}
+}

@@ -1,0 +1,8 @@
+// Stand-in for Vectrosity's Joins (how the segments of a line meet).
+namespace Vectrosity
+{
+	public enum Joins
+	{
+		Weld,
+	}
+}
