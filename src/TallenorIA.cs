@@ -586,13 +586,15 @@ public class TallenorIA
 		return regions;
 	}
 
-	//  Foreign regions next to the nation's regions, each once
+	//  Foreign regions next to the nation's regions, by land or across the sea, each once
 	protected List<Region> foreignNeighbours()
 	{
 		List<Region> regions = new List<Region>();
 		foreach (Region region in ownRegions())
 		{
-			foreach (Region other in neighbours(region, RegionConnectionType.AdjacentGround))
+			List<Region> others = neighbours(region, RegionConnectionType.AdjacentGround);
+			others.AddRange(neighbours(region, RegionConnectionType.UnadjacentGroundOtherContinent));
+			foreach (Region other in others)
 			{
 				if (isForeign(other) && !regions.Contains(other))
 				{
