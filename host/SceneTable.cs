@@ -37,7 +37,11 @@ public static class SceneTable
 		GameObject root = new GameObject(sceneName);
 		Type script;
 		if (!rootScripts.TryGetValue(sceneName, out script))
+		{
+			// Every scene has SceneCommon, whose Start tells the scene loader that the scene is up.
+			root.AddComponent<SceneCommon>();
 			return root;
+		}
 		if (script == typeof(SplashScreen))
 		{
 			// The splash scene's panel fades in; its on-finished starts the loading.

@@ -109,6 +109,15 @@ public class GameController : MonoSingleton<GameController>
 			winningScore = this.scenario.current.winningScore;
 			randomizeEconomy = this.scenario.current.randomizeEconomy;
 		}
+		// The computer players' strength chosen on the new game screen, by nation.
+		uint[] aiUnitFactors = new uint[this.scenario.nations.count];
+		for (int i = 0; i < aiUnitFactors.Length; ++i)
+		{
+			aiUnitFactors[i] = this.scenario.nations.nationAtIndex(i).aiUnitFactor;
+		}
+
+		// A new game starts without the statistics of the game played before
+		MonoSingleton<StatisticsManager>.Instance.fromDictionary(null);
 
 		if (!this.scenario.load(true))
 		{
@@ -119,6 +128,12 @@ public class GameController : MonoSingleton<GameController>
 
 		this.scenario.current.setWinningScore(winningScore);
 		this.scenario.current.randomizeEconomy = randomizeEconomy;
+		for (int i = 0; i < aiUnitFactors.Length && i < this.scenario.nations.count; ++i)
+		{
+			this.scenario.nations.nationAtIndex(i).aiUnitFactor = aiUnitFactors[i];
+		}
+		this.scenario.players.resetForNewGame();
+		this.scenario.orders.reset();
 
 		this.justLoadedGame = false;
 		this.pausedGame = false;
@@ -264,11 +279,25 @@ public class GameController : MonoSingleton<GameController>
 	#endregion
 
 	#region Turn flow
+	/// <summary>
+	/// The game scene starts: the first player in the game plays, and the nations left without a
+	/// player on the new game screen (Disabled) become minor ones, as GameScene does for None.
+	/// </summary>
 	public void gameStartedEvent()
 	{
 		if (this.scenario != null)
 		{
 			this.scenario.gameStartedEvent();
+
+			Player[] list = (this.players == null) ? null : this.players.list;
+			int count = (list == null) ? 0 : list.Length;
+			for (int i = 0; i < count; i++)
+			{
+				if (list[i].playerType == PlayerType.Disabled)
+				{
+					this.scenario.disableNation(list[i].nationId.toNation());
+				}
+			}
 		}
 	}
 

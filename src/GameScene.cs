@@ -773,6 +773,7 @@ public class GameScene : MonoBehaviour
             }
             else
             {
+                MonoSingleton<GameController>.Instance.orders.reset();
                 this.onEndAnimations();
             }
                 

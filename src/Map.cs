@@ -35,6 +35,8 @@ public class Map : MonoBehaviour
 	#region Mono
 	private void Awake()
 	{
+		fillPrefabs();
+
 		// the collider the UI camera sends the clicks, drags and scrolls to
 		if (GetComponent<Collider>() == null)
 		{
@@ -82,6 +84,83 @@ public class Map : MonoBehaviour
 		{
 			onScroll(gameObject, delta);
 		}
+	}
+	#endregion
+
+	#region Prefabs
+	/// <summary>
+	/// The prefabs of the views the map and its region views create hold no component (no prefab
+	/// content is shipped): each gets here the script the code takes from its copies, with the
+	/// widgets that script shows, before any view is created.
+	/// </summary>
+	protected static void fillPrefabs()
+	{
+		prefab<RegionConnectionsView>(Preferences.prefabsRegionConnectionsPath);
+		prefab<GroundMoveView>(Preferences.prefabsRegionGroundMoveViewPath);
+		prefab<SeaMoveView>(Preferences.prefabsRegionSeaMoveViewPath);
+		prefab<MoveOrderArrowView>(Preferences.prefabsMoveOrderArrowViewPath);
+
+		string[] arrowPaths =
+		{
+			Preferences.prefabsRegionArmyArrowPath, Preferences.prefabsRegionArmyMultipleArrowPath,
+			Preferences.prefabsRegionArmyArrow2Path, Preferences.prefabsRegionArmyMultipleArrow2Path,
+			Preferences.prefabsRegionNavyArrowPath, Preferences.prefabsRegionNavyMultipleArrowPath,
+			Preferences.prefabsRegionNavyArrow2Path, Preferences.prefabsRegionNavyMultipleArrow2Path
+		};
+		foreach (string arrowPath in arrowPaths)
+		{
+			prefab<MoveArrow>(arrowPath);
+		}
+
+		// the unit counters that the battle animations move around
+		string[] unitAnchorPaths =
+		{
+			Preferences.prefabsRegionArmyAnchorPath, Preferences.prefabsRegionArmyFortifiedAnchorPath,
+			Preferences.prefabsRegionNavyAnchorPath
+		};
+		foreach (string unitAnchorPath in unitAnchorPaths)
+		{
+			prefab<UISprite>(unitAnchorPath);
+			RegionAnchorUnitView unitAnchorView = prefab<RegionAnchorUnitView>(unitAnchorPath);
+			if (unitAnchorView != null && unitAnchorView.unitCount == null)
+			{
+				GameObject flagObject = new GameObject("NationFlag");
+				flagObject.transform.parent = unitAnchorView.transform;
+				unitAnchorView.nationFlag = flagObject.AddComponent<UISprite>();
+				GameObject countObject = new GameObject("UnitCount");
+				countObject.transform.parent = unitAnchorView.transform;
+				unitAnchorView.unitCount = countObject.AddComponent<UILabel>();
+			}
+		}
+
+		MoveOrderUnitView unitView = prefab<MoveOrderUnitView>(Preferences.prefabMoveOrderUnitViewPath);
+		if (unitView != null && unitView.unitCount == null)
+		{
+			GameObject spriteObject = new GameObject("UnitSprite");
+			spriteObject.transform.parent = unitView.transform;
+			unitView.unitSprite = spriteObject.AddComponent<UISprite>();
+			GameObject countObject = new GameObject("UnitCount");
+			countObject.transform.parent = unitView.transform;
+			unitView.unitCount = countObject.AddComponent<UILabel>();
+		}
+	}
+
+	/// <summary>
+	/// The script of type T on the prefab at a resources path, added when missing.
+	/// </summary>
+	protected static T prefab<T>(string path) where T : Component
+	{
+		GameObject prefabObject = Resources.Load(path) as GameObject;
+		if (prefabObject == null)
+		{
+			return null;
+		}
+		T component = prefabObject.GetComponent<T>();
+		if (component == null)
+		{
+			component = prefabObject.AddComponent<T>();
+		}
+		return component;
 	}
 	#endregion
 
@@ -322,9 +401,12 @@ public class Map : MonoBehaviour
 		RegionAnchorView anchorView = null;
 		if (anchor is RegionAnchorUnit)
 		{
+			GameObject flagObject = new GameObject("NationFlag");
+			flagObject.transform.parent = anchorObject.transform;
 			GameObject countObject = new GameObject("UnitCount");
 			countObject.transform.parent = anchorObject.transform;
 			RegionAnchorUnitView unitView = anchorObject.AddComponent<RegionAnchorUnitView>();
+			unitView.nationFlag = flagObject.AddComponent<UISprite>();
 			unitView.unitCount = countObject.AddComponent<UILabel>();
 			unitView.type = anchor.type;
 			unitView.setUnitAnchor(unit, anchor);

@@ -97,6 +97,18 @@ public class Player
 	#endregion
 
 	#region Game
+	/// <summary>
+	/// Start of a new game: the player keeps its type and computer player, and nothing of a game
+	/// played before (score, elimination, spied regions).
+	/// </summary>
+	public void resetForNewGame()
+	{
+		pScore = 0;
+		pEliminated = false;
+		pPlaying = false;
+		pSpyDatas = new Dictionary<RegionId, SpyData>();
+	}
+
 	public void eliminate()
 	{
 		Debugger.Log("[Player - eliminate] " + pName + " (nation " + pNationId + ") is eliminated");

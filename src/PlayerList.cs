@@ -154,6 +154,18 @@ public class PlayerList
 
 	#region Turn
 	/// <summary>
+	/// Start of a new game: each player keeps its type and computer player, and nothing of a game
+	/// played before.
+	/// </summary>
+	public void resetForNewGame()
+	{
+		for (int i = 0; i < pPlayers.Count; ++i)
+		{
+			pPlayers[i].resetForNewGame();
+		}
+	}
+
+	/// <summary>
 	/// The next player in the game after the current one becomes current; after the last one, the
 	/// first one (a new season).
 	/// </summary>

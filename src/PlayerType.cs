@@ -1,7 +1,7 @@
 /// <summary>
 /// Who plays a nation (Player.playerType): a person at the keyboard, the computer (TallenorIA), or
-/// nobody (Disabled: the nation stays on the map but takes no turn; None: no player at all, the
-/// nation is turned into a minor one when the game scene starts).
+/// nobody (Disabled: left out on the new game screen, None: no player at all; either way the nation
+/// takes no turn and is turned into a minor one when the game scene starts).
 /// </summary>
 public enum PlayerType
 {

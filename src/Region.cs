@@ -495,8 +495,9 @@ public class Region
 
 	#region Anchors
 	/// <summary>
-	/// Anchors of the region as it is now: a counter per army and navy present, the fort while
-	/// fortified, the port of a port, the supply center of a supply center, the icons of the season's
+	/// Anchors of the region as it is now: a counter per army and navy present, the fort (always: the
+	/// view shows it while there is no army to show or the region is fortified, and the moves and
+	/// animations start from it), the port of a port, the supply center of a supply center, the icons of the season's
 	/// events (shown by the view when they happen), and the sea-port flag of a sea.
 	/// The same objects are given back as long as what they stand for does not change.
 	/// </summary>
@@ -509,8 +510,7 @@ public class Region
 			List<RegionAnchor> list = new List<RegionAnchor>();
 			foreach (KeyValuePair<RegionAnchorType, RegionAnchor> pair in pFixedAnchors)
 			{
-				if ((pair.Key == RegionAnchorType.Fortification && !pFortified)
-				    || (pair.Key == RegionAnchorType.Port && !pPort)
+				if ((pair.Key == RegionAnchorType.Port && !pPort)
 				    || (pair.Key == RegionAnchorType.SupplyCenter && !pSupplyCenter))
 				{
 					continue;

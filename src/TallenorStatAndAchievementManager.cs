@@ -227,18 +227,7 @@ public class TallenorStatAndAchievementManager : MonoSingleton<TallenorStatAndAc
 		{
 			return;
 		}
-		bool unlocked = false;
-		try
-		{
-			unlocked = achievement.testAchievement(scenario);
-		}
-		catch (Exception e)
-		{
-			// a rule reading what the scenario does not have (a theater, a region) fails alone
-			Debugger.LogWarning("TallenorStatAndAchievementManager: test of " + achievement.apiName + " failed: " + e.Message);
-			return;
-		}
-		if (unlocked)
+		if (achievement.testAchievement(scenario))
 		{
 			this.pStatsAndAchievementsController.unlockAchievement(achievement);
 			Debugger.Log("Achievement unlocked: " + achievement.log());
