@@ -280,24 +280,13 @@ public class GameController : MonoSingleton<GameController>
 
 	#region Turn flow
 	/// <summary>
-	/// The game scene starts: the first player in the game plays, and the nations left without a
-	/// player on the new game screen (Disabled) become minor ones, as GameScene does for None.
+	/// The game scene starts: the first player in the game plays.
 	/// </summary>
 	public void gameStartedEvent()
 	{
 		if (this.scenario != null)
 		{
 			this.scenario.gameStartedEvent();
-
-			Player[] list = (this.players == null) ? null : this.players.list;
-			int count = (list == null) ? 0 : list.Length;
-			for (int i = 0; i < count; i++)
-			{
-				if (list[i].playerType == PlayerType.Disabled)
-				{
-					this.scenario.disableNation(list[i].nationId.toNation());
-				}
-			}
 		}
 	}
 

@@ -35,8 +35,6 @@ public class Map : MonoBehaviour
 	#region Mono
 	private void Awake()
 	{
-		fillPrefabs();
-
 		// the collider the UI camera sends the clicks, drags and scrolls to
 		if (GetComponent<Collider>() == null)
 		{
@@ -172,6 +170,8 @@ public class Map : MonoBehaviour
 	public void contruct()
 	{
 		clear();
+
+		fillPrefabs();
 
 		createMapLayers();
 

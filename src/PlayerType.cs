@@ -1,12 +1,12 @@
 /// <summary>
 /// Who plays a nation (Player.playerType): a person at the keyboard, the computer (TallenorIA), or
-/// nobody (Disabled: left out on the new game screen, None: no player at all; either way the nation
-/// takes no turn and is turned into a minor one when the game scene starts).
+/// nobody. The new game screen names a left-out slot Disabled and the game scene reads None: they are
+/// one value, so that its nation takes no turn and is made a minor one when the game scene starts.
 /// </summary>
 public enum PlayerType
 {
 	Human,
 	Computer,
 	Disabled,
-	None
+	None = Disabled
 }

@@ -119,9 +119,16 @@ public class InfoWindowTests : OrderGameTest
 
 		WarReportEntryDefense defense = row<WarReportEntryDefense>();
 		defense.updateReport(region(8), battle);
+		Assert.Equal("20 -> 0", defense.defenseArmyInitial.text);
+		Assert.Equal("({Dead} 20)", defense.defenseArmyLost.text);
 
-		WarReportEntryAttackDetails details = row<WarReportEntryAttackDetails>();
-		details.updateReport(battle.unitOffenseGroupForRound(battle.firstBattleRound())[0]);
+		WarReportDetails details = wired(new GameObject("details").AddComponent<WarReportDetails>());
+		details.update(region(8).id);
+		Assert.Equal(region(8).name, details.destRegionName.text);
+		WarReportEntryAttackDetails group = row<WarReportEntryAttackDetails>();
+		group.updateReport(battle.unitOffenseGroupForRound(battle.firstBattleRound())[0]);
+		Assert.Equal("29 -> " + (29 - lost), group.armyInitial.text);
+		Assert.Equal(region(4).name, group.originRegionName.text);
 
 		MoveOrderResult result = Assert.IsType<MoveOrderResult>(Assert.Single(stats.ordersForType(0, move.playerId, OrderType.Attack)));
 		WarReportEntryMoveOrder moveRow = row<WarReportEntryMoveOrder>();

@@ -82,7 +82,7 @@ namespace UnityEngine
 
 		public static NetworkReachability internetReachability
 		{
-			get { return NetworkReachability.NotReachable; }
+			get { return Engine.internetReachability; }
 		}
 
 		#endregion

@@ -19,6 +19,8 @@ namespace UnityEngine
 		/// <summary>Overrides Application.persistentDataPath; null = a folder under the system temp dir.</summary>
 		public static string persistentDataPath;
 		public static List<string> openedURLs = new List<string>();
+		/// <summary>The network state Application.internetReachability reports (none unless the host or a test says so).</summary>
+		public static NetworkReachability internetReachability = NetworkReachability.NotReachable;
 		/// <summary>Every scene name loaded, in order.</summary>
 		public static List<string> loadedScenes = new List<string>();
 
@@ -102,6 +104,7 @@ namespace UnityEngine
 			frameCount = 0;
 			quitRequested = false;
 			openedURLs = new List<string>();
+			internetReachability = NetworkReachability.NotReachable;
 			loadedScenes = new List<string>();
 			Time.reset();
 			Input.reset();
