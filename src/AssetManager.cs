@@ -1,7 +1,8 @@
 /*
  * Keeps the sounds loaded from the data folder, by path, so that a sound is read once.
- * loadSoundCoroutine reads one (a "file://" URL or a path) through WWW; getSound gives it back,
- * or null when it is not loaded (or was destroyed since).
+ * loadSoundCoroutine reads one (a "file://" URL or a path) through WWW; a file that is not there
+ * gives the stand-in's silent clip. getSound gives it back, or null when it is not loaded (or was
+ * destroyed since).
  */
 using System.Collections;
 using System.Collections.Generic;
@@ -45,9 +46,7 @@ public class AssetManager : MonoSingleton<AssetManager>
 
 		if (!string.IsNullOrEmpty(loader.error))
 		{
-			Debugger.LogWarning("AssetManager >> loadSoundCoroutine : Sound Not Loaded : " + path + ", Error : " + loader.error);
-			loader.Dispose();
-			yield break;
+			Debugger.Log("AssetManager >> loadSoundCoroutine : no sound file, silent clip : " + path + ", Error : " + loader.error);
 		}
 
 		AudioClip clip = loader.GetAudioClip(false, false);

@@ -14,6 +14,8 @@ public abstract class GameTest : IDisposable
 	protected GameTest()
 	{
 		Engine.Reset();
+		// The same draws in each test, whatever ran before it.
+		UnityEngine.Random.InitState(1);
 		tempDir = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(tempDir);
 		SystemUtil.userBaseDir = tempDir;

@@ -146,8 +146,6 @@ public class InfoWindowTests : OrderGameTest
 	[Fact]
 	public void statisticsScreenShowsTheLogAndStatisticsComeBackWithASavedGameButNotWithANewOne()
 	{
-		select(1);
-		new FortifyOrder(gc.players.current.id, region(2).id).execute(gc.players.current.id);
 		FortifyOrder fortify = new FortifyOrder(gc.players.current.id, region(1).id);
 		fortify.execute(gc.players.current.id);
 		stats.addOrderResult(0, gc.players.current.id, fortify.result);
