@@ -47,8 +47,6 @@ public class Battlefield
 	}
 	#endregion
 
-	public Region region { get { return pRegion; } }
-
 	#region Groups
 	//  An attacking group arrives on the battlefield in a round
 	public void addUnitOffenseGroup(PlayerId playerId, int round, Unit[] units, RegionId fromRegionId)

@@ -14,8 +14,6 @@ public class CancelMoveEntry : MonoBehaviour
 	protected GUICancelMoveForces pWindow;
 	protected OrderId pOrderId;
 
-	public OrderId orderId { get { return pOrderId; } }
-
 	public void updateEntry(GUICancelMoveForces window, OrderId id)
 	{
 		pWindow = window;

@@ -8,16 +8,10 @@ using System;
 public class NationId : TallenorId
 {
 	#region Constructors
-	public NationId() : base()
-	{
-	}
 	public NationId(uint? val) : base(val)
 	{
 	}
 	public NationId(uint val) : base(val)
-	{
-	}
-	public NationId(int val) : base(val)
 	{
 	}
 	#endregion

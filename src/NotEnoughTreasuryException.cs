@@ -8,8 +8,4 @@ public class NotEnoughTreasuryException : Exception
 	public NotEnoughTreasuryException() : base("Not enough treasury.")
 	{
 	}
-
-	public NotEnoughTreasuryException(string message) : base(message)
-	{
-	}
 }

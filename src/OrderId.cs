@@ -8,16 +8,10 @@ using System;
 public class OrderId : TallenorId
 {
 	#region Constructors
-	public OrderId() : base()
-	{
-	}
 	public OrderId(uint? val) : base(val)
 	{
 	}
 	public OrderId(uint val) : base(val)
-	{
-	}
-	public OrderId(int val) : base(val)
 	{
 	}
 	#endregion

@@ -13,16 +13,10 @@ public class PlayerId : TallenorId
 	#endregion
 
 	#region Constructors
-	public PlayerId() : base()
-	{
-	}
 	public PlayerId(uint? val) : base(val)
 	{
 	}
 	public PlayerId(uint val) : base(val)
-	{
-	}
-	public PlayerId(int val) : base(val)
 	{
 	}
 	#endregion

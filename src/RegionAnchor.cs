@@ -15,14 +15,6 @@ public class RegionAnchor
 	public bool enabled;
 	#endregion
 
-	public RegionAnchor()
-	{
-		this.id = 0;
-		this.type = RegionAnchorType.None;
-		this.position = Vector3.zero;
-		this.enabled = true;
-	}
-
 	public RegionAnchor(uint id, RegionAnchorType type, Vector3 position)
 	{
 		this.id = id;
@@ -56,9 +48,4 @@ public class RegionAnchor
 		return true;
 	}
 	#endregion
-
-	public virtual string log(string infos = "")
-	{
-		return infos + "[RegionAnchor] id : " + this.id + " type : " + this.type + " position : " + this.position + " enabled : " + this.enabled;
-	}
 }

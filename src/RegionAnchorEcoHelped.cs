@@ -5,11 +5,6 @@ using UnityEngine;
 /// </summary>
 public class RegionAnchorEcoHelped : RegionAnchor
 {
-	public RegionAnchorEcoHelped() : base()
-	{
-		this.type = RegionAnchorType.EcoHelped;
-	}
-
 	public RegionAnchorEcoHelped(uint id, Vector3 position) : base(id, RegionAnchorType.EcoHelped, position)
 	{
 	}

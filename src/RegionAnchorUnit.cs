@@ -8,12 +8,6 @@ public class RegionAnchorUnit : RegionAnchor
 {
 	public UnitId unitId;
 
-	public RegionAnchorUnit() : base()
-	{
-		this.type = RegionAnchorType.Unit;
-		this.unitId = (UnitId)TallenorId.noID;
-	}
-
 	public RegionAnchorUnit(uint id, UnitId unitId, Vector3 position) : base(id, RegionAnchorType.Unit, position)
 	{
 		this.unitId = unitId;

@@ -66,11 +66,6 @@ public class RegionConnection
 		get { return pConnectionType; }
 	}
 
-	public int distance
-	{
-		get { return pDistance; }
-	}
-
 	public RegionConnectionProperties properties
 	{
 		get { return pProperties; }
@@ -105,9 +100,4 @@ public class RegionConnection
 		return pIdRegion.valid() && pConnectionType != RegionConnectionType.Undefined;
 	}
 	#endregion
-
-	public string log(string infos = "")
-	{
-		return infos + "[RegionConnection] id : " + pId + " to : " + pIdRegion + " type : " + pConnectionType + " distance : " + pDistance + " order : " + pProperties.orderId;
-	}
 }

@@ -8,9 +8,6 @@ using System;
 public class RegionId : TallenorId
 {
 	#region Constructors
-	public RegionId() : base()
-	{
-	}
 	public RegionId(uint? val) : base(val)
 	{
 	}

@@ -66,10 +66,6 @@ public class RegionList
 	#region Regions
 	public Region regionAtIndex(int i)
 	{
-		if (i < 0 || i >= pRegions.Count)
-		{
-			return null;
-		}
 		return pRegions[i];
 	}
 

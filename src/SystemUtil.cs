@@ -207,10 +207,6 @@ namespace TallenorUnity.Global.Misc
 
 		public static void createDir(string path)
 		{
-			if (string.IsNullOrEmpty(path) || dirExists(path))
-			{
-				return;
-			}
 			Directory.CreateDirectory(filePath(path));
 		}
 
@@ -373,10 +369,6 @@ namespace TallenorUnity.Global.Misc
 
 		public static List<T> shuffleList<T>(List<T> list)
 		{
-			if (list == null)
-			{
-				return null;
-			}
 			List<T> shuffled = new List<T>(list);
 			for (int i = shuffled.Count - 1; i > 0; i--)
 			{

@@ -8,16 +8,10 @@ using System;
 public class UnitId : TallenorId
 {
 	#region Constructors
-	public UnitId() : base()
-	{
-	}
 	public UnitId(uint? val) : base(val)
 	{
 	}
 	public UnitId(uint val) : base(val)
-	{
-	}
-	public UnitId(int val) : base(val)
 	{
 	}
 	#endregion

@@ -8,8 +8,4 @@ public class UnvalidRegionException : Exception
 	public UnvalidRegionException() : base("Region selected is not valid.")
 	{
 	}
-
-	public UnvalidRegionException(string message) : base(message)
-	{
-	}
 }

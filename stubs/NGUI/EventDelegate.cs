@@ -18,19 +18,9 @@ public class EventDelegate
 		pCallback = call;
 	}
 
-	public bool isValid
+	public void Execute()
 	{
-		get { return pCallback != null; }
-	}
-
-	public bool Execute()
-	{
-		if (pCallback == null)
-		{
-			return false;
-		}
 		pCallback();
-		return true;
 	}
 
 	/// <summary>
@@ -40,11 +30,6 @@ public class EventDelegate
 	/// </summary>
 	public static void Execute(List<EventDelegate> list)
 	{
-		if (list == null)
-		{
-			return;
-		}
-		list.RemoveAll(d => d == null);
 		EventDelegate[] snapshot = list.ToArray();
 		for (int i = 0; i < snapshot.Length; ++i)
 		{
@@ -66,10 +51,6 @@ public class EventDelegate
 	/// </summary>
 	public static EventDelegate Set(List<EventDelegate> list, Callback callback)
 	{
-		if (list == null)
-		{
-			return null;
-		}
 		EventDelegate del = new EventDelegate(callback);
 		list.Clear();
 		list.Add(del);
@@ -81,14 +62,10 @@ public class EventDelegate
 	/// </summary>
 	public static EventDelegate Add(List<EventDelegate> list, Callback callback, bool oneShot = false)
 	{
-		if (list == null)
-		{
-			return null;
-		}
 		for (int i = 0; i < list.Count; ++i)
 		{
 			EventDelegate existing = list[i];
-			if (existing != null && existing.pCallback == callback)
+			if (existing.pCallback == callback)
 			{
 				return existing;
 			}

@@ -71,7 +71,7 @@ public class UIButton : UIButtonColor
 			return;
 		}
 		GameObject target = (tweenTarget != null) ? tweenTarget : gameObject;
-		UISprite sprite = (target != null) ? target.GetComponent<UISprite>() : null;
+		UISprite sprite = target.GetComponent<UISprite>();
 		if (sprite != null)
 		{
 			sprite.spriteName = spriteName;

@@ -1,13 +1,10 @@
 // Stand-in for NGUI's UIInput: a text field with its text, the text shown while empty, whether it
-// has the keyboard focus (one field at a time) and the onSubmit delegates that Submit runs.
-using System.Collections.Generic;
+// has the keyboard focus (one field at a time).
 using UnityEngine;
 
 public class UIInput : MonoBehaviour
 {
 	protected static UIInput pSelection;
-
-	public List<EventDelegate> onSubmit = new List<EventDelegate>();
 
 	protected string pValue = "";
 	protected string pDefaultText = "";
@@ -38,11 +35,6 @@ public class UIInput : MonoBehaviour
 				pSelection = null;
 			}
 		}
-	}
-
-	public void Submit()
-	{
-		EventDelegate.Execute(onSubmit);
 	}
 
 	void OnDisable()

@@ -37,14 +37,8 @@ public class UIProgressBar : UIWidgetContainer
 				return;
 			}
 			current = this;
-			try
-			{
-				EventDelegate.Execute(onChange);
-			}
-			finally
-			{
-				current = null;
-			}
+			EventDelegate.Execute(onChange);
+			current = null;
 		}
 	}
 

@@ -1,7 +1,7 @@
-// Stand-in for NGUI's UITweener: the base of tweens. An enabled tween runs each frame, after `delay`
-// seconds, from its start (factor 0) to its end (factor 1) over `duration` seconds, or back when
-// played in reverse, applying each step through OnUpdate. When it reaches the end it disables itself
-// and runs its onFinished delegates once. Tweens run on real time, whatever Time.timeScale says, as
+// Stand-in for NGUI's UITweener: the base of tweens. An enabled tween runs each frame, from its
+// start (factor 0) to its end (factor 1) over `duration` seconds, or back when played in reverse,
+// applying each step through OnUpdate. When it reaches the end it disables itself and runs its
+// onFinished delegates once. Tweens run on real time, whatever Time.timeScale says, as
 // the widget kit's tweens do by default.
 using System.Collections.Generic;
 using UnityEngine;
@@ -9,11 +9,8 @@ using UnityEngine;
 public abstract class UITweener : MonoBehaviour
 {
 	public float duration = 1f;
-	public float delay = 0f;
 	public List<EventDelegate> onFinished = new List<EventDelegate>();
 
-	protected bool pStarted = false;
-	protected float pStartTime = 0f;
 	protected float pFactor = 0f;
 	protected bool pForward = true;
 
@@ -31,16 +28,6 @@ public abstract class UITweener : MonoBehaviour
 
 	protected void Update()
 	{
-		float time = Time.unscaledTime;
-		if (!pStarted)
-		{
-			pStarted = true;
-			pStartTime = time + delay;
-		}
-		if (time < pStartTime)
-		{
-			return;
-		}
 		pFactor += amountPerDelta * Time.unscaledDeltaTime;
 		if (duration == 0f || pFactor > 1f || pFactor < 0f)
 		{
@@ -81,11 +68,10 @@ public abstract class UITweener : MonoBehaviour
 
 	/// <summary>
 	/// Goes back to the start of the current direction (factor 0 forward, 1 in reverse) and applies
-	/// it; the delay counts again from the next run.
+	/// it.
 	/// </summary>
 	public void ResetToBeginning()
 	{
-		pStarted = false;
 		pFactor = pForward ? 0f : 1f;
 		Sample(pFactor, false);
 	}
@@ -93,10 +79,5 @@ public abstract class UITweener : MonoBehaviour
 	public void SetOnFinished(EventDelegate.Callback del)
 	{
 		EventDelegate.Set(onFinished, del);
-	}
-
-	public void AddOnFinished(EventDelegate.Callback del)
-	{
-		EventDelegate.Add(onFinished, del);
 	}
 }

@@ -4,8 +4,6 @@ namespace Prime31
 	public class P31Error
 	{
 		public string message;
-		public string domain;
-		public int code;
 
 		public P31Error(string message)
 		{

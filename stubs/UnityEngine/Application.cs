@@ -60,21 +60,6 @@ namespace UnityEngine
 
 		#region platform
 
-		public static bool isEditor
-		{
-			get { return false; }
-		}
-
-		public static bool isMobilePlatform
-		{
-			get { return false; }
-		}
-
-		public static RuntimePlatform platform
-		{
-			get { return RuntimePlatform.LinuxPlayer; }
-		}
-
 		public static SystemLanguage systemLanguage
 		{
 			get { return SystemLanguage.English; }
@@ -99,11 +84,6 @@ namespace UnityEngine
 			Engine.loadLevel(name, true);
 		}
 
-		public static string loadedLevelName
-		{
-			get { return Engine.sLoadedLevelName; }
-		}
-
 		#endregion
 
 		public static void OpenURL(string url)
@@ -111,28 +91,11 @@ namespace UnityEngine
 			Engine.openedURLs.Add(url);
 		}
 
-		public static void Quit()
-		{
-			Engine.quitRequested = true;
-		}
-
-		public static void CaptureScreenshot(string filename)
-		{
-			CaptureScreenshot(filename, 0);
-		}
-
 		public static void CaptureScreenshot(string filename, int superSize)
 		{
-			try
-			{
-				string dir = Path.GetDirectoryName(Path.GetFullPath(filename));
-				Directory.CreateDirectory(dir);
-				File.WriteAllBytes(filename, blankPng);
-			}
-			catch (Exception e)
-			{
-				Debug.LogError("CaptureScreenshot: " + e.Message);
-			}
+			string dir = Path.GetDirectoryName(Path.GetFullPath(filename));
+			Directory.CreateDirectory(dir);
+			File.WriteAllBytes(filename, blankPng);
 		}
 	}
 }

@@ -27,34 +27,28 @@ namespace UnityEngine
 		/// <summary>Length in seconds of a sound file: WAV and Ogg Vorbis headers are read, others are taken at 128 kbit/s.</summary>
 		internal static float lengthOf(byte[] data)
 		{
-			try
+			if (data.Length > 44 && ascii(data, 0, "RIFF") && ascii(data, 8, "WAVE"))
 			{
-				if (data.Length > 44 && ascii(data, 0, "RIFF") && ascii(data, 8, "WAVE"))
+				int byteRate = 0;
+				for (int pos = 12; pos + 8 <= data.Length;)
 				{
-					int byteRate = 0;
-					for (int pos = 12; pos + 8 <= data.Length;)
-					{
-						int size = BitConverter.ToInt32(data, pos + 4);
-						if (ascii(data, pos, "fmt "))
-							byteRate = BitConverter.ToInt32(data, pos + 16);
-						else if (ascii(data, pos, "data") && byteRate > 0)
-							return (float)Math.Min(size, data.Length - pos - 8) / byteRate;
-						pos += 8 + size + (size & 1);
-					}
-				}
-				else if (data.Length > 64 && ascii(data, 0, "OggS"))
-				{
-					int packet = 27 + data[26];
-					int sampleRate = BitConverter.ToInt32(data, packet + 12);
-					for (int pos = data.Length - 14; pos >= 0; pos--)
-					{
-						if (ascii(data, pos, "OggS"))
-							return sampleRate > 0 ? (float)BitConverter.ToInt64(data, pos + 6) / sampleRate : 0f;
-					}
+					int size = BitConverter.ToInt32(data, pos + 4);
+					if (ascii(data, pos, "fmt "))
+						byteRate = BitConverter.ToInt32(data, pos + 16);
+					else if (ascii(data, pos, "data") && byteRate > 0)
+						return (float)Math.Min(size, data.Length - pos - 8) / byteRate;
+					pos += 8 + size + (size & 1);
 				}
 			}
-			catch (ArgumentException)
+			else if (data.Length > 64 && ascii(data, 0, "OggS"))
 			{
+				int packet = 27 + data[26];
+				int sampleRate = BitConverter.ToInt32(data, packet + 12);
+				for (int pos = data.Length - 14; pos >= 0; pos--)
+				{
+					if (ascii(data, pos, "OggS"))
+						return sampleRate > 0 ? (float)BitConverter.ToInt64(data, pos + 6) / sampleRate : 0f;
+				}
 			}
 			return data.Length * 8f / 128000f;
 		}

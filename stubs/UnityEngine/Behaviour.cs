@@ -16,10 +16,5 @@ namespace UnityEngine
 				Engine.refresh(this);
 			}
 		}
-
-		public bool isActiveAndEnabled
-		{
-			get { return pEnabled && !pDying && pGameObject != null && pGameObject.activeInHierarchy; }
-		}
 	}
 }

@@ -18,17 +18,6 @@ namespace UnityEngine
 			set { pCenter = value; }
 		}
 
-		public Vector3 size
-		{
-			get { return pExtents * 2f; }
-			set { pExtents = value * 0.5f; }
-		}
-
-		public Vector3 extents
-		{
-			get { return pExtents; }
-		}
-
 		public Vector3 min
 		{
 			get { return pCenter - pExtents; }

@@ -37,12 +37,6 @@ namespace UnityEngine
 			}
 		}
 
-		public string tag
-		{
-			get { return pGameObject.tag; }
-			set { pGameObject.tag = value; }
-		}
-
 		public T GetComponent<T>()
 		{
 			return pGameObject.GetComponent<T>();
@@ -51,16 +45,6 @@ namespace UnityEngine
 		public Component GetComponent(Type type)
 		{
 			return pGameObject.GetComponent(type);
-		}
-
-		public Component GetComponent(string type)
-		{
-			return pGameObject.GetComponent(type);
-		}
-
-		public T[] GetComponents<T>()
-		{
-			return pGameObject.GetComponents<T>();
 		}
 
 		public T GetComponentInChildren<T>()
@@ -81,21 +65,6 @@ namespace UnityEngine
 		public void SendMessage(string methodName)
 		{
 			pGameObject.SendMessage(methodName);
-		}
-
-		public void SendMessage(string methodName, object value)
-		{
-			pGameObject.SendMessage(methodName, value);
-		}
-
-		public void SendMessage(string methodName, SendMessageOptions options)
-		{
-			pGameObject.SendMessage(methodName, options);
-		}
-
-		public void SendMessage(string methodName, object value, SendMessageOptions options)
-		{
-			pGameObject.SendMessage(methodName, value, options);
 		}
 	}
 }

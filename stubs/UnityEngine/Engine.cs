@@ -15,7 +15,6 @@ namespace UnityEngine
 		public static Action<string> sceneTable;
 		/// <summary>Frames run so far.</summary>
 		public static int frameCount;
-		public static bool quitRequested;
 		/// <summary>Overrides Application.persistentDataPath; null = a folder under the system temp dir.</summary>
 		public static string persistentDataPath;
 		public static List<string> openedURLs = new List<string>();
@@ -33,7 +32,6 @@ namespace UnityEngine
 		static readonly List<string> sLevels = new List<string>();
 		static readonly Dictionary<(Type, string, int), MethodInfo> sMethods = new Dictionary<(Type, string, int), MethodInfo>();
 		static bool sInFrame;
-		internal static string sLoadedLevelName;
 
 		#region host API
 
@@ -52,12 +50,10 @@ namespace UnityEngine
 					callLifecycle(mb, "Start");
 				}
 			}
-			runUpdate(behaviours, "FixedUpdate");
 			runUpdate(behaviours, "Update");
 			runInvokes();
-			stepCoroutines(false);
+			stepCoroutines();
 			runUpdate(behaviours, "LateUpdate");
-			stepCoroutines(true);
 
 			runDestroys();
 			while (sPendingLoads.Count > 0)
@@ -73,11 +69,11 @@ namespace UnityEngine
 			sInFrame = false;
 		}
 
-		/// <summary>Steps until the frames run out, until() is true or a quit is requested; returns the frames run.</summary>
+		/// <summary>Steps until the frames run out, or until() is true; returns the frames run.</summary>
 		public static int Run(int frames, Func<bool> until = null)
 		{
 			int run = 0;
-			while (run < frames && !quitRequested && (until == null || !until()))
+			while (run < frames && (until == null || !until()))
 			{
 				Step();
 				run++;
@@ -99,10 +95,8 @@ namespace UnityEngine
 			sTimedDestroys.Clear();
 			sPendingLoads.Clear();
 			sLevels.Clear();
-			sLoadedLevelName = null;
 			sInFrame = false;
 			frameCount = 0;
-			quitRequested = false;
 			openedURLs = new List<string>();
 			internetReachability = NetworkReachability.NotReachable;
 			loadedScenes = new List<string>();
@@ -276,7 +270,7 @@ namespace UnityEngine
 			}
 		}
 
-		static void stepCoroutines(bool endOfFrame)
+		static void stepCoroutines()
 		{
 			foreach (MonoBehaviour mb in sBehaviours.ToArray())
 			{
@@ -286,12 +280,7 @@ namespace UnityEngine
 				{
 					if (co.pDone || mb.pDying || !mb.gameObject.activeInHierarchy)
 						continue;
-					if (endOfFrame)
-					{
-						if (co.pWait is WaitForEndOfFrame)
-							stepCoroutine(co);
-					}
-					else if (co.pLastStepFrame != frameCount && ready(co))
+					if (co.pLastStepFrame != frameCount && ready(co))
 						stepCoroutine(co);
 				}
 			}
@@ -302,16 +291,12 @@ namespace UnityEngine
 			object wait = co.pWait;
 			if (wait == null)
 				return true;
-			if (wait is WaitForEndOfFrame)
-				return false;
 			if (wait is WaitForSeconds)
 				return Time.time >= co.pResumeTime;
 			if (wait is Coroutine)
 				return ((Coroutine)wait).pDone;
 			if (wait is WWW)
 				return ((WWW)wait).isDone;
-			if (wait is AsyncOperation)
-				return ((AsyncOperation)wait).isDone;
 			return true;
 		}
 
@@ -533,7 +518,6 @@ namespace UnityEngine
 					if (!go.pDestroyed && go.transform.pParent == null && !go.pDontDestroyOnLoad)
 						destroyGameObject(go);
 				}
-				sLoadedLevelName = name;
 			}
 			if (sceneTable == null)
 				Debug.LogError("Level '" + name + "' couldn't be loaded: no scene table");

@@ -26,17 +26,6 @@ namespace UnityEngine
 		ReachableViaLocalAreaNetwork
 	}
 
-	public enum RuntimePlatform
-	{
-		OSXEditor = 0,
-		OSXPlayer = 1,
-		WindowsPlayer = 2,
-		WindowsEditor = 7,
-		IPhonePlayer = 8,
-		Android = 11,
-		LinuxPlayer = 13
-	}
-
 	public enum LogType
 	{
 		Error,

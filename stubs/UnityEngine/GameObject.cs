@@ -17,18 +17,8 @@ namespace UnityEngine
 		public int layer { get; set; }
 		public string tag { get; set; } = "Untagged";
 
-		public GameObject() : this("New Game Object")
-		{
-		}
-
 		public GameObject(string name) : this(name, false)
 		{
-		}
-
-		public GameObject(string name, params Type[] components) : this(name, false)
-		{
-			foreach (Type type in components)
-				AddComponent(type);
 		}
 
 		internal GameObject(string name, bool asset)
@@ -95,11 +85,8 @@ namespace UnityEngine
 				return pTransform;
 			foreach (RequireComponent require in componentType.GetCustomAttributes(typeof(RequireComponent), true))
 			{
-				foreach (Type required in new Type[] { require.m_Type0, require.m_Type1, require.m_Type2 })
-				{
-					if (required != null && !required.IsAbstract && GetComponent(required) == null)
-						AddComponent(required);
-				}
+				if (!require.m_Type0.IsAbstract && GetComponent(require.m_Type0) == null)
+					AddComponent(require.m_Type0);
 			}
 			Component component = (Component)Activator.CreateInstance(componentType, true);
 			component.pGameObject = this;
@@ -161,11 +148,6 @@ namespace UnityEngine
 		{
 			T[] all = GetComponentsInChildren<T>(false);
 			return all.Length > 0 ? all[0] : default(T);
-		}
-
-		public T[] GetComponentsInChildren<T>()
-		{
-			return GetComponentsInChildren<T>(false);
 		}
 
 		public T[] GetComponentsInChildren<T>(bool includeInactive)

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.Mesh and MeshFilter: the mesh keeps its vertices, uv and triangles,
-// and computes its bounds and normals; nothing is drawn.
+// and computes its bounds; nothing is drawn.
 namespace UnityEngine
 {
 	public sealed class Mesh : Object
@@ -8,7 +8,6 @@ namespace UnityEngine
 
 		public Vector2[] uv { get; set; } = new Vector2[0];
 		public int[] triangles { get; set; } = new int[0];
-		public Vector3[] normals { get; set; } = new Vector3[0];
 		public Bounds bounds { get; set; }
 
 		/// <summary>Setting the vertices recalculates the bounds, as in the engine.</summary>
@@ -35,21 +34,9 @@ namespace UnityEngine
 			bounds = b;
 		}
 
-		/// <summary>Each vertex normal is the normalized sum of the normals of the triangles using it.</summary>
+		/// <summary>Nothing is lit: no normals are kept.</summary>
 		public void RecalculateNormals()
 		{
-			Vector3[] sums = new Vector3[pVertices.Length];
-			int[] tris = triangles;
-			for (int i = 0; i + 2 < tris.Length; i += 3)
-			{
-				Vector3 n = Vector3.Cross(pVertices[tris[i + 1]] - pVertices[tris[i]], pVertices[tris[i + 2]] - pVertices[tris[i]]);
-				sums[tris[i]] += n;
-				sums[tris[i + 1]] += n;
-				sums[tris[i + 2]] += n;
-			}
-			for (int i = 0; i < sums.Length; i++)
-				sums[i] = sums[i].normalized;
-			normals = sums;
 		}
 	}
 

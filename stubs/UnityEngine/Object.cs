@@ -18,11 +18,6 @@ namespace UnityEngine
 			set { pName = value; }
 		}
 
-		public int GetInstanceID()
-		{
-			return pInstanceID;
-		}
-
 		public override string ToString()
 		{
 			return (name ?? "") + " (" + GetType().FullName + ")";

@@ -11,11 +11,6 @@ namespace UnityEngine
 			sRandom = new System.Random(seed);
 		}
 
-		public static float value
-		{
-			get { return (float)sRandom.NextDouble(); }
-		}
-
 		public static int Range(int min, int max)
 		{
 			return max <= min ? min : sRandom.Next(min, max);

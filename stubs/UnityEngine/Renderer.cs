@@ -9,19 +9,8 @@ namespace UnityEngine
 		Material pMaterial;
 		bool pOwnMaterial;
 
-		public bool enabled { get; set; } = true;
 		public bool receiveShadows { get; set; } = true;
 		public ShadowCastingMode shadowCastingMode { get; set; } = ShadowCastingMode.On;
-
-		public Material sharedMaterial
-		{
-			get { return pMaterial; }
-			set
-			{
-				pMaterial = value;
-				pOwnMaterial = false;
-			}
-		}
 
 		public Material material
 		{

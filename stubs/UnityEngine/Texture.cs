@@ -9,18 +9,15 @@ namespace UnityEngine
 
 	public class Texture2D : Texture
 	{
-		byte[] pData;
-
 		public Texture2D(int width, int height)
 		{
 			this.width = width;
 			this.height = height;
 		}
 
-		/// <summary>Keeps the encoded bytes; the size is read from a PNG header.</summary>
+		/// <summary>The size is read from a PNG header.</summary>
 		public bool LoadImage(byte[] data)
 		{
-			pData = data;
 			if (data.Length >= 24 && data[0] == 0x89 && data[1] == (byte)'P' && data[2] == (byte)'N' && data[3] == (byte)'G')
 			{
 				width = (data[16] << 24) | (data[17] << 16) | (data[18] << 8) | data[19];

@@ -15,8 +15,6 @@ namespace UnityEngine
 		public static float deltaTime { get { return frameStep * pTimeScale; } }
 		public static float unscaledTime { get { return pUnscaledTime; } }
 		public static float unscaledDeltaTime { get { return frameStep; } }
-		public static float realtimeSinceStartup { get { return pUnscaledTime; } }
-		public static int frameCount { get { return Engine.frameCount; } }
 
 		public static float timeScale
 		{

@@ -36,11 +36,6 @@ namespace UnityEngine
 			}
 		}
 
-		public void SetParent(Transform parent)
-		{
-			SetParent(parent, true);
-		}
-
 		public void SetParent(Transform parent, bool worldPositionStays)
 		{
 			if (parent == pParent)
@@ -150,12 +145,6 @@ namespace UnityEngine
 		{
 			get { return pParent == null ? pLocalRotation : pParent.rotation * pLocalRotation; }
 			set { pLocalRotation = pParent == null ? value : Quaternion.Inverse(pParent.rotation) * value; }
-		}
-
-		public Vector3 eulerAngles
-		{
-			get { return rotation.eulerAngles; }
-			set { rotation = Quaternion.Euler(value); }
 		}
 
 		public Vector3 lossyScale

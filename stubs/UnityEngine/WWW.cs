@@ -2,7 +2,6 @@
 // once, so isDone is always true and error tells a missing file.
 using System;
 using System.IO;
-using System.Text;
 
 namespace UnityEngine
 {
@@ -21,17 +20,10 @@ namespace UnityEngine
 				return;
 			}
 			string path = url.StartsWith("file://", StringComparison.OrdinalIgnoreCase) ? url.Substring("file://".Length) : url;
-			try
-			{
-				if (File.Exists(path))
-					pBytes = File.ReadAllBytes(path);
-				else
-					pError = "Couldn't open file " + path;
-			}
-			catch (Exception e)
-			{
-				pError = e.Message;
-			}
+			if (File.Exists(path))
+				pBytes = File.ReadAllBytes(path);
+			else
+				pError = "Couldn't open file " + path;
 		}
 
 		public bool isDone
@@ -42,16 +34,6 @@ namespace UnityEngine
 		public string error
 		{
 			get { return pError; }
-		}
-
-		public byte[] bytes
-		{
-			get { return pBytes ?? new byte[0]; }
-		}
-
-		public string text
-		{
-			get { return pBytes == null ? "" : new UTF8Encoding(false).GetString(pBytes).TrimStart('\uFEFF'); }
 		}
 
 		/// <summary>A new texture holding the file's bytes (blank when there is no file).</summary>
@@ -71,11 +53,6 @@ namespace UnityEngine
 		public AudioClip GetAudioClip(bool threeD, bool stream)
 		{
 			return new AudioClip(Path.GetFileNameWithoutExtension(pUrl), pBytes == null ? 0f : AudioClip.lengthOf(pBytes));
-		}
-
-		public AudioClip GetAudioClip(bool threeD)
-		{
-			return GetAudioClip(threeD, false);
 		}
 
 		public void Dispose()

@@ -1,5 +1,5 @@
 // Stand-in for the engine's coroutine yield values: YieldInstruction, WaitForSeconds,
-// WaitForEndOfFrame, Coroutine (a running coroutine, stepped by Engine.cs) and AsyncOperation.
+// Coroutine (a running coroutine, stepped by Engine.cs) and AsyncOperation.
 using System.Collections;
 
 namespace UnityEngine
@@ -16,10 +16,6 @@ namespace UnityEngine
 		{
 			pSeconds = seconds;
 		}
-	}
-
-	public sealed class WaitForEndOfFrame : YieldInstruction
-	{
 	}
 
 	public sealed class Coroutine : YieldInstruction
@@ -49,9 +45,5 @@ namespace UnityEngine
 
 	public class AsyncOperation : YieldInstruction
 	{
-		public bool isDone
-		{
-			get { return true; }
-		}
 	}
 }

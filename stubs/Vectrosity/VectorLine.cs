@@ -1,6 +1,6 @@
-// Stand-in for Vectrosity's VectorLine (a line-drawing renderer): a line keeps its points, colours,
-// width, end cap and draw state, and owns a vectorObject (a GameObject with a renderer) as the
-// library does. Drawing computes nothing visible: Draw3D only marks the line as drawn.
+// Stand-in for Vectrosity's VectorLine (a line-drawing renderer): a line keeps its points, width and
+// end cap, and owns a vectorObject (a GameObject with a renderer) as the library does. Nothing is
+// drawn.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -9,7 +9,6 @@ namespace Vectrosity
 	public class VectorLine
 	{
 		#region Static state
-		static Camera pCamera3D;
 		static int pVectorLayer3D = 0;
 		static Dictionary<string, EndCapInfo> pEndCaps = new Dictionary<string, EndCapInfo>();
 
@@ -29,7 +28,6 @@ namespace Vectrosity
 
 		public static void SetCamera3D(Camera camera)
 		{
-			pCamera3D = camera;
 		}
 
 		public static void SetEndCap(string name, EndCap capType, Material material, float offset, params Texture2D[] textures)
@@ -73,19 +71,13 @@ namespace Vectrosity
 		#region Line state
 		string pName;
 		Vector3[] pPoints;
-		Color[] pColors;
-		Material pMaterial;
 		float pLineWidth;
-		LineType pLineType;
-		Joins pJoins;
 		GameObject pVectorObject;
 		Transform pDrawTransform;
 		string pEndCap;
 		bool pCollider;
 		bool pContinuousTexture;
 		float pMaxWeldDistance;
-		bool pDrawn;
-		bool pAutoDrawing;
 
 		public VectorLine(string lineName, Vector3[] linePoints, Material lineMaterial, float width, LineType lineType, Joins joins)
 			: this(lineName, linePoints, null, lineMaterial, width, lineType, joins)
@@ -96,11 +88,7 @@ namespace Vectrosity
 		{
 			pName = lineName;
 			pPoints = linePoints ?? new Vector3[0];
-			pColors = colors;
-			pMaterial = lineMaterial;
 			pLineWidth = width;
-			pLineType = lineType;
-			pJoins = joins;
 			pMaxWeldDistance = width * 2f;
 
 			pVectorObject = new GameObject(lineName);
@@ -163,20 +151,14 @@ namespace Vectrosity
 
 		#region Drawing
 		/// <summary>
-		/// Nothing is drawn: the line is only marked as drawn.
+		/// Nothing is drawn.
 		/// </summary>
 		public void Draw3D()
 		{
-			if (pVectorObject == null)
-			{
-				return;
-			}
-			pDrawn = true;
 		}
 
 		public void StopDrawing3DAuto()
 		{
-			pAutoDrawing = false;
 		}
 		#endregion
 
