@@ -139,8 +139,6 @@ public class Battlefield
 		{
 			roundStats.newUnitOffenseGroupInBattle(group.id);
 			groupIds.Add(group.id);
-			if (group.invasion && defenderNavyLP == 0)
-				group.landed = true;
 		}
 
 		//  Start of round

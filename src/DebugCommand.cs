@@ -68,7 +68,7 @@ public class DebugCommand : MonoBehaviour
 	/// </summary>
 	public DebugCommandDefs.CommandResult execute(string line)
 	{
-		if (string.IsNullOrEmpty(line) || string.IsNullOrEmpty(line.Trim()))
+		if (string.IsNullOrWhiteSpace(line))
 		{
 			return null;
 		}

@@ -28,7 +28,7 @@ public static class DebugCommandDefs
 
 		public override string ToString()
 		{
-			return string.IsNullOrEmpty(details) ? message : message + details;
+			return message + details;
 		}
 	}
 }

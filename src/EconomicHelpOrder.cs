@@ -53,7 +53,7 @@ public class EconomicHelpOrder : Order
 	public override void execute(PlayerId playerActiveId)
 	{
 		Region region = regionDestinationId == null ? null : regionDestinationId.toRegion();
-		Player player = playerForId(playerActiveId);
+		Player player = playerActiveId == null ? null : playerActiveId.toPlayer();
 		Nation nation = nationForPlayer(playerActiveId);
 		Nation helped = region == null || !region.nationId.valid() ? null : region.nationId.toNation();
 		if (region == null || player == null || nation == null || helped == null || sameId(helped.id, nation.id) || amount == 0)

@@ -317,10 +317,6 @@ public class GameController : MonoSingleton<GameController>
 	{
 		this.scenario.gameEndedEvent();
 
-		if (this.userScoreList == null)
-		{
-			this.loadUserScoreList();
-		}
 		this.userScoreList.addCurrentScore();
 		this.userScoreList.save(true);
 
@@ -369,11 +365,6 @@ public class GameController : MonoSingleton<GameController>
 	/// </summary>
 	public void addScore(Score score, bool save)
 	{
-		if (this.userScoreList == null)
-		{
-			this.loadUserScoreList();
-		}
-
 		this.userScoreList.addScore(score);
 
 		if (save)

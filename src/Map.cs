@@ -122,12 +122,7 @@ public class Map : MonoBehaviour
 			RegionAnchorUnitView unitAnchorView = prefab<RegionAnchorUnitView>(unitAnchorPath);
 			if (unitAnchorView != null && unitAnchorView.unitCount == null)
 			{
-				GameObject flagObject = new GameObject("NationFlag");
-				flagObject.transform.parent = unitAnchorView.transform;
-				unitAnchorView.nationFlag = flagObject.AddComponent<UISprite>();
-				GameObject countObject = new GameObject("UnitCount");
-				countObject.transform.parent = unitAnchorView.transform;
-				unitAnchorView.unitCount = countObject.AddComponent<UILabel>();
+				addUnitCounterWidgets(unitAnchorView);
 			}
 		}
 
@@ -141,6 +136,19 @@ public class Map : MonoBehaviour
 			countObject.transform.parent = unitView.transform;
 			unitView.unitCount = countObject.AddComponent<UILabel>();
 		}
+	}
+
+	/// <summary>
+	/// Gives a unit counter its nation flag and its unit count, each on a child object.
+	/// </summary>
+	protected static void addUnitCounterWidgets(RegionAnchorUnitView unitView)
+	{
+		GameObject flagObject = new GameObject("NationFlag");
+		flagObject.transform.parent = unitView.transform;
+		unitView.nationFlag = flagObject.AddComponent<UISprite>();
+		GameObject countObject = new GameObject("UnitCount");
+		countObject.transform.parent = unitView.transform;
+		unitView.unitCount = countObject.AddComponent<UILabel>();
 	}
 
 	/// <summary>
@@ -401,13 +409,8 @@ public class Map : MonoBehaviour
 		RegionAnchorView anchorView = null;
 		if (anchor is RegionAnchorUnit)
 		{
-			GameObject flagObject = new GameObject("NationFlag");
-			flagObject.transform.parent = anchorObject.transform;
-			GameObject countObject = new GameObject("UnitCount");
-			countObject.transform.parent = anchorObject.transform;
 			RegionAnchorUnitView unitView = anchorObject.AddComponent<RegionAnchorUnitView>();
-			unitView.nationFlag = flagObject.AddComponent<UISprite>();
-			unitView.unitCount = countObject.AddComponent<UILabel>();
+			addUnitCounterWidgets(unitView);
 			unitView.type = anchor.type;
 			unitView.setUnitAnchor(unit, anchor);
 			anchorView = unitView;

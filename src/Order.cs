@@ -72,23 +72,9 @@ public class Order
 		return a.value.Value == b.value.Value;
 	}
 
-	public static Player playerForId(PlayerId playerId)
-	{
-		PlayerList players = MonoSingleton<GameController>.Instance.players;
-		if (players == null || playerId == null || !playerId.valid())
-			return null;
-		for (int i = 0; i < players.count; i++)
-		{
-			Player player = players.playerAtIndex(i);
-			if (player != null && sameId(player.id, playerId))
-				return player;
-		}
-		return null;
-	}
-
 	public static Nation nationForPlayer(PlayerId playerId)
 	{
-		Player player = playerForId(playerId);
+		Player player = playerId == null ? null : playerId.toPlayer();
 		if (player == null || !player.nationId.valid())
 			return null;
 		return player.nationId.toNation();
@@ -97,12 +83,8 @@ public class Order
 	//  Unit of a type standing in a region, or null
 	public static Unit unitInRegion(Region region, UnitType type)
 	{
-		if (region == null)
-			return null;
-		UnitId unitId = region.unitIdForType(type);
-		if (unitId == null || !unitId.valid())
-			return null;
-		return unitId.toUnit();
+		UnitList units = MonoSingleton<GameController>.Instance.units;
+		return region == null || units == null ? null : units.unitOnRegionId(region.id, type);
 	}
 
 	public static uint lifePointsInRegion(Region region, UnitType type)
@@ -124,7 +106,7 @@ public class Order
 			return;
 		}
 
-		UnitList units = MonoSingleton<GameController>.Instance.scenario == null ? null : MonoSingleton<GameController>.Instance.scenario.units;
+		UnitList units = MonoSingleton<GameController>.Instance.units;
 		if (units == null)
 			return;
 

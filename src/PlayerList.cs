@@ -143,7 +143,7 @@ public class PlayerList
 
 	public IEnumerable<Player> alivePlayersSortedByHigherScore()
 	{
-		return pPlayers.Where(p => isAlive(p)).OrderByDescending(p => p.score);
+		return playerSortedByHigherScore(true);
 	}
 
 	public Player[] playerSortedByHigherScore(bool onlyAlive = false)

@@ -409,8 +409,7 @@ public class Region
 	#region Units
 	public UnitId unitIdForType(UnitType unitType)
 	{
-		UnitList units = GameController.Instance.units;
-		Unit unit = (units == null) ? null : units.unitOnRegionId(pId, unitType);
+		Unit unit = unitForType(unitType);
 		return (unit == null) ? (UnitId)TallenorId.noID : unit.id;
 	}
 
@@ -421,9 +420,14 @@ public class Region
 
 	public int unitLifePointsForType(UnitType unitType)
 	{
-		UnitId unitId = unitIdForType(unitType);
-		Unit unit = unitId.valid() ? unitId.toUnit() : null;
+		Unit unit = unitForType(unitType);
 		return (unit == null) ? 0 : (int)unit.lifePoints;
+	}
+
+	protected Unit unitForType(UnitType unitType)
+	{
+		UnitList units = GameController.Instance.units;
+		return (units == null) ? null : units.unitOnRegionId(pId, unitType);
 	}
 	#endregion
 

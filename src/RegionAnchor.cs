@@ -1,10 +1,9 @@
-using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
 /// A point of a region where the map shows something (fort, supply center, port, battle...).
 /// The position is local to the region view; RegionAnchorView places its icon there and shows it
-/// while the anchor is enabled. Saved with its region (toDictionary / fromDictionary).
+/// while the anchor is enabled. The region builds its anchors again from its state; they are not saved.
 /// </summary>
 public class RegionAnchor
 {
@@ -22,30 +21,4 @@ public class RegionAnchor
 		this.position = position;
 		this.enabled = true;
 	}
-
-	#region Serialization
-	public virtual Dictionary<string, object> toDictionary()
-	{
-		Dictionary<string, object> dict = new Dictionary<string, object>();
-		dict["id"] = this.id;
-		dict["type"] = this.type.ToString();
-		dict["position"] = ParserUtil.vector3ToDict(this.position);
-		dict["enabled"] = this.enabled;
-		return dict;
-	}
-
-	public virtual bool fromDictionary(Dictionary<string, object> parser)
-	{
-		if (parser == null)
-		{
-			return false;
-		}
-
-		this.id = ParserUtil.getUInt32FromDict(parser, "id", this.id);
-		this.type = LocalTypes.str2RegionAnchorType(ParserUtil.getStringFromDict(parser, "type", this.type.ToString()));
-		this.position = ParserUtil.getVector3FromDict(parser, "position", this.position);
-		this.enabled = ParserUtil.getBooleanFromDict(parser, "enabled", this.enabled);
-		return true;
-	}
-	#endregion
 }

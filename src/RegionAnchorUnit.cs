@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -12,27 +11,4 @@ public class RegionAnchorUnit : RegionAnchor
 	{
 		this.unitId = unitId;
 	}
-
-	#region Serialization
-	public override Dictionary<string, object> toDictionary()
-	{
-		Dictionary<string, object> dict = base.toDictionary();
-		if (this.unitId != null && this.unitId.valid())
-		{
-			dict["unitId"] = this.unitId.ToString();
-		}
-		return dict;
-	}
-
-	public override bool fromDictionary(Dictionary<string, object> parser)
-	{
-		if (!base.fromDictionary(parser))
-		{
-			return false;
-		}
-		this.type = RegionAnchorType.Unit;
-		this.unitId = ParserUtil.getUnitIdFromDict(parser, "unitId", this.unitId);
-		return true;
-	}
-	#endregion
 }

@@ -84,32 +84,16 @@ public class RegionList
 	/// </summary>
 	public RegionId[] regionsForNation(NationId nationId)
 	{
-		List<RegionId> found = new List<RegionId>();
 		if (nationId == null || !nationId.valid())
 		{
-			return found.ToArray();
+			return new RegionId[0];
 		}
-		foreach (Region region in pRegions)
-		{
-			if (region.nationId == nationId)
-			{
-				found.Add(region.id);
-			}
-		}
-		return found.ToArray();
+		return regionIdsWhere(region => region.nationId == nationId).ToArray();
 	}
 
 	public RegionId[] regionsForType(RegionType regionType)
 	{
-		List<RegionId> found = new List<RegionId>();
-		foreach (Region region in pRegions)
-		{
-			if (region.type == regionType)
-			{
-				found.Add(region.id);
-			}
-		}
-		return found.ToArray();
+		return regionIdsWhere(region => region.type == regionType).ToArray();
 	}
 
 	/// <summary>
@@ -117,14 +101,7 @@ public class RegionList
 	/// </summary>
 	public RegionId[] regionsMinorNation()
 	{
-		List<RegionId> found = new List<RegionId>();
-		foreach (Region region in pRegions)
-		{
-			if (isMinorRegion(region))
-			{
-				found.Add(region.id);
-			}
-		}
+		List<RegionId> found = regionIdsWhere(isMinorRegion);
 		return found.Count == 0 ? null : found.ToArray();
 	}
 
@@ -237,6 +214,11 @@ public class RegionList
 			}
 		}
 		return best;
+	}
+
+	protected List<RegionId> regionIdsWhere(System.Predicate<Region> match)
+	{
+		return pRegions.FindAll(match).ConvertAll(region => region.id);
 	}
 
 	protected static bool isMinorRegion(Region region)

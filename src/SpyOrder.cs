@@ -17,7 +17,7 @@ public class SpyOrder : Order
 	public override void execute(PlayerId playerActiveId)
 	{
 		Region region = regionDestinationId == null ? null : regionDestinationId.toRegion();
-		Player player = playerForId(playerActiveId);
+		Player player = playerActiveId == null ? null : playerActiveId.toPlayer();
 		Nation nation = nationForPlayer(playerActiveId);
 		if (region == null || player == null || nation == null || !region.nationId.valid() ||
 		    sameId(region.nationId, nation.id) || player.spiedOnYear(region.id, year))

@@ -106,30 +106,27 @@ public class StatisticsManager : MonoSingleton<StatisticsManager>
 		return results.ToArray();
 	}
 
+	//  The player's order results of every turn from fromTurn on
+	protected List<OrderResult> resultsFrom(int fromTurn, PlayerId id)
+	{
+		List<OrderResult> results = new List<OrderResult>();
+		foreach (StatisticsPlayer stat in statsFrom(fromTurn, id))
+			results.AddRange(stat.orderResults());
+		return results;
+	}
+
 	public int nbOrdersForType(int fromTurn, PlayerId id, OrderType orderType)
 	{
-		int count = 0;
-		foreach (StatisticsPlayer stat in statsFrom(fromTurn, id))
-		{
-			foreach (OrderResult result in stat.orderResults())
-			{
-				if (result.orderType == orderType)
-					count++;
-			}
-		}
-		return count;
+		return resultsFrom(fromTurn, id).FindAll(result => result.orderType == orderType).Count;
 	}
 
 	public int orderTreasurySpent(int fromTurn, PlayerId id, OrderType orderType)
 	{
 		ulong spent = 0;
-		foreach (StatisticsPlayer stat in statsFrom(fromTurn, id))
+		foreach (OrderResult result in resultsFrom(fromTurn, id))
 		{
-			foreach (OrderResult result in stat.orderResults())
-			{
-				if (result.orderType == orderType)
-					spent += result.treasurySpent;
-			}
+			if (result.orderType == orderType)
+				spent += result.treasurySpent;
 		}
 		return (int)System.Math.Min(spent, (ulong)int.MaxValue);
 	}
@@ -137,11 +134,8 @@ public class StatisticsManager : MonoSingleton<StatisticsManager>
 	public int treasurySpent(int fromTurn, PlayerId id)
 	{
 		ulong spent = 0;
-		foreach (StatisticsPlayer stat in statsFrom(fromTurn, id))
-		{
-			foreach (OrderResult result in stat.orderResults())
-				spent += result.treasurySpent;
-		}
+		foreach (OrderResult result in resultsFrom(fromTurn, id))
+			spent += result.treasurySpent;
 		return (int)System.Math.Min(spent, (ulong)int.MaxValue);
 	}
 	#endregion
@@ -203,7 +197,7 @@ public class StatisticsManager : MonoSingleton<StatisticsManager>
 	{
 		if (!pTurns.ContainsKey(turnCount) || id == null || !id.valid())
 			return 0;
-		Player player = Order.playerForId(id);
+		Player player = id.toPlayer();
 		NationId nationId = player == null ? null : player.nationId;
 		int count = 0;
 		foreach (KeyValuePair<uint, StatisticsPlayer> pair in pTurns[turnCount])
@@ -244,7 +238,7 @@ public class StatisticsManager : MonoSingleton<StatisticsManager>
 	public string logStr(int fromTurn, PlayerId id)
 	{
 		StringBuilder sb = new StringBuilder();
-		Player player = Order.playerForId(id);
+		Player player = id == null ? null : id.toPlayer();
 		sb.AppendFormat("Statistics of {0}", player == null ? "player " + id : player.name);
 		foreach (StatisticsPlayer stat in statsFrom(fromTurn, id))
 		{

@@ -8,21 +8,18 @@ public class TallenorRate : MonoBehaviour
 {
 	public UISprite[] rateSprites;
 
-	protected int pRate = 0;
-	protected int pLevels = 0;
-
 	public void setRate(int __v, int nbDesiredLevels)
 	{
-		pLevels = nbDesiredLevels < 0 ? 0 : nbDesiredLevels;
-		pRate = Mathf.Clamp(__v, 0, pLevels);
+		int levels = nbDesiredLevels < 0 ? 0 : nbDesiredLevels;
+		int rate = Mathf.Clamp(__v, 0, levels);
 
 		int count = rateSprites == null ? 0 : rateSprites.Length;
 		for (int i = 0; i < count; i++)
 		{
 			if (rateSprites[i] == null)
 				continue;
-			rateSprites[i].gameObject.SetActive(i < pLevels);
-			rateSprites[i].enabled = i < pRate;
+			rateSprites[i].gameObject.SetActive(i < levels);
+			rateSprites[i].enabled = i < rate;
 		}
 	}
 

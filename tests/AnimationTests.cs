@@ -66,8 +66,7 @@ public abstract class MapGameTest : GameSceneTest
 
 public class AnimationTests : MapGameTest
 {
-	[Fact]
-	public void aSeasonWithAnimationsPlaysTheBattleThenGoesOn()
+	void attackLibyaWithAnimationsOn()
 	{
 		launch(PlayerType.Human, PlayerType.Human, PlayerType.None, PlayerType.None, PlayerType.None, PlayerType.None);
 		gc.userProfile.enableAnimations = true;
@@ -75,6 +74,12 @@ public class AnimationTests : MapGameTest
 		closeInfoBox();
 		attackLibyaFromEgypt();
 		endBothTurns();
+	}
+
+	[Fact]
+	public void aSeasonWithAnimationsPlaysTheBattleThenGoesOn()
+	{
+		attackLibyaWithAnimationsOn();
 		startBattles();
 
 		runUntil(() => MonoSingleton<AnimationManager>.Instance.isPlaying, 200);
@@ -88,12 +93,7 @@ public class AnimationTests : MapGameTest
 	[Fact]
 	public void escapeHeldJumpsOverTheAnimations()
 	{
-		launch(PlayerType.Human, PlayerType.Human, PlayerType.None, PlayerType.None, PlayerType.None, PlayerType.None);
-		gc.userProfile.enableAnimations = true;
-		gc.userProfile.showTutorial = false;
-		closeInfoBox();
-		attackLibyaFromEgypt();
-		endBothTurns();
+		attackLibyaWithAnimationsOn();
 		Input.SetKey(Preferences.keyShortcutJumpAnimations, true);
 		try
 		{

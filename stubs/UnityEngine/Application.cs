@@ -36,11 +36,6 @@ namespace UnityEngine
 
 		#region paths
 
-		public static string dataPath
-		{
-			get { return Path.Combine(root, "Assets"); }
-		}
-
 		public static string streamingAssetsPath
 		{
 			get { return Path.Combine(root, "Assets", "StreamingAssets"); }

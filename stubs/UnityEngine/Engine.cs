@@ -173,9 +173,7 @@ namespace UnityEngine
 			MethodInfo method = findMethod(mb.GetType(), name, args.Length);
 			if (method == null)
 				return;
-			object result = call(mb, method, args.Length == 0 ? null : args);
-			if (result is IEnumerator && mb.gameObject.activeInHierarchy)
-				mb.StartCoroutine((IEnumerator)result);
+			callScript(mb, method, args.Length == 0 ? null : args);
 		}
 
 		internal static bool sendMessage(MonoBehaviour mb, string methodName, object value)
@@ -184,10 +182,16 @@ namespace UnityEngine
 			MethodInfo method = value != null ? (findMethod(type, methodName, 1) ?? findMethod(type, methodName, 0)) : findMethod(type, methodName, 0);
 			if (method == null)
 				return false;
-			object result = call(mb, method, method.GetParameters().Length == 1 ? new object[] { value } : null);
+			callScript(mb, method, method.GetParameters().Length == 1 ? new object[] { value } : null);
+			return true;
+		}
+
+		/// <summary>Calls a script method; a coroutine it returns is started.</summary>
+		static void callScript(MonoBehaviour mb, MethodInfo method, object[] args)
+		{
+			object result = call(mb, method, args);
 			if (result is IEnumerator && mb.gameObject.activeInHierarchy)
 				mb.StartCoroutine((IEnumerator)result);
-			return true;
 		}
 
 		static void runUpdate(MonoBehaviour[] behaviours, string name)
@@ -444,7 +448,6 @@ namespace UnityEngine
 			GameObject copy = new GameObject(source.name);
 			copy.pActiveSelf = source.pActiveSelf;
 			copy.layer = source.layer;
-			copy.tag = source.tag;
 			map[source] = copy;
 			Transform t = copy.transform;
 			map[source.transform] = t;

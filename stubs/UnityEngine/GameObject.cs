@@ -15,7 +15,6 @@ namespace UnityEngine
 		Transform pTransform;
 
 		public int layer { get; set; }
-		public string tag { get; set; } = "Untagged";
 
 		public GameObject(string name) : this(name, false)
 		{

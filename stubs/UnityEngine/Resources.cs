@@ -38,23 +38,9 @@ namespace UnityEngine
 			sCache.Clear();
 		}
 
-		/// <summary>The asset type at a path when none is asked: the file's extension under Assets/Resources if there is one, else the name (…_mat / …material: a material, …texture…: a texture), else a prefab.</summary>
+		/// <summary>The asset type at a path when none is asked, told by the name (…_mat / …material: a material, …texture…: a texture), else a prefab.</summary>
 		static Type guessType(string path)
 		{
-			string dir = Path.GetDirectoryName(Path.Combine(Application.dataPath, "Resources", path));
-			if (Directory.Exists(dir))
-			{
-				foreach (string file in Directory.GetFiles(dir, Path.GetFileName(path) + ".*"))
-				{
-					switch (Path.GetExtension(file).ToLowerInvariant())
-					{
-						case ".mat": return typeof(Material);
-						case ".png": case ".jpg": case ".tga": case ".psd": return typeof(Texture2D);
-						case ".wav": case ".ogg": case ".mp3": return typeof(AudioClip);
-						case ".prefab": return typeof(GameObject);
-					}
-				}
-			}
 			string name = Path.GetFileName(path).ToLowerInvariant();
 			if (name.EndsWith("_mat") || name.Contains("material"))
 				return typeof(Material);

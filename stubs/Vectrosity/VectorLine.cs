@@ -10,15 +10,7 @@ namespace Vectrosity
 	{
 		#region Static state
 		static int pVectorLayer3D = 0;
-		static Dictionary<string, EndCapInfo> pEndCaps = new Dictionary<string, EndCapInfo>();
-
-		class EndCapInfo
-		{
-			public EndCap capType;
-			public Material material;
-			public float offset;
-			public Texture2D[] textures;
-		}
+		static HashSet<string> pEndCaps = new HashSet<string>();
 
 		public static int vectorLayer3D
 		{
@@ -37,12 +29,7 @@ namespace Vectrosity
 				Debug.LogError("VectorLine.SetEndCap: the end cap needs a name");
 				return;
 			}
-			EndCapInfo info = new EndCapInfo();
-			info.capType = capType;
-			info.material = material;
-			info.offset = offset;
-			info.textures = textures;
-			pEndCaps[name] = info;
+			pEndCaps.Add(name);
 		}
 
 		public static void RemoveEndCap(string name)
@@ -139,7 +126,7 @@ namespace Vectrosity
 			get { return pEndCap; }
 			set
 			{
-				if (!string.IsNullOrEmpty(value) && !pEndCaps.ContainsKey(value))
+				if (!string.IsNullOrEmpty(value) && !pEndCaps.Contains(value))
 				{
 					Debug.LogError("VectorLine " + pName + ": no end cap named " + value);
 					return;
