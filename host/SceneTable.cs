@@ -25,6 +25,13 @@ public static class SceneTable
 		{ "S_GUI_LanguageBox", typeof(GUILanguageBox) },
 		{ "S_RankScreen", typeof(RankScreen) },
 		{ "S_Statistics", typeof(Statistics) },
+		{ "S_MainMenu", typeof(MainMenu) },
+		{ "S_LoadGame", typeof(LoadGame) },
+		{ "S_Scores", typeof(Scores) },
+		{ "S_SaveGame", typeof(SaveGame) },
+		{ "S_OptionsInGame", typeof(OptionsInGame) },
+		{ "S_WinGame", typeof(EndGameScreen) },
+		{ "S_LoseGame", typeof(EndGameScreen) },
 	};
 
 	public static void register()

@@ -67,10 +67,11 @@ public class GameController : MonoSingleton<GameController>
 		this.justLoadedGame = false;
 
 		this.scenario = new ScenarioController();
-		this.sceneLoader = new SceneLoaderController();
 
+		// The profile first: its language is the one the loader reads its loading tips in.
 		this.userProfile = new UserProfile();
 		this.userProfile.load();
+		this.sceneLoader = new SceneLoaderController();
 
 		this.loadUserScoreList();
 	}
@@ -143,6 +144,37 @@ public class GameController : MonoSingleton<GameController>
 
 		Debugger.Log("[GameController] launchNewGame : " + this.scenario.log());
 		this.sceneLoader.pushScene(Preferences.sceneNameMainGameScene, false);
+	}
+
+	/// <summary>
+	/// Loads the saved game of the given directory and shows the game scene, where the game goes on
+	/// at the saved season and player. A save that fails to load gives an alert.
+	/// </summary>
+	public void loadGame(string savePath)
+	{
+		this.scenario.scenarioBaseDirPath = savePath;
+		if (!this.scenario.load(false))
+		{
+			Debugger.LogError("[GameController] loadGame : can't load the saved game " + savePath);
+			MonoSingleton<AlertManager>.Instance.alertScenarioFailedToLoad(null);
+			return;
+		}
+
+		this.justLoadedGame = true;
+		this.pausedGame = false;
+		this.sceneLoader.pushScene(Preferences.sceneNameMainGameScene, false);
+	}
+
+	/// <summary>
+	/// The user has chosen a language: the profile (and with it the texts), the loading tips and the
+	/// scenario take it, and the profile is saved.
+	/// </summary>
+	public void onChangeLocalization(SystemLanguage locale)
+	{
+		this.userProfile.onChangeLocalization(locale);
+		this.sceneLoader.onChangeLocalization(locale);
+		this.scenario.onChangeLocalization(locale);
+		this.userProfile.save(true);
 	}
 
 	/// <summary>

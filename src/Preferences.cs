@@ -61,6 +61,8 @@ public static class Preferences
 	public static string sceneNameWinGameScene = "S_WinGame";
 	public static string sceneNameLoseGameScene = "S_LoseGame";
 	public static string sceneNameStatisticsScene = "S_Statistics";
+	public static string sceneNameScoresScene = "S_Scores";
+	public static string sceneNameSaveGameScene = "S_SaveGame";
 	
 	public static string gameConfigDir = "Config";
 	public static string gameAIDir = "AI";

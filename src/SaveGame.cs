@@ -65,7 +65,7 @@ public class SaveGame : MonoBehaviour
 			saveNameInput.isSelected = true;
 	}
 	
-	public void saveGameEvent (string savePath)
+	public virtual void saveGameEvent (string savePath)
 	{
 		savedGameSelected = savePath;
 		saveNameInput.value = SystemUtil.fileName(savePath);

@@ -71,6 +71,11 @@ public class ProfileAndScoresTests : GameTest
 		gc.addScore(new Score(300, true, "Europe1936", "Russia", 8, "Winter 1937", 1, "today"), true);
 		gc.addScore(new Score(50, false, "Europe1936", "Japan", 4, "Spring 1937", 1, "today"), true);
 
+		// the scores screen, opened from the main menu, with the list its scene holds
+		gc.showMainMenu();
+		runUntil(() => !gc.sceneLoader.loading);
+		GameObject.Find(Preferences.sceneNameMainMenuScene).GetComponent<MainMenu>().onScores();
+		GameObject root = GameObject.Find(Preferences.sceneNameScoresScene);
 		GameObject prefab = new GameObject("ScoreEntryPrefab");
 		ScoreEntry entryPrefab = prefab.AddComponent<ScoreEntry>();
 		entryPrefab.vpLabel = prefab.AddComponent<UILabel>();
@@ -80,8 +85,10 @@ public class ProfileAndScoresTests : GameTest
 		entryPrefab.winnerTexture.transform.parent = prefab.transform;
 		entryPrefab.descriptionLabel = new GameObject("Desc").AddComponent<UILabel>();
 		entryPrefab.descriptionLabel.transform.parent = prefab.transform;
-		ScoreList list = new GameObject("Scores").AddComponent<ScoreList>();
+		ScoreList list = new GameObject("ScoreList").AddComponent<ScoreList>();
+		list.transform.parent = root.transform;
 		list.scoreEntryPrefabs = entryPrefab;
+		root.GetComponent<Scores>().scoreList = list;
 		Engine.Step();
 
 		Assert.Equal(3, list.transform.childCount);

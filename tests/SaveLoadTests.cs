@@ -31,22 +31,28 @@ public class SaveLoadTests : GameTest
 	/// <summary>The save screen opened over the game, given its widgets as its scene would.</summary>
 	static SaveGame openSaveScreen(string typedName)
 	{
-		gc.sceneLoader.pushScene("S_SaveGame");
-		GameObject root = GameObject.Find("S_SaveGame");
-		root.AddComponent<SceneCommon>();
-		SaveGame screen = root.AddComponent<SaveGame>();
-		screen.savedEntityRoot = new GameObject("Saves").AddComponent<UIGrid>();
-		screen.savedEntityRoot.transform.parent = root.transform;
-		screen.saveNameInput = root.AddComponent<UIInput>();
-		GameObject prefab = new GameObject("SavedGameEntityPrefab");
-		screen.savedEntityPrefab = prefab.AddComponent<SavedGameEntity>();
-		screen.savedEntityPrefab.SaveLabel = prefab.AddComponent<UILabel>();
+		gc.sceneLoader.pushScene(Preferences.sceneNameSaveGameScene);
+		SaveGame screen = giveWidgets(GameObject.Find(Preferences.sceneNameSaveGameScene));
 		Engine.Step();
 		screen.saveNameInput.value = typedName;
 		return screen;
 	}
 
-	static string[] entryLabels(SaveGame screen)
+	/// <summary>The widgets of a saves screen (save, or load with no name input) as its scene holds them.</summary>
+	internal static SaveGame giveWidgets(GameObject root)
+	{
+		SaveGame screen = root.GetComponent<SaveGame>();
+		screen.savedEntityRoot = new GameObject("Saves").AddComponent<UIGrid>();
+		screen.savedEntityRoot.transform.parent = root.transform;
+		if (!(screen is LoadGame))
+			screen.saveNameInput = root.AddComponent<UIInput>();
+		GameObject prefab = new GameObject("SavedGameEntityPrefab");
+		screen.savedEntityPrefab = prefab.AddComponent<SavedGameEntity>();
+		screen.savedEntityPrefab.SaveLabel = prefab.AddComponent<UILabel>();
+		return screen;
+	}
+
+	internal static string[] entryLabels(SaveGame screen)
 	{
 		SavedGameEntity[] entries = screen.savedEntityRoot.GetComponentsInChildren<SavedGameEntity>();
 		string[] labels = new string[entries.Length];

@@ -77,7 +77,7 @@ public class SoundTests : GameTest
 		Assert.Empty(songsPlayed(30));
 
 		makeMusicFolder("{MainMenu}Menu.mp3", "{MainMenu}Credits.mp3", "{Common}March.mp3", "{En}Anthem.mp3");
-		SoundManager.Instance.loadAndPlayMainMenuMusics();
+		GameController.Instance.showMainMenu(); // the main menu plays its music when it starts
 		Assert.Equal(new HashSet<string> { "{MainMenu}Menu.mp3", "{MainMenu}Credits.mp3" }, songsPlayed(120));
 	}
 

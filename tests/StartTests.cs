@@ -44,7 +44,7 @@ public class StartTests : GameTest
 	}
 
 	/// <summary>The tips of a language as the data file holds them.</summary>
-	static HashSet<string> tipsIn(string language)
+	internal static HashSet<string> tipsIn(string language)
 	{
 		string text = System.IO.File.ReadAllText(SystemUtil.combinePath(Preferences.pathToGameDefaultConfigDir, Preferences.localizationGameDataFileName));
 		Dictionary<string, object> tips = (Dictionary<string, object>)((Dictionary<string, object>)((Dictionary<string, object>)Json.Deserialize(text))[language])["tipsandtricks"];
