@@ -241,7 +241,7 @@ public abstract class GameSceneTest : GameTest
 
 	#region launch
 	/// <summary>
-	/// Opens the new game screen, chooses the scenario and the players' types (the others are
+	/// Opens the new game screen from the main menu, chooses the scenario and the players' types (the others are
 	/// left out, Disabled) and launches the game; returns when the first human's turn is open.
 	/// </summary>
 	protected void launch(params PlayerType[] types)
@@ -253,8 +253,11 @@ public abstract class GameSceneTest : GameTest
 	{
 		gc.scenario.scenarioBaseDirPath = SystemUtil.combinePath(Preferences.pathToGameMapsDir, "Europe1936", string.Empty);
 		Assert.True(gc.scenario.loadBaseScenarioFiles());
-		Application.LoadLevel(Preferences.sceneNameNewGameScene);
-		Engine.Step();
+		// from the main menu's new game button
+		gc.showMainMenu();
+		runUntil(() => !gc.sceneLoader.loading);
+		GameObject.Find(Preferences.sceneNameMainMenuScene).GetComponent<MainMenu>().onNewGame();
+		runUntil(() => !gc.sceneLoader.loading);
 		gc.scenario.current.setWinningScore(winningScore);
 		NewGame newGame = GameObject.Find(Preferences.sceneNameNewGameScene).GetComponent<NewGame>();
 		for (int i = 0; i < gc.players.count; i++)
