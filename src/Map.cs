@@ -30,6 +30,7 @@ public class Map : MonoBehaviour
 	protected List<RegionView> pRegionViews = new List<RegionView>();
 	protected List<MapLayer> pMapLayers = new List<MapLayer>();
 	protected bool pUserInteractions = true;
+	protected RegionView pTooltipView;
 	#endregion
 
 	#region Mono
@@ -83,13 +84,42 @@ public class Map : MonoBehaviour
 			onScroll(gameObject, delta);
 		}
 	}
+
+	/// <summary>
+	/// The UI camera's hover over the map: the tooltip of the region under the pointer, its
+	/// description at once and its advanced description after the longer delay, as the widgets'
+	/// tooltips show theirs; hidden when the pointer leaves.
+	/// </summary>
+	private void OnTooltip(bool show)
+	{
+		CancelInvoke("showRegionAdvancedTooltip");
+		pTooltipView = show ? getRegionViewTouched(UICamera.lastEventPosition) : null;
+		string text = (pTooltipView == null) ? string.Empty : pTooltipView.tooltipDescription();
+		if (string.IsNullOrEmpty(text))
+		{
+			MonoSingleton<TooltipManager>.Instance.hideTooltip();
+			return;
+		}
+
+		MonoSingleton<TooltipManager>.Instance.showTooltip(text);
+		Invoke("showRegionAdvancedTooltip", Mathf.Max(0f, Preferences.tooltipAdvancedDisplayDelay - Preferences.tooltipSimpleDisplayDelay));
+	}
+
+	protected void showRegionAdvancedTooltip()
+	{
+		string text = (pTooltipView == null) ? string.Empty : pTooltipView.tooltipAdvancedDescription();
+		if (!string.IsNullOrEmpty(text))
+		{
+			MonoSingleton<TooltipManager>.Instance.showTooltip(text);
+		}
+	}
 	#endregion
 
 	#region Prefabs
 	/// <summary>
-	/// The prefabs of the views the map and its region views create hold no component (no prefab
-	/// content is shipped): each gets here the script the code takes from its copies, with the
-	/// widgets that script shows, before any view is created.
+	/// The prefabs of the views the map and its region views create, and of the rows of the windows
+	/// over the map, hold no component (no prefab content is shipped): each gets here the script the
+	/// code takes from its copies, with the widgets that script shows, before any view is created.
 	/// </summary>
 	protected static void fillPrefabs()
 	{
@@ -136,6 +166,16 @@ public class Map : MonoBehaviour
 			countObject.transform.parent = unitView.transform;
 			unitView.unitCount = countObject.AddComponent<UILabel>();
 		}
+
+		prefab<CancelMoveEntry>(Preferences.prefabsCancelMoveEntryPath);
+	}
+
+	/// <summary>
+	/// The atlas of the map's icons, that RegionAnchorView knows by its name (a blank one here).
+	/// </summary>
+	protected static UIAtlas mapAtlas
+	{
+		get { return Resources.Load(SystemUtil.combineResourcesPath(Preferences.prefabsMainDirName, Preferences.prefabsMapDirName, "Atlas_Map"), typeof(UIAtlas)) as UIAtlas; }
 	}
 
 	/// <summary>
@@ -404,7 +444,7 @@ public class Map : MonoBehaviour
 		GameObject anchorObject = new GameObject("RegionAnchor");
 		anchorObject.transform.parent = view.transform;
 		anchorObject.transform.localScale = Vector3.one;
-		anchorObject.AddComponent<UISprite>();
+		anchorObject.AddComponent<UISprite>().atlas = mapAtlas;
 
 		RegionAnchorView anchorView = null;
 		if (anchor is RegionAnchorUnit)

@@ -166,8 +166,8 @@ public class PlayerList
 	}
 
 	/// <summary>
-	/// The next player in the game after the current one becomes current; after the last one, the
-	/// first one (a new season).
+	/// The next player in the game after the current one becomes current and plays; after the last
+	/// one, the first one (a new season).
 	/// </summary>
 	public void shiftCurrentPlayer()
 	{
@@ -188,6 +188,7 @@ public class PlayerList
 					pCurrent.playing = false;
 				}
 				pCurrent = next;
+				pCurrent.playing = true;
 				Debugger.Log("[PlayerList - shiftCurrentPlayer] current player : " + pCurrent.name);
 				return;
 			}

@@ -69,6 +69,8 @@ public abstract class GameSceneTest : GameTest
 		n.selectedSprite = sprite(n.gameObject, "Selected", atlas);
 		n.unselectedSprite = sprite(n.gameObject, "Unselected", atlas);
 		n.disabledSprite = sprite(n.gameObject, "Disabled", atlas);
+		n.selectedSprite.gameObject.AddComponent<SelectedHUDNationFlag>();
+		n.unselectedSprite.gameObject.AddComponent<UnselectedHUDNationFlag>();
 		return n;
 	}
 
@@ -283,6 +285,13 @@ public abstract class GameSceneTest : GameTest
 	/// <summary>Clicks the map in the middle of a region, as the UI camera would.</summary>
 	protected void click(int regionId)
 	{
+		pointAt(regionId);
+		map.gameObject.SendMessage("OnClick");
+	}
+
+	/// <summary>Puts the pointer in the middle of a region.</summary>
+	protected void pointAt(int regionId)
+	{
 		Region region = new RegionId(regionId).toRegion();
 		Vector3 center = Vector3.zero;
 		foreach (Vector3 p in region.zone)
@@ -293,7 +302,6 @@ public abstract class GameSceneTest : GameTest
 		float upp = 2f * cam.orthographicSize / Screen.height;
 		UICamera.lastEventPosition = new Vector2((world.x - cam.transform.position.x) / upp + Screen.width * 0.5f,
 			(world.y - cam.transform.position.y) / upp + Screen.height * 0.5f);
-		map.gameObject.SendMessage("OnClick");
 	}
 
 	protected static Player current

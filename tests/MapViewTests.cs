@@ -35,6 +35,9 @@ public class MapViewTests : MapGameTest
 		Assert.Equal(2, england.GetComponentsInChildren<RegionAnchorUnitView>(true).Length);
 		Assert.Same(england.fortified, england.regionAnchorViewForType(RegionAnchorType.Fortification)[0]);
 		Assert.Equal("30", england.army.unitCount.text.Replace("[b]", "").Replace("[-]", ""));
+		// the icons of the map's atlas
+		Assert.Equal("SupplyCenter Port Fortified", string.Join(" ", new[] { RegionAnchorType.SupplyCenter, RegionAnchorType.Port, RegionAnchorType.Fortification }
+			.Select(t => england.regionAnchorViewForType(t)[0].GetComponent<UISprite>().spriteName)));
 	}
 
 	[Fact]
@@ -53,16 +56,28 @@ public class MapViewTests : MapGameTest
 		Assert.NotEqual(line.start, line.end);
 		Assert.Contains("11", arrow.moveOrderUnitView.unitCount.text);
 
-		// a click on the arrow's counter opens the cancel window with its order
+		// a click on the arrow's counter opens the cancel window with a row for its order, whose button cancels it
 		arrow.moveOrderUnitView.gameObject.SendMessage("OnClick");
-		Engine.Step();
 		GUICancelMoveForces cancel = GameObject.Find("S_GUI_CancelMoveForces").GetComponent<GUICancelMoveForces>();
-		OrderId orderId = arrow.ordersId[0];
-		cancel.onCancelMoveOrder(orderId);
+		cancel.cancelMoveEntityRoot = new GameObject("Entries").AddComponent<UIGrid>();
+		Engine.Step();
+		cancel.cancelMoveEntityRoot.GetComponentInChildren<CancelMoveEntry>().onCancel();
 		Engine.Step();
 
 		Assert.Null(arrowFrom(15));
 		Assert.Equal(0, gc.orders.orderCountForPlayer(current.id));
+	}
+
+	/// <summary>Hovers a region as the UI camera does: its description, then the advanced one.</summary>
+	string hover(int regionId)
+	{
+		pointAt(regionId);
+		map.gameObject.SendMessage("OnTooltip", true);
+		string simple = UITooltip.shownText;
+		Assert.Equal(view(regionId).tooltipDescription(), simple);
+		runUntil(() => UITooltip.shownText != simple, 200);
+		Assert.Equal(view(regionId).tooltipAdvancedDescription(), UITooltip.shownText);
+		return UITooltip.shownText;
 	}
 
 	[Fact]
@@ -72,25 +87,27 @@ public class MapViewTests : MapGameTest
 		string hidden = "Income : " + Preferences.stringHiddenRegionInformation;
 
 		// own region: its income, army, navy and buildings
-		string own = view(1).tooltipAdvancedDescription();
+		string own = hover(1);
 		Assert.StartsWith("England\n", own);
 		Assert.Contains("Income : " + LocalizeManager.formatLocalDevise(((RegionId)1).toRegion().income), own);
 		Assert.Contains("{Army} " + LocalizeManager.formatLocalNumber(Army.unitCountForLifePoints(30)), own);
 		Assert.Contains("{SCtr} {Port}", own);
 
 		// a foreign region not spied: hidden figures
-		string unknown = view(3).tooltipAdvancedDescription();
+		string unknown = hover(3);
 		Assert.Contains(hidden, unknown);
 		Assert.DoesNotContain("{Port}", unknown);
 
 		// spied: the spy's figures
 		new SpyOrder(current.id, new RegionId(3), gc.scenario.year).execute(current.id);
-		string spied = view(3).tooltipAdvancedDescription();
+		string spied = hover(3);
 		Assert.DoesNotContain(hidden, spied);
 		SpyData data = current.spyDataForRegionId(new RegionId(3));
 		Assert.Contains("{Army} : " + LocalizeManager.formatLocalNumber(data.armyCount), spied);
 
 		// unplayable
 		Assert.Contains(LocalizeManager.Instance.strFor(LocalizedStrCode.GeneralStrings_UnplayableZone), view(24).tooltipDescription());
+		map.gameObject.SendMessage("OnTooltip", false);
+		Assert.Null(UITooltip.shownText);
 	}
 }

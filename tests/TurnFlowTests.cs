@@ -30,6 +30,7 @@ public class TurnFlowTests : GameSceneTest
 		endTurn();
 		Assert.Same(gc.players.playerAtIndex(1), current);
 		Assert.Equal("Germany, it is your turn!", infoBox.message.text);
+		Assert.True(hud.nationsRoot.nationDe.selected);
 		Assert.Equal(SeasonType.Spring, gc.scenario.current.season);
 
 		closeInfoBox();
