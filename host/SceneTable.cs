@@ -18,6 +18,7 @@ public static class SceneTable
 		{ "S_GUI_Fortify", typeof(GUIFortify) },
 		{ "S_GUI_Spy", typeof(GUISpy) },
 		{ "S_GUI_EconomicHelp", typeof(GUIEconomicHelp) },
+		{ "S_GUI_Subversion", typeof(GUISubversion) },
 		{ "S_GUI_CancelMoveForces", typeof(GUICancelMoveForces) },
 		{ "S_GUI_RegionInfos", typeof(GUIRegionInfos) },
 		{ "S_GUI_NationInfos", typeof(GUINationInfos) },

@@ -77,6 +77,11 @@ public class AlertManager : MonoSingleton<AlertManager>
 		showAlert(LocalizedStrCode.GameScene_TT_Command_EconomicHelp, LocalizedStrCode.Alert_NotEnoughTreasury_Msg, MsBoxType.ERROR, onOkCannotHelp, null);
 	}
 
+	public void alertSubversionNotEnoughTreasury(simpleMsBoxEvent onOkCannotSubvert)
+	{
+		showAlert(LocalizedStrCode.GameScene_TT_Command_Subversion, LocalizedStrCode.Alert_NotEnoughTreasury_Msg, MsBoxType.ERROR, onOkCannotSubvert, null);
+	}
+
 	public void alertNoWarReport(simpleMsBoxEvent okAlert)
 	{
 		showAlert(LocalizedStrCode.GUIWarReport_Title, LocalizedStrCode.Alert_NoWarReport_Msg, MsBoxType.INFO, okAlert, null);

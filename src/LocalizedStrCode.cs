@@ -95,6 +95,7 @@ public enum LocalizedStrCode
 	GUIRegionInfos_TheaterBonus_Value,
 	GUISpy_HelpAlert,
 	GUISpy_PressToSpy,
+	GUISubversion_HelpAlert,
 	GUIWarReport_Title,
 	GUIWarTable_ClickToSee,
 	GameScene_TT_Command_BuildForces,

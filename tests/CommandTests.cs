@@ -212,6 +212,38 @@ public class CommandTests : OrderGameTest
 		Assert.Equal(NationRelationType.Neutral, gc.nations.nationsRelation(nation(0), fr));
 	}
 
+	GUISubversion openSubversion()
+	{
+		return open<GUISubversion>(gc.showGUISubversion, "S_GUI_Subversion", g => g.subversionSlider = slider(g.onSubversionSliderValueChange));
+	}
+
+	[Theory]
+	[InlineData(true)]
+	[InlineData(false)]
+	public void subversionPaysEachTryAndSucceedsWhenItWeakensTheArmy(bool armed)
+	{
+		Region spain = region(6);
+		if (!armed)
+			Order.unitInRegion(spain, UnitType.Army).setLifePoints(0);
+		uint army = lp(spain, UnitType.Army);
+		ulong treasury = nation(0).treasury;
+		select(6);
+		GUISubversion gui = openSubversion();
+
+		// two tries: the second step of the slider
+		gui.subversionSlider.value = 1f / (gui.subversionSlider.numberOfSteps - 1);
+		gui.onApplySubversion();
+
+		Assert.Equal(armed ? army - 2 * Preferences.subversionArmyLifePointsRemovedPerStep : 0, lp(spain, UnitType.Army));
+		Assert.Equal(treasury - 2 * Preferences.subversionAmountStep, nation(0).treasury);
+		Assert.Equal(armed, spain.subverted);
+		SubversionOrderResult result = Assert.IsType<SubversionOrderResult>(Assert.Single(stats.ordersForType(0, gc.players.current.id, OrderType.Subversion)));
+		Assert.Equal(armed, result.succeed);
+		Assert.Equal((int)(2 * Preferences.subversionAmountStep), stats.orderTreasurySpent(0, gc.players.current.id, OrderType.Subversion));
+		Engine.Step();
+		Assert.Null(GameObject.Find("S_GUI_Subversion"));
+	}
+
 	[Fact]
 	public void moveAddsAnOrderAndItsArrowThenCancelGivesTheTroopsBack()
 	{
@@ -257,6 +289,7 @@ public class CommandTests : OrderGameTest
 	[InlineData("spy")]
 	[InlineData("peace")]
 	[InlineData("build")]
+	[InlineData("subversion")]
 	public void eachCommandIsRefusedForWantOfTreasury(string command)
 	{
 		Nation en = nation(0);
@@ -286,6 +319,11 @@ public class CommandTests : OrderGameTest
 				build.armySlider.value = 0.5f;
 				build.onValidate();
 				Assert.Equal(army, lp(region(1), UnitType.Army));
+				break;
+			case "subversion":
+				select(6);
+				openSubversion().onApplySubversion();
+				Assert.False(region(6).subverted);
 				break;
 		}
 		if (command != "build")
