@@ -22,6 +22,8 @@ public static class SceneTable
 		{ "S_GUI_CancelMoveForces", typeof(GUICancelMoveForces) },
 		{ "S_GUI_RegionInfos", typeof(GUIRegionInfos) },
 		{ "S_GUI_NationInfos", typeof(GUINationInfos) },
+		{ "S_GUI_WarTable", typeof(GUIWarTable) },
+		{ "S_GUI_WarReport", typeof(GUIWarReport) },
 		{ "S_GUI_MessageBox", typeof(GUIMessageBox) },
 		{ "S_GUI_LanguageBox", typeof(GUILanguageBox) },
 		{ "S_RankScreen", typeof(RankScreen) },

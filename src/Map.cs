@@ -168,6 +168,66 @@ public class Map : MonoBehaviour
 		}
 
 		prefab<CancelMoveEntry>(Preferences.prefabsCancelMoveEntryPath);
+
+		// the rows of the war table: one flag for each other major nation it may be at war with
+		WarTableEntry tableEntry = prefab<WarTableEntry>(Preferences.prefabsWarTableEntryPath);
+		if (tableEntry != null && tableEntry.nationFlag == null)
+		{
+			tableEntry.nationFlag = addWidget<UISprite>(tableEntry, "NationFlag");
+			tableEntry.nationLabel = addWidget<UILabel>(tableEntry, "NationName");
+			tableEntry.pvLabel = addWidget<UILabel>(tableEntry, "PV");
+			tableEntry.leadSprite = addWidget<UISprite>(tableEntry, "Lead");
+			int others = (int)NationFlagType.Undefined - 1;
+			tableEntry.nationVsFlag = new UISprite[others];
+			tableEntry.nationVsDeclarationOfWarYearLabels = new UILabel[others];
+			for (int i = 0; i < others; i++)
+			{
+				tableEntry.nationVsFlag[i] = addWidget<UISprite>(tableEntry, "VsFlag" + i);
+				tableEntry.nationVsDeclarationOfWarYearLabels[i] = addWidget<UILabel>(tableEntry, "VsYear" + i);
+			}
+		}
+
+		// the rows of the war report
+		WarReportEntryAttack attackEntry = prefab<WarReportEntryAttack>(Preferences.prefabsWarReportEntryAttackPath);
+		if (attackEntry != null && attackEntry.detailsButton == null)
+		{
+			attackEntry.attackedRegionName = addWidget<UILabel>(attackEntry, "RegionName");
+			attackEntry.attackedNationFlag = addWidget<UISprite>(attackEntry, "NationFlag");
+			attackEntry.detailsButton = addWidget<UIButton>(attackEntry, "Details");
+		}
+		WarReportEntryDefense defenseEntry = prefab<WarReportEntryDefense>(Preferences.prefabsWarReportEntryDefensePath);
+		if (defenseEntry != null && defenseEntry.background == null)
+		{
+			defenseEntry.defendedRegionName = addWidget<UILabel>(defenseEntry, "RegionName");
+			defenseEntry.attackedNationFlag = addWidget<UISprite>(defenseEntry, "NationFlag");
+			defenseEntry.background = addWidget<UIButton>(defenseEntry, "Background");
+		}
+		WarReportEntryMoveOrder moveEntry = prefab<WarReportEntryMoveOrder>(Preferences.prefabsWarReportEntryMoveOrderPath);
+		if (moveEntry != null && moveEntry.destRegionName == null)
+		{
+			moveEntry.destRegionName = addWidget<UILabel>(moveEntry, "RegionName");
+		}
+		WarReportEntryAttackDetails groupEntry = prefab<WarReportEntryAttackDetails>(Preferences.prefabsWarReportEntryDetailsAttackPath);
+		if (groupEntry != null && groupEntry.originRegionName == null)
+		{
+			groupEntry.originRegionName = addWidget<UILabel>(groupEntry, "RegionName");
+		}
+	}
+
+	/// <summary>
+	/// A widget on a new child object of a prefab; a sprite gets the map's atlas.
+	/// </summary>
+	protected static T addWidget<T>(Component owner, string name) where T : Component
+	{
+		GameObject widgetObject = new GameObject(name);
+		widgetObject.transform.parent = owner.transform;
+		T widget = widgetObject.AddComponent<T>();
+		UISprite sprite = widget as UISprite;
+		if (sprite != null)
+		{
+			sprite.atlas = mapAtlas;
+		}
+		return widget;
 	}
 
 	/// <summary>

@@ -479,13 +479,27 @@ namespace UnityEngine
 			return copy;
 		}
 
-		/// <summary>A script's references to objects of the cloned hierarchy point to their clones.</summary>
+		/// <summary>A script's references (and arrays of references) to objects of the cloned hierarchy point to their clones.</summary>
 		static void remapFields(MonoBehaviour clone, Dictionary<Object, Object> map)
 		{
 			for (Type t = clone.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
 			{
 				foreach (FieldInfo f in t.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
 				{
+					// an array of references gets its own copy, holding the copies of the objects cloned
+					Type element = f.FieldType.GetElementType();
+					if (f.FieldType.IsArray && typeof(Object).IsAssignableFrom(element) && f.GetValue(clone) != null)
+					{
+						Array items = (Array)((Array)f.GetValue(clone)).Clone();
+						for (int i = 0; i < items.Length; i++)
+						{
+							Object item;
+							if (items.GetValue(i) != null && map.TryGetValue((Object)items.GetValue(i), out item))
+								items.SetValue(item, i);
+						}
+						f.SetValue(clone, items);
+						continue;
+					}
 					if (!typeof(Object).IsAssignableFrom(f.FieldType))
 						continue;
 					Object value = f.GetValue(clone) as Object;
