@@ -30,6 +30,7 @@ public class Map : MonoBehaviour
 	protected List<RegionView> pRegionViews = new List<RegionView>();
 	protected List<MapLayer> pMapLayers = new List<MapLayer>();
 	protected bool pUserInteractions = true;
+	protected RegionView pTooltipView;
 	#endregion
 
 	#region Mono
@@ -83,13 +84,42 @@ public class Map : MonoBehaviour
 			onScroll(gameObject, delta);
 		}
 	}
+
+	/// <summary>
+	/// The UI camera's hover over the map: the tooltip of the region under the pointer, its
+	/// description at once and its advanced description after the longer delay, as the widgets'
+	/// tooltips show theirs; hidden when the pointer leaves.
+	/// </summary>
+	private void OnTooltip(bool show)
+	{
+		CancelInvoke("showRegionAdvancedTooltip");
+		pTooltipView = show ? getRegionViewTouched(UICamera.lastEventPosition) : null;
+		string text = (pTooltipView == null) ? string.Empty : pTooltipView.tooltipDescription();
+		if (string.IsNullOrEmpty(text))
+		{
+			MonoSingleton<TooltipManager>.Instance.hideTooltip();
+			return;
+		}
+
+		MonoSingleton<TooltipManager>.Instance.showTooltip(text);
+		Invoke("showRegionAdvancedTooltip", Mathf.Max(0f, Preferences.tooltipAdvancedDisplayDelay - Preferences.tooltipSimpleDisplayDelay));
+	}
+
+	protected void showRegionAdvancedTooltip()
+	{
+		string text = (pTooltipView == null) ? string.Empty : pTooltipView.tooltipAdvancedDescription();
+		if (!string.IsNullOrEmpty(text))
+		{
+			MonoSingleton<TooltipManager>.Instance.showTooltip(text);
+		}
+	}
 	#endregion
 
 	#region Prefabs
 	/// <summary>
-	/// The prefabs of the views the map and its region views create hold no component (no prefab
-	/// content is shipped): each gets here the script the code takes from its copies, with the
-	/// widgets that script shows, before any view is created.
+	/// The prefabs of the views the map and its region views create, and of the rows of the windows
+	/// over the map, hold no component (no prefab content is shipped): each gets here the script the
+	/// code takes from its copies, with the widgets that script shows, before any view is created.
 	/// </summary>
 	protected static void fillPrefabs()
 	{
@@ -136,6 +166,76 @@ public class Map : MonoBehaviour
 			countObject.transform.parent = unitView.transform;
 			unitView.unitCount = countObject.AddComponent<UILabel>();
 		}
+
+		prefab<CancelMoveEntry>(Preferences.prefabsCancelMoveEntryPath);
+
+		// the rows of the war table: one flag for each other major nation it may be at war with
+		WarTableEntry tableEntry = prefab<WarTableEntry>(Preferences.prefabsWarTableEntryPath);
+		if (tableEntry != null && tableEntry.nationFlag == null)
+		{
+			tableEntry.nationFlag = addWidget<UISprite>(tableEntry, "NationFlag");
+			tableEntry.nationLabel = addWidget<UILabel>(tableEntry, "NationName");
+			tableEntry.pvLabel = addWidget<UILabel>(tableEntry, "PV");
+			tableEntry.leadSprite = addWidget<UISprite>(tableEntry, "Lead");
+			int others = (int)NationFlagType.Undefined - 1;
+			tableEntry.nationVsFlag = new UISprite[others];
+			tableEntry.nationVsDeclarationOfWarYearLabels = new UILabel[others];
+			for (int i = 0; i < others; i++)
+			{
+				tableEntry.nationVsFlag[i] = addWidget<UISprite>(tableEntry, "VsFlag" + i);
+				tableEntry.nationVsDeclarationOfWarYearLabels[i] = addWidget<UILabel>(tableEntry, "VsYear" + i);
+			}
+		}
+
+		// the rows of the war report
+		WarReportEntryAttack attackEntry = prefab<WarReportEntryAttack>(Preferences.prefabsWarReportEntryAttackPath);
+		if (attackEntry != null && attackEntry.detailsButton == null)
+		{
+			attackEntry.attackedRegionName = addWidget<UILabel>(attackEntry, "RegionName");
+			attackEntry.attackedNationFlag = addWidget<UISprite>(attackEntry, "NationFlag");
+			attackEntry.detailsButton = addWidget<UIButton>(attackEntry, "Details");
+		}
+		WarReportEntryDefense defenseEntry = prefab<WarReportEntryDefense>(Preferences.prefabsWarReportEntryDefensePath);
+		if (defenseEntry != null && defenseEntry.background == null)
+		{
+			defenseEntry.defendedRegionName = addWidget<UILabel>(defenseEntry, "RegionName");
+			defenseEntry.attackedNationFlag = addWidget<UISprite>(defenseEntry, "NationFlag");
+			defenseEntry.background = addWidget<UIButton>(defenseEntry, "Background");
+		}
+		WarReportEntryMoveOrder moveEntry = prefab<WarReportEntryMoveOrder>(Preferences.prefabsWarReportEntryMoveOrderPath);
+		if (moveEntry != null && moveEntry.destRegionName == null)
+		{
+			moveEntry.destRegionName = addWidget<UILabel>(moveEntry, "RegionName");
+		}
+		WarReportEntryAttackDetails groupEntry = prefab<WarReportEntryAttackDetails>(Preferences.prefabsWarReportEntryDetailsAttackPath);
+		if (groupEntry != null && groupEntry.originRegionName == null)
+		{
+			groupEntry.originRegionName = addWidget<UILabel>(groupEntry, "RegionName");
+		}
+	}
+
+	/// <summary>
+	/// A widget on a new child object of a prefab; a sprite gets the map's atlas.
+	/// </summary>
+	protected static T addWidget<T>(Component owner, string name) where T : Component
+	{
+		GameObject widgetObject = new GameObject(name);
+		widgetObject.transform.parent = owner.transform;
+		T widget = widgetObject.AddComponent<T>();
+		UISprite sprite = widget as UISprite;
+		if (sprite != null)
+		{
+			sprite.atlas = mapAtlas;
+		}
+		return widget;
+	}
+
+	/// <summary>
+	/// The atlas of the map's icons, that RegionAnchorView knows by its name (a blank one here).
+	/// </summary>
+	protected static UIAtlas mapAtlas
+	{
+		get { return Resources.Load(SystemUtil.combineResourcesPath(Preferences.prefabsMainDirName, Preferences.prefabsMapDirName, "Atlas_Map"), typeof(UIAtlas)) as UIAtlas; }
 	}
 
 	/// <summary>
@@ -404,7 +504,7 @@ public class Map : MonoBehaviour
 		GameObject anchorObject = new GameObject("RegionAnchor");
 		anchorObject.transform.parent = view.transform;
 		anchorObject.transform.localScale = Vector3.one;
-		anchorObject.AddComponent<UISprite>();
+		anchorObject.AddComponent<UISprite>().atlas = mapAtlas;
 
 		RegionAnchorView anchorView = null;
 		if (anchor is RegionAnchorUnit)
