@@ -405,7 +405,7 @@ public static class DebugCommandPreferences
         if (parameters[1].Equals("War"))
             value = Preferences.aiPresenceCountPredilectionTheaterWar;
         else if (parameters[1].Equals("Peace"))
-            value = Preferences.aiPresenceCountPredilectionTheaterWar;
+            value = Preferences.aiPresenceCountPredilectionTheaterPeace;
         else
             return new DebugCommandDefs.CommandResult(helpCmd, LogType.Warning);
 
@@ -425,7 +425,7 @@ public static class DebugCommandPreferences
         if (parameters[1].Equals("War"))
             Preferences.aiPresenceCountPredilectionTheaterWar = value;
         else if (parameters[1].Equals("Peace"))
-            Preferences.aiPresenceCountPredilectionTheaterWar = value;
+            Preferences.aiPresenceCountPredilectionTheaterPeace = value;
 
         return new DebugCommandDefs.CommandResult("Presence count in Spy list for 'Predilection theater' in " + parameters[1] + " : " + value, LogType.Log);
     }

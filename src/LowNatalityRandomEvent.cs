@@ -57,12 +57,12 @@ public class LowNatalityRandomEvent : TallenorFlashInfo
         double value = nation.army.cost * (pCostPercentBonus / 100.0);
         if (value < pRoundUpBonus)
             value = pRoundUpBonus;
-        nation.setCostForUnitType(UnitType.Army, nation.army.cost - value);
+        nation.removeBonus(new Bonus(BonusType.ArmyCost, value, true, type.ToString()));
 
         value = nation.navy.cost * (pCostPercentBonus / 100.0);
         if (value < pRoundUpBonus)
             value = pRoundUpBonus;
-        nation.setCostForUnitType(UnitType.Navy, nation.navy.cost - value);
+        nation.removeBonus(new Bonus(BonusType.NavyCost, value, true, type.ToString()));
     }
 
     public override bool randomDrawing(ScenarioController sController)

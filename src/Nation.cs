@@ -225,25 +225,6 @@ public class Nation
 		}
 		return (ulong)Math.Round(unitCost * count);
 	}
-
-	/// <summary>
-	/// Changes the base cost of one life point of the given unit type.
-	/// </summary>
-	public void setCostForUnitType(UnitType unitType, double cost)
-	{
-		if (cost < 0d)
-		{
-			cost = 0d;
-		}
-		if (unitType == UnitType.Army)
-		{
-			pArmy = new NationUnitProperties(pArmy.offensiveFactor, pArmy.defensiveFactor, pArmy.moral, cost, pArmy.initialCount);
-		}
-		else if (unitType == UnitType.Navy)
-		{
-			pNavy = new NationUnitProperties(pNavy.offensiveFactor, pNavy.defensiveFactor, pNavy.moral, cost, pNavy.initialCount);
-		}
-	}
 	#endregion
 
 	#region Relations

@@ -135,7 +135,7 @@ public class TallenorFlashInfoManager : MonoSingleton<TallenorFlashInfoManager>
         {
             if ( events[i].randomDrawing(sController) ) {
                 if ( listPossible == null ) { listPossible = new BetterList<TallenorFlashInfo>(); }
-                events[i].setTurnBeginEnd(sController.turnCount, sController.turnCount + events[i].duration);
+                events[i].setTurnBeginEnd(sController.turnCount, events[i].isPermanent ? events[i].turnEnd : sController.turnCount + events[i].duration);
                 listPossible.Add(events[i]); 
             }
         }

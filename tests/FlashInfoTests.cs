@@ -390,18 +390,20 @@ public class FlashInfoTests : GameWithFlashInfosTest
 		Assert.Equal(income, targetOf(boom).toRegion().income);
 	}
 
-	[Fact]
-	public void theManagerEndsAnEventWhenItsTurnsAreOverAndItsBonusGoes()
+	[Theory]
+	[InlineData(typeof(NationalPrideRandomEvent))]
+	[InlineData(typeof(LowNatalityRandomEvent))]
+	public void theManagerEndsAnEventWhenItsTurnsAreOverAndItsBonusGoes(Type eventType)
 	{
 		loadScenario();
-		NationalPrideRandomEvent pride = new NationalPrideRandomEvent(0);
+		TallenorFlashInfo pride = (TallenorFlashInfo)Activator.CreateInstance(eventType, 0);
 		manager.addFlashInfo(human.id, pride);
 		Nation england = human.nationId.toNation();
 		ulong cost = england.costForUnitType(UnitType.Army, 1);
 
 		manager.updateFlashInfos(gc.scenario);
 		Assert.True(pride.executed);
-		Assert.True(england.costForUnitType(UnitType.Army, 1) < cost);
+		Assert.NotEqual(cost, england.costForUnitType(UnitType.Army, 1));
 		for (int turn = 1; turn < pride.turnEnd; turn++)
 		{
 			gc.scenario.current.nextSeason();
@@ -413,7 +415,29 @@ public class FlashInfoTests : GameWithFlashInfosTest
 
 		Assert.True(pride.done);
 		Assert.DoesNotContain(pride, infos());
-		Assert.False(england.bonuses.contains(pride.title));
+		Assert.Equal(0, england.bonuses.count);
+		Assert.Equal(cost, england.costForUnitType(UnitType.Army, 1));
+	}
+
+	[Fact]
+	public void aPermanentEventDrawnAtATurnStartStaysAndKeepsItsBonus()
+	{
+		loadScenario();
+		TallenorFlashInfo iron = null;
+		while (iron == null)
+		{
+			Assert.True(gc.scenario.turnCount < 20000);
+			gc.scenario.current.nextSeason();
+			manager.updateFlashInfos(gc.scenario);
+			iron = infos().Find(i => i.type == FlashInfoType.NewSourceIron);
+		}
+		for (int turn = 0; turn < 8; turn++)
+		{
+			gc.scenario.current.nextSeason();
+			manager.updateFlashInfos(gc.scenario);
+		}
+		Assert.Contains(iron, infos());
+		Assert.True(human.nationId.toNation().bonuses.contains(FlashInfoType.NewSourceIron.ToString()));
 	}
 
 	[Fact]
