@@ -474,6 +474,15 @@ public class Battlefield
 		foreach (UnitOffenseGroup group in groups)
 			settle(group);
 
+		//  A theater the conquest completes is announced to the conqueror's human player at its turn start
+		Player conqueror = GameController.Instance.players.playerForNation(attackerNation);
+		if (conqueror != null && conqueror.playerType == PlayerType.Human && GameController.Instance.regions.theaterFullForRegion(pRegion.id))
+		{
+			TallenorFlashInfoTheaterConquered flashInfo = new TallenorFlashInfoTheaterConquered(GameController.Instance.scenario.turnCount);
+			flashInfo.setTheaterCompleted(pRegion.theater);
+			MonoSingleton<TallenorFlashInfoManager>.Instance.addFlashInfo(conqueror.id, flashInfo);
+		}
+
 		scoreBattle(roundStats, groups, attackerNation, defenderNation, true);
 		Debugger.Log(string.Format("Region {0} taken by nation {1}", pRegion.name, attackerNation), Debugger.ColorLogType.cyan);
 	}

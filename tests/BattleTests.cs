@@ -166,4 +166,19 @@ public class BattleTests : OrderGameTest
 		Assert.Equal(20 - battle.totalAttackerUnitLost(UnitType.Army), lp(normandy, UnitType.Army));
 		Assert.Equal(5 - battle.totalAttackerUnitLost(UnitType.Navy), lp(normandy, UnitType.Navy));
 	}
+
+	[Fact]
+	public void aConquestThatCompletesATheaterIsAnnouncedToTheConqueror()
+	{
+		region(4).changeNationality(nation(0).id, 1936);
+		region(5).changeNationality(nation(0).id, 1936);
+		unit(region(1), UnitType.Army).setAttack(20);
+		unit(region(1), UnitType.Navy).setAttack(20);
+		order(1, 3, 20, 5);
+
+		gc.turnEndedEvent();
+
+		TallenorFlashInfo info = Assert.Single(MonoSingleton<TallenorFlashInfoManager>.Instance.infosEventsForPlayer(gc.players.current.id));
+		Assert.Equal("Western_Europe", ((TallenorFlashInfoTheaterConquered)info).theaterCompleted);
+	}
 }
