@@ -98,7 +98,8 @@ public class GameController : MonoSingleton<GameController>
 	/// <summary>
 	/// Loads every file of the scenario chosen in the new game screen (its directory is
 	/// scenario.scenarioBaseDirPath) and shows the game scene. The winning score and the economy
-	/// choice made on the new game screen are kept.
+	/// choice made on the new game screen are kept; with the region values randomized, each region
+	/// draws them from its ranks.
 	/// </summary>
 	public void launchNewGame()
 	{
@@ -128,6 +129,12 @@ public class GameController : MonoSingleton<GameController>
 
 		this.scenario.current.setWinningScore(winningScore);
 		this.scenario.current.randomizeEconomy = randomizeEconomy;
+		for (int i = 0; randomizeEconomy && i < this.scenario.regions.count; ++i)
+		{
+			this.scenario.regions.regionAtIndex(i).drawValuesFromRanks();
+		}
+		// The turn timer runs for the turn duration of the profile.
+		Preferences.playingTurnDuration = this.userProfile.multiplayerPlayingTurnDuration;
 		for (int i = 0; i < aiUnitFactors.Length && i < this.scenario.nations.count; ++i)
 		{
 			this.scenario.nations.nationAtIndex(i).aiUnitFactor = aiUnitFactors[i];

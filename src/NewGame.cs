@@ -47,13 +47,10 @@ public class NewGame : MonoBehaviour
 			GameController.Instance.userProfile.setTypeForPlayer(pl.id, pl.playerType);
 		}
 		
-		if (GameController.Instance.players.nbHumanPlayers == 0 &&
-			GameController.Instance.players.nbComputerPlayers == 0){
+		if ((GameController.Instance.players.nbHumanPlayers + GameController.Instance.players.nbComputerPlayers) < 2){
 			AlertManager.Instance.alertOnlyMinorPlayerOnLaunchNewGame(cancelAlertLaunchNewGame);
 		}else if (GameController.Instance.players.nbHumanPlayers == 0){
 			AlertManager.Instance.alertNoHumanPlayerOnLaunchNewGame(okAlertLaunchNewGame, cancelAlertLaunchNewGame);
-		}else if ((GameController.Instance.players.nbHumanPlayers + GameController.Instance.players.nbComputerPlayers) < 2){
-			AlertManager.Instance.alertOnlyMinorPlayerOnLaunchNewGame(cancelAlertLaunchNewGame);
 		}else{
 			launchNewGame();
 		}
@@ -70,6 +67,10 @@ public class NewGame : MonoBehaviour
     }
 	
 	public void cancelAlertLaunchNewGame(){}
+
+	public void onRandomizeRegionValues(){
+		GameController.Instance.scenario.current.randomizeEconomy = UIToggle.current.value;
+	}
 
     public void onClose(){
 		GameController.Instance.closeCurrentScene();

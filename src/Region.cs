@@ -8,6 +8,8 @@
  * income = baseIncome (+ Preferences.supplyCenterIncomeBonus for a supply center) + the Income
  * bonuses - the Income maluses of the region, never below 0. Without an "income" in the data,
  * baseIncome is drawn from the economic rank: Base * (Factor + Dice) of the Preferences row of the rank.
+ * A new game with the region values randomized draws baseIncome so, and the life points of the
+ * region's army from the military rank (the militaryDefenseValueForRank rows).
  * The anchors (where the map shows the unit counters and icons) follow the region: a unit counter
  * per unit present, a fort while fortified, a port icon for a port, a sea-port flag for a sea.
  * Saved in regions.json through RegionList as
@@ -623,9 +625,23 @@ public class Region
 
 	#region Ranks
 	/// <summary>
-	/// Base income drawn for an economic rank: Base * (Factor + Dice) of its Preferences row.
+	/// The base income and the army's life points drawn from the economic and military ranks.
 	/// </summary>
-	protected static uint economicValueForRank(RegionRankType rank)
+	public void drawValuesFromRanks()
+	{
+		pBaseIncome = valueForRank(pEconomicRank, false);
+		Unit army = unitForType(UnitType.Army);
+		if (army != null)
+		{
+			army.setLifePoints(valueForRank(pMilitaryRank, true));
+		}
+	}
+
+	/// <summary>
+	/// Value drawn for a rank: Base * (Factor + Dice) of its Preferences row, economic income or
+	/// military defense.
+	/// </summary>
+	protected static uint valueForRank(RegionRankType rank, bool military)
 	{
 		DiceType dice;
 		uint factor;
@@ -633,29 +649,29 @@ public class Region
 		switch (rank)
 		{
 			case RegionRankType.Rank_A:
-				dice = Preferences.economicIncomeValueForRankADice;
-				factor = Preferences.economicIncomeValueForRankAFactor;
-				baseValue = Preferences.economicIncomeValueForRankABase;
+				dice = military ? Preferences.militaryDefenseValueForRankADice : Preferences.economicIncomeValueForRankADice;
+				factor = military ? Preferences.militaryDefenseValueForRankAFactor : Preferences.economicIncomeValueForRankAFactor;
+				baseValue = military ? Preferences.militaryDefenseValueForRankABase : Preferences.economicIncomeValueForRankABase;
 				break;
 			case RegionRankType.Rank_B:
-				dice = Preferences.economicIncomeValueForRankBDice;
-				factor = Preferences.economicIncomeValueForRankBFactor;
-				baseValue = Preferences.economicIncomeValueForRankBBase;
+				dice = military ? Preferences.militaryDefenseValueForRankBDice : Preferences.economicIncomeValueForRankBDice;
+				factor = military ? Preferences.militaryDefenseValueForRankBFactor : Preferences.economicIncomeValueForRankBFactor;
+				baseValue = military ? Preferences.militaryDefenseValueForRankBBase : Preferences.economicIncomeValueForRankBBase;
 				break;
 			case RegionRankType.Rank_C:
-				dice = Preferences.economicIncomeValueForRankCDice;
-				factor = Preferences.economicIncomeValueForRankCFactor;
-				baseValue = Preferences.economicIncomeValueForRankCBase;
+				dice = military ? Preferences.militaryDefenseValueForRankCDice : Preferences.economicIncomeValueForRankCDice;
+				factor = military ? Preferences.militaryDefenseValueForRankCFactor : Preferences.economicIncomeValueForRankCFactor;
+				baseValue = military ? Preferences.militaryDefenseValueForRankCBase : Preferences.economicIncomeValueForRankCBase;
 				break;
 			case RegionRankType.Rank_D:
-				dice = Preferences.economicIncomeValueForRankDDice;
-				factor = Preferences.economicIncomeValueForRankDFactor;
-				baseValue = Preferences.economicIncomeValueForRankDBase;
+				dice = military ? Preferences.militaryDefenseValueForRankDDice : Preferences.economicIncomeValueForRankDDice;
+				factor = military ? Preferences.militaryDefenseValueForRankDFactor : Preferences.economicIncomeValueForRankDFactor;
+				baseValue = military ? Preferences.militaryDefenseValueForRankDBase : Preferences.economicIncomeValueForRankDBase;
 				break;
 			default:
-				dice = Preferences.economicIncomeValueForRank0Dice;
-				factor = Preferences.economicIncomeValueForRank0Factor;
-				baseValue = Preferences.economicIncomeValueForRank0Base;
+				dice = military ? Preferences.militaryDefenseValueForRank0Dice : Preferences.economicIncomeValueForRank0Dice;
+				factor = military ? Preferences.militaryDefenseValueForRank0Factor : Preferences.economicIncomeValueForRank0Factor;
+				baseValue = military ? Preferences.militaryDefenseValueForRank0Base : Preferences.economicIncomeValueForRank0Base;
 				break;
 		}
 		return baseValue * (factor + (uint)LocalTypes.diceRandomValue(dice));
@@ -746,7 +762,7 @@ public class Region
 		pFortified = ParserUtil.getBooleanFromDict(parser, "fortified", pFortified);
 		pEconomicRank = LocalTypes.str2RegionRankType(ParserUtil.getStringFromDict(parser, "economicRank", pEconomicRank.ToString()));
 		pMilitaryRank = LocalTypes.str2RegionRankType(ParserUtil.getStringFromDict(parser, "militaryRank", pMilitaryRank.ToString()));
-		pBaseIncome = parser.ContainsKey("income") ? ParserUtil.getUInt32FromDict(parser, "income", pBaseIncome) : economicValueForRank(pEconomicRank);
+		pBaseIncome = parser.ContainsKey("income") ? ParserUtil.getUInt32FromDict(parser, "income", pBaseIncome) : valueForRank(pEconomicRank, false);
 		pPvValue = ParserUtil.getInt32FromDict(parser, "pvValue", pPvValue);
 		if (parser.ContainsKey("graphic"))
 		{

@@ -56,6 +56,7 @@ public class ScreenplayEntity : MonoBehaviour
 				AlertManager.Instance.alertScenarioFailedToLoad(failedToLoadOk);
 				return;
 			}
+			GameController.Instance.scenario.current.setWinningScore(GameController.Instance.userProfile.lastWinningScore);
 			tooltip = GameController.Instance.scenario.current.description;
         }
     }

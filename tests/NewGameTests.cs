@@ -149,9 +149,28 @@ public class NewGameTests : GameTest
 		Assert.Equal("Europe1936", gc.userProfile.lastScenario);
 	}
 
+	[Fact]
+	public void randomizeRegionValuesDrawsTheIncomesAndArmiesFromTheRanksAtLaunch()
+	{
+		NewGame screen = openNewGame();
+		choosePlayers(PlayerType.Human, PlayerType.Human);
+		UIToggle toggle = addWidget<UIToggle>(screen.gameObject, "RandomizeRegionValues");
+		toggle.onChange.Add(new EventDelegate(screen.onRandomizeRegionValues));
+		toggle.value = true;
+		screen.onLaunchNewGame();
+		Engine.Step();
+
+		Assert.True(gc.scenario.current.randomizeEconomy);
+		Region england = gc.regions.regionWithId(new RegionId(1)), libya = gc.regions.regionWithId(new RegionId(16));
+		Assert.InRange(england.baseIncome, 1500000u, 1900000u); // rank A: 100000 * (14 + 1D5)
+		Assert.InRange(england.unitLifePointsForType(UnitType.Army), 80, 150); // rank A: 10 * (7 + 1D8), 30 in the data
+		Assert.InRange(libya.unitLifePointsForType(UnitType.Army), 6, 25); // rank D: 1 * (5 + 1D20), 4 in the data
+	}
+
 	[Theory]
 	[InlineData(new PlayerType[0])]
 	[InlineData(new[] { PlayerType.Human })]
+	[InlineData(new[] { PlayerType.Computer })]
 	public void launchWithFewerThanTwoPlayersShowsTheOnlyMinorAlert(PlayerType[] types)
 	{
 		NewGame screen = openNewGame();
