@@ -107,7 +107,7 @@ public class InfosEventWindow : MonoBehaviour
 		{
 			yield break;
 		}
-		string fullPath = "file://" + path;
+		string fullPath = SystemUtil.ressourceFilePath(path);
 		WWW loader = new WWW(fullPath);
 		float elapsedTime = 0f;
 		while (!loader.isDone)
