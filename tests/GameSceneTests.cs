@@ -143,6 +143,7 @@ public abstract class GameSceneTest : GameTest
 		infosEvents.AddComponent<UIGrid>();
 		hud.infosEventWidget = infosEvents.AddComponent<HUDInfosEvents>();
 		timer = widget<PlayerTimer>(h, "PlayerTimer");
+		timer.GetComponent<TweenAlpha>().style = UITweener.Style.PingPong; // the alarm's blink
 		timer.background = sprite(timer.gameObject, "TimerBackground", atlas);
 		hud.playerTimer = timer;
 

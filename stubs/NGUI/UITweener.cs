@@ -1,13 +1,22 @@
 // Stand-in for NGUI's UITweener: the base of tweens. An enabled tween runs each frame, from its
 // start (factor 0) to its end (factor 1) over `duration` seconds, or back when played in reverse,
-// applying each step through OnUpdate. When it reaches the end it disables itself and runs its
-// onFinished delegates once. Tweens run on real time, whatever Time.timeScale says, as
-// the widget kit's tweens do by default.
+// applying each step through OnUpdate. In the Once style (the default) it disables itself when it
+// reaches the end and runs its onFinished delegates once; a Loop tween starts again from the other
+// end, a PingPong tween turns back, and both run until disabled. Tweens run on real time, whatever
+// Time.timeScale says, as the widget kit's tweens do by default.
 using System.Collections.Generic;
 using UnityEngine;
 
 public abstract class UITweener : MonoBehaviour
 {
+	public enum Style
+	{
+		Once,
+		Loop,
+		PingPong,
+	}
+
+	public Style style = Style.Once;
 	public float duration = 1f;
 	public List<EventDelegate> onFinished = new List<EventDelegate>();
 
@@ -29,7 +38,16 @@ public abstract class UITweener : MonoBehaviour
 	protected void Update()
 	{
 		pFactor += amountPerDelta * Time.unscaledDeltaTime;
-		if (duration == 0f || pFactor > 1f || pFactor < 0f)
+		if (style != Style.Once && (pFactor > 1f || pFactor < 0f))
+		{
+			pFactor -= Mathf.Floor(pFactor);
+			if (style == Style.PingPong)
+			{
+				pFactor = 1f - pFactor;
+				pForward = !pForward;
+			}
+		}
+		if (style == Style.Once && (duration == 0f || pFactor > 1f || pFactor < 0f))
 		{
 			pFactor = Mathf.Clamp01(pFactor);
 			Sample(pFactor, true);
