@@ -151,17 +151,6 @@ public class GUISubversion : MonoBehaviour
 		}
 	}
 
-	public void fadeOut()
-	{
-		TweenAlpha a = this.gameObject.GetComponent<TweenAlpha>();
-		if (a != null)
-		{
-			a.duration = Preferences.guiAppearFadeOutDurationTime;
-			a.PlayReverse();
-			a.SetOnFinished(this.onClose);
-		}
-	}
-
 	public void onClose()
 	{
 		GameController.Instance.closeCurrentScene();

@@ -133,17 +133,6 @@ public class GUIWarReport : MonoBehaviour
 		}
 	}
 
-	public void fadeOut()
-	{
-		TweenAlpha tweenAlpha = this.gameObject.GetComponent<TweenAlpha>();
-		if (tweenAlpha != null)
-		{
-			tweenAlpha.duration = Preferences.guiAppearFadeOutDurationTime;
-			tweenAlpha.PlayReverse();
-			tweenAlpha.SetOnFinished(this.onClose);
-		}
-	}
-
 	public void onClose()
 	{
 		GameController.Instance.closeCurrentScene();
