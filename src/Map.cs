@@ -159,12 +159,8 @@ public class Map : MonoBehaviour
 		MoveOrderUnitView unitView = prefab<MoveOrderUnitView>(Preferences.prefabMoveOrderUnitViewPath);
 		if (unitView != null && unitView.unitCount == null)
 		{
-			GameObject spriteObject = new GameObject("UnitSprite");
-			spriteObject.transform.parent = unitView.transform;
-			unitView.unitSprite = spriteObject.AddComponent<UISprite>();
-			GameObject countObject = new GameObject("UnitCount");
-			countObject.transform.parent = unitView.transform;
-			unitView.unitCount = countObject.AddComponent<UILabel>();
+			unitView.unitSprite = addWidget<UISprite>(unitView, "UnitSprite");
+			unitView.unitCount = addWidget<UILabel>(unitView, "UnitCount");
 		}
 
 		prefab<CancelMoveEntry>(Preferences.prefabsCancelMoveEntryPath);
@@ -243,12 +239,8 @@ public class Map : MonoBehaviour
 	/// </summary>
 	protected static void addUnitCounterWidgets(RegionAnchorUnitView unitView)
 	{
-		GameObject flagObject = new GameObject("NationFlag");
-		flagObject.transform.parent = unitView.transform;
-		unitView.nationFlag = flagObject.AddComponent<UISprite>();
-		GameObject countObject = new GameObject("UnitCount");
-		countObject.transform.parent = unitView.transform;
-		unitView.unitCount = countObject.AddComponent<UILabel>();
+		unitView.nationFlag = addWidget<UISprite>(unitView, "NationFlag");
+		unitView.unitCount = addWidget<UILabel>(unitView, "UnitCount");
 	}
 
 	/// <summary>
