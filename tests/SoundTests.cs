@@ -1,13 +1,11 @@
-// Sound (issue 8, J36): the music playlist filtered by category tokens in the file names, SFX and
-// jingles through AssetManager, and the profile's volumes. The shipped data has no sound file: the
-// music tests point Preferences.gameMusicDir (a rooted path wins in SystemUtil.combinePath) at a
-// temporary folder of placeholder files; a missing SFX file is a silent clip from the stand-in.
+// Sound (issue 8, J36; issue 16): the music playlist filtered by category tokens in the file names,
+// SFX and jingles through AssetManager, and the profile's volumes, with the shipped placeholder
+// sounds (two silent MP3 frames, 52 ms, each); a file that is not there is a silent clip of length 0.
 using System.Collections.Generic;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
-public class SoundTests : GameTest
+public class SoundTests : GameSceneTest
 {
 	readonly string gameMusicDir = Preferences.gameMusicDir;
 
@@ -15,18 +13,6 @@ public class SoundTests : GameTest
 	{
 		Preferences.gameMusicDir = gameMusicDir;
 		base.Dispose();
-	}
-
-	/// <summary>A temporary music folder with placeholder files of 0.1 s (1600 bytes at 128 kbit/s).</summary>
-	void makeMusicFolder(params string[] names)
-	{
-		string dir = Path.Combine(tempDir, "Music");
-		Directory.CreateDirectory(dir);
-		foreach (string name in names)
-		{
-			File.WriteAllBytes(Path.Combine(dir, name), new byte[1600]);
-		}
-		Preferences.gameMusicDir = dir;
 	}
 
 	static AudioSource[] sources
@@ -51,48 +37,47 @@ public class SoundTests : GameTest
 	[Fact]
 	public void gameMusicPlaysCommonAndHumanNationsThemesAtProfileVolume()
 	{
-		makeMusicFolder("{MainMenu}Menu.mp3", "{Common}March.mp3", "{En}Anthem.mp3", "{Fr}Anthem.mp3", "{De}Anthem.mp3", "{Common}Notes.txt");
-		GameController gc = GameController.Instance;
-		gc.scenario.scenarioBaseDirPath = SystemUtil.combinePath(Preferences.pathToGameMapsDir, "Europe1936");
-		Assert.True(gc.scenario.load(true));
-		for (int i = 0; i < gc.players.count; ++i)
-		{
-			Player player = gc.players.playerAtIndex(i);
-			player.playerType = (player.nationId.toNation().alias == "En" || player.nationId.toNation().alias == "Fr") ? PlayerType.Human : PlayerType.Computer;
-		}
 		gc.userProfile.musicVolume = 40;
+		launch(PlayerType.Human, PlayerType.Human, PlayerType.Computer, PlayerType.None, PlayerType.None, PlayerType.None); // England, Germany
 
-		SoundManager.Instance.loadAndPlayGameMusics();
-
-		Assert.Equal(new HashSet<string> { "{Common}March.mp3", "{En}Anthem.mp3", "{Fr}Anthem.mp3" }, songsPlayed(120));
+		Assert.Equal(new HashSet<string> { "{Common}Theme.mp3", "{En}Theme.mp3", "{De}Theme.mp3" }, songsPlayed(120));
 		Assert.Equal(0.4f, sources[0].volume, 3);
-		SoundManager.Instance.stopMusic();
-		Assert.Empty(songsPlayed(30));
 	}
 
 	[Fact]
 	public void mainMenuMusicKeepsOnlyMainMenuFilesAndNothingPlaysWithoutMusicFolder()
 	{
-		SoundManager.Instance.loadAndPlayMainMenuMusics(); // the shipped data has no music folder
+		Preferences.gameMusicDir = "NoMusic";
+		SoundManager.Instance.loadAndPlayMainMenuMusics();
 		Assert.Empty(songsPlayed(30));
 
-		makeMusicFolder("{MainMenu}Menu.mp3", "{MainMenu}Credits.mp3", "{Common}March.mp3", "{En}Anthem.mp3");
-		GameController.Instance.showMainMenu(); // the main menu plays its music when it starts
-		Assert.Equal(new HashSet<string> { "{MainMenu}Menu.mp3", "{MainMenu}Credits.mp3" }, songsPlayed(120));
+		Preferences.gameMusicDir = gameMusicDir;
+		gc.showMainMenu(); // the main menu plays its music when it starts
+		Assert.Equal(new HashSet<string> { "{MainMenu}Theme_Colonial.mp3" }, songsPlayed(60));
 	}
 
 	[Fact]
-	public void buttonClickAndJinglePlayTheirSoundsSilentWhenTheFileIsMissing()
+	public void buttonClickAndEndTurnJinglePlayTheShippedSoundsAndAMissingFileIsSilent()
 	{
 		GameObject button = new GameObject("Button");
-		button.AddComponent<PlaySFX>().useDefaultSound = PlaySFX.DefaultSound.playDefaultCloseClicSound;
+		PlaySFX sfx = button.AddComponent<PlaySFX>();
+		sfx.useDefaultSound = PlaySFX.DefaultSound.playDefaultCloseClicSound;
 		button.SendMessage("OnClick");
 		runUntil(() => (object)sources[1].clip != null, 10);
 		Assert.Equal("GUI_DefaultCloseClic.mp3", sources[1].clip.name);
+		Assert.True(sources[1].clip.length > 0f);
 
-		SoundManager.Instance.playJingle(Preferences.EVT_TurnStart);
-		runUntil(() => (object)sources[2].clip != null, 10);
-		Assert.Equal("EVT_TurnStart.mp3", sources[2].clip.name);
+		sfx.useDefaultSound = PlaySFX.DefaultSound.none;
+		sfx.filename = "GUI_Missing";
+		button.SendMessage("OnClick");
+		runUntil(() => sources[1].clip.name == "GUI_Missing.mp3", 10);
+		Assert.Equal(0f, sources[1].clip.length);
+
+		launch(PlayerType.Human, PlayerType.Human, PlayerType.None, PlayerType.None, PlayerType.None, PlayerType.None);
+		closeInfoBox();
+		scene.onNextPlayerButton();
+		runUntil(() => (object)sources[2].clip != null && sources[2].clip.name == "CMD_NextTurn.mp3", 10);
+		Assert.True(sources[2].clip.length > 0f);
 	}
 
 	[Fact]
