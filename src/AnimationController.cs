@@ -274,7 +274,7 @@ public class AnimationController : MonoBehaviour {
 
     public void launchAnimationsRegionByRegion() {
         //Check valid element
-        if (!loopCurrentPlayer.id.valid()) {
+        if (loopCurrentPlayer == null || !loopCurrentPlayer.id.valid()) {
             //Passe soit au joueur suivant soit au prochain round si tous les joueurs sont passés dans un round.
             prepareNextAnimationRegionByRegion(false);
         }
@@ -304,7 +304,12 @@ public class AnimationController : MonoBehaviour {
             regionAttacked = loopRegionAttackedList[loopRegionAttackedIndex].toRegion();
             if (regionAttacked == null || regionAttacked.id == null || regionAttacked.id == RegionId.noID) {
                 strBuilder.Append("\nError, attacked region not valid.");
-                continue;
+                regionAttacked = null;
+                if (prepareNextAnimationRegionByRegion(false) == true) {
+                    break;
+                } else {
+                    continue;
+                }
             } else {
                 strBuilder.AppendFormat("\nRegion Attacked {0}/{1} - {2}", loopRegionAttackedIndex + 1, loopRegionAttackedCount, regionAttacked.name);
                 Debugger.Log(strBuilder.ToString());
@@ -1151,7 +1156,7 @@ public class AnimationController : MonoBehaviour {
                 uint defenderNavyLifePointsLost = (uint)Mathf.Clamp(defenderNavyLifePointsLostInAttack, 0, defenderNavyTotalLifePointsLostForRound);
 
                 uint attackerArmyMoralLost = (useUOGStats) ? (attackerArmyMoralLostByUOG) : (attackerArmyMoralLostForRound);
-                uint attackerNavyMoralLost =  (useUOGStats) ? (defenderNavyMoralLostByUOG) : (defenderNavyMoralLostForRound);
+                uint attackerNavyMoralLost =  (useUOGStats) ? (attackerNavyMoralLostByUOG) : (attackerNavyMoralLostForRound);
                 uint defenderArmyMoralLost =  (useUOGStats) ? (defenderArmyMoralLostByUOG) : (defenderArmyMoralLostForRound);
                 uint defenderNavyMoralLost = (useUOGStats) ? (defenderNavyMoralLostByUOG) : (defenderNavyMoralLostForRound);
 
@@ -1549,7 +1554,7 @@ public class AnimationController : MonoBehaviour {
                             //Show defender army
                             if (finalDefenderArmy == null) {
                                 Debugger.LogWarning(">> AnimationController >> attackWithArmyAndNavy : finalDefenderArmy == null");
-                                continue;
+                                break;
                             }
                             finalDefenderArmy.gameObject.SetActive(true);
                             UISprite anchorSprite2 = regionDefenderArmyAnchor.GetComponent<UISprite>();
@@ -1721,7 +1726,7 @@ public class AnimationController : MonoBehaviour {
                             if (Input.GetKey(Preferences.debugKeyCode) == true || defenderNavyRemainingLife > 0) {
 								
                                 //Moral meter for second bar
-                                if (Input.GetKey(Preferences.debugKeyCode) == true || (defenderArmyMoralLost > 0 && enableMoralAnimations)) {
+                                if (Input.GetKey(Preferences.debugKeyCode) == true || (defenderNavyMoralLost > 0 && enableMoralAnimations)) {
                                     int maxMoral = 3;
                                     yield return StartCoroutine(MoralAnimations(regionDefenderNavyAnchor, UnitType.Navy, (int)initialNavyDefenderUnitMoral, (int)defenderNavyRemainingMoral, maxMoral));
                                 }

@@ -35,7 +35,7 @@ public class EndCap3dArrow : MonoBehaviour
 		this.start = start;
 		this.middle = this.start;
 		this.end = end;
-		Init();
+		Refresh();
 	}
 
 	public void setPoints(Vector3 start, Vector3 middle, Vector3 end)

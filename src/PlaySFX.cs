@@ -31,7 +31,7 @@ public class PlaySFX : MonoBehaviour
 		} else
 		{
 			// Complete filename if necessary
-			if(filename.Contains(".") == false)
+			if(filename.Length > 0 && filename.Contains(".") == false)
 				filename += Preferences.defaultSoundFileExtension;
 		}
 		

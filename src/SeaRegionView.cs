@@ -184,6 +184,7 @@ public class SeaRegionView : RegionView
 				
 				// Showing anchor icon (as flag of nation)
 				// Retrieve the adjacent region with the highest number of units
+				this.pLinkedNationId = (NationId)TallenorId.noID;
 				adjacentRegion = GameController.Instance.regions.adjacentMajorRegionWithHighestUnitType(r.id, UnitType.Navy, true);
 				if (adjacentRegion != null)
 				{

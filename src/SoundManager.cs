@@ -17,6 +17,7 @@ public class SoundManager : MonoSingleton<SoundManager>
     protected AudioSource pSourceMusic = null;
     protected AudioSource pSourceSFX = null;
     protected AudioSource pSourceJingle = null;
+    protected Dictionary<AudioClip, int> pClipPlays = new Dictionary<AudioClip, int>();
     protected string[] validExtensions = null;
     protected int pCurrentPlaylistPos = 0;
     private bool useAssetManager = true;
@@ -398,10 +399,12 @@ public class SoundManager : MonoSingleton<SoundManager>
 			
 			if (waitAndDestroy == true)
 			{
+				pClipPlays[clip] = (pClipPlays.ContainsKey(clip) ? pClipPlays[clip] : 0) + 1;
 	            yield return new WaitForSeconds(clip.length);
 
-	            if (clip != null)
+	            if (clip != null && --pClipPlays[clip] == 0)
 	            {
+					pClipPlays.Remove(clip);
                     UnityEngine.Object.DestroyImmediate(clip);
 	            }
 			} 
@@ -465,7 +468,7 @@ public class SoundManager : MonoSingleton<SoundManager>
 			return;
 		}	
 		
-		if (!parent.activeSelf)
+		if (parent != null && !parent.activeSelf)
 		{
 			return;
 		}

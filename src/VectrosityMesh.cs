@@ -316,7 +316,7 @@ public class VectrosityMesh : MonoBehaviour
 	public void Displace( bool scale ) {
 
 		if (line.vectorObject.transform.localPosition != newPosition) 
-			line.vectorObject.transform.position = newPosition;
+			line.vectorObject.transform.localPosition = newPosition;
 	}
   
 	public void setLayer( string _layerName )

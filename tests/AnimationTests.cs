@@ -107,4 +107,23 @@ public class AnimationTests : MapGameTest
 		Assert.False(MonoSingleton<AnimationManager>.Instance.isPlaying);
 		Assert.Equal(gc.players.playerAtIndex(0).nationId, new RegionId(16).toRegion().nationId);
 	}
+
+	[Fact]
+	public void aBattleWhoseDefenderHasNoArmyCounterOnTheMapStillEnds()
+	{
+		launch(PlayerType.Human, PlayerType.Computer, PlayerType.None, PlayerType.None, PlayerType.None, PlayerType.None);
+		gc.userProfile.enableAnimations = true;
+		gc.userProfile.showTutorial = false;
+		closeInfoBox();
+		attackLibyaFromEgypt();
+		endTurn();
+		runUntil(() => infoBox.isVisible);
+		RegionView libya = gc.regions.viewForRegion(new RegionId(16).toRegion())[0];
+		AnimationUtils.findAnchorUnitWithType(UnitType.Army, libya.transform).transform.parent = null;
+		startBattles();
+
+		runUntil(() => MonoSingleton<AnimationManager>.Instance.isPlaying, 200);
+		runUntil(() => !MonoSingleton<AnimationManager>.Instance.isPlaying, 20000);
+		Assert.Equal(gc.players.playerAtIndex(0).nationId, new RegionId(16).toRegion().nationId);
+	}
 }

@@ -110,4 +110,24 @@ public class MapViewTests : MapGameTest
 		map.gameObject.SendMessage("OnTooltip", false);
 		Assert.Null(UITooltip.shownText);
 	}
+
+	[Fact]
+	public void anArrowGivenNewEndsIsRedrawnAndALineDisplacedStaysOnItsTarget()
+	{
+		new GameObject("2D Camera").AddComponent<Camera>();
+		// the two-point arrow redraws its line with its settings (the stand-in keeps no geometry)
+		EndCap3dArrow arrow = new GameObject("Arrow").AddComponent<EndCap3dArrow>();
+		arrow.setPoints(Vector3.zero, new Vector3(10, 0, 0));
+		arrow.createCollider = true;
+		arrow.setPoints(Vector3.zero, new Vector3(0, 10, 0));
+		Assert.True(arrow.vectrosityMesh.line.collider);
+
+		GameObject target = new GameObject("Target");
+		target.transform.position = new Vector3(50, 20, 0);
+		VectrosityMesh mesh = target.AddComponent<VectrosityMesh>();
+		mesh.displaceOnLateUpdate = true;
+		mesh.PrepareLines(new Vector3[] { Vector3.zero, Vector3.one, Vector3.right });
+		Engine.Step();
+		Assert.Equal(target.transform.position, mesh.line.vectorObject.transform.position);
+	}
 }

@@ -90,4 +90,25 @@ public class SoundTests : GameSceneTest
 		Assert.Null((object)sources[1].clip);
 		Assert.Null((object)sources[2].clip);
 	}
+
+	[Fact]
+	public void aCachedEffectPlayedAgainKeepsItsClipUntilTheSecondPlayEnds()
+	{
+		SoundManager.Instance.playSFX(Preferences.GUI_DefaultClic);
+		runUntil(() => (object)sources[1].clip != null, 10);
+		AudioClip clip = sources[1].clip;
+		Engine.Step();
+		SoundManager.Instance.playSFX(Preferences.GUI_DefaultClic);
+		Assert.Same(clip, sources[1].clip);
+		float secondEnd = Time.time + clip.length;
+		runUntil(() => clip == null, 10);
+		Assert.True(Time.time >= secondEnd);
+	}
+
+	[Fact]
+	public void aRandomEmbeddedEffectPlaysWithoutParent()
+	{
+		SoundManager.Instance.addAndPlayRandomEmbeddedSFX(Preferences.COM_ArmyWeaponShot, Preferences.COM_ArmyWeaponShotSoundVariants);
+		Engine.Run(10);
+	}
 }
