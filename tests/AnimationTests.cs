@@ -108,13 +108,19 @@ public class AnimationTests : MapGameTest
 		Assert.Equal(gc.players.playerAtIndex(0).nationId, new RegionId(16).toRegion().nationId);
 	}
 
-	[Fact]
-	public void aBattleWhoseDefenderHasNoArmyCounterOnTheMapStillEnds()
+	/// <summary>England (the one human) against Germany (the computer): the battles' animations show the human's units.</summary>
+	void launchAgainstTheComputerWithAnimationsOn()
 	{
 		launch(PlayerType.Human, PlayerType.Computer, PlayerType.None, PlayerType.None, PlayerType.None, PlayerType.None);
 		gc.userProfile.enableAnimations = true;
 		gc.userProfile.showTutorial = false;
 		closeInfoBox();
+	}
+
+	[Fact]
+	public void aBattleWhoseDefenderHasNoArmyCounterOnTheMapStillEnds()
+	{
+		launchAgainstTheComputerWithAnimationsOn();
 		attackLibyaFromEgypt();
 		endTurn();
 		runUntil(() => infoBox.isVisible);
@@ -125,5 +131,34 @@ public class AnimationTests : MapGameTest
 		runUntil(() => MonoSingleton<AnimationManager>.Instance.isPlaying, 200);
 		runUntil(() => !MonoSingleton<AnimationManager>.Instance.isPlaying, 20000);
 		Assert.Equal(gc.players.playerAtIndex(0).nationId, new RegionId(16).toRegion().nationId);
+	}
+
+	[Fact]
+	public void anAttackerFleetThatWinsAtSeaShowsNoRetreatFlag()
+	{
+		// England's fleet (morale 1) sinks Normandy's: only the defender's fleet loses morale, so the
+		// attacker's retreat sound (flags forced on) must not play
+		launchAgainstTheComputerWithAnimationsOn();
+		Region england = new RegionId(1).toRegion();
+		Order.unitInRegion(england, UnitType.Army).setAttack(20);
+		Order.unitInRegion(england, UnitType.Navy).setAttack(20);
+		Order.unitInRegion(england, UnitType.Navy).setMoral(1);
+		gc.orders.addOrderForPlayer(new MoveOrder(current.id, england.id, new RegionId(3), 20, 5), current.id);
+		endTurn();
+		runUntil(() => infoBox.isVisible);
+		string retreatSound = Preferences.pathToGameSoundDataFile(Preferences.COM_AttackerRetreat);
+		bool retreatShown = false;
+		Preferences.enableForceRetreatingFlagAnimations = true;
+		try
+		{
+			startBattles();
+			runUntil(() => MonoSingleton<AnimationManager>.Instance.isPlaying, 200);
+			runUntil(() => (retreatShown |= MonoSingleton<AssetManager>.Instance.getSound(retreatSound) != null) || !MonoSingleton<AnimationManager>.Instance.isPlaying, 20000);
+		}
+		finally
+		{
+			Preferences.enableForceRetreatingFlagAnimations = false;
+		}
+		Assert.False(retreatShown);
 	}
 }
