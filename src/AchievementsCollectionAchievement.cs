@@ -19,7 +19,7 @@ public class AchievementsCollectionAchievement : TallenorAchievement
     {
 		var sb = new StringBuilder();
         sb.AppendLine(base.log());
-		sb.AppendFormat("\tAchievementsCollectionAchievement, Count={0}: ", achievementsApiNamesToAchieve.Length);
+		sb.AppendFormat("\tAchievementsCollectionAchievement, Count={0}: ", achievementsApiNamesToAchieve == null ? 0 : achievementsApiNamesToAchieve.Length);
         return sb.ToString();
     }
     //--------------------------------------------------------------------

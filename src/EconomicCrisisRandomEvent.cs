@@ -38,6 +38,8 @@ public class EconomicCrisisRandomEvent : TallenorFlashInfo
 		base.execute (sController);
 		Region r = pTargetRegion.toRegion();
 		uint income = (uint)((float)r.baseIncome * pBonusIncomePercent);
+		if (income < pRoundIncome)
+			income = (uint)pRoundIncome;
 		Bonus b = new Bonus(BonusType.Income, income, true, type.ToString());
 		r.addBonus(b);
 		description = string.Format(MonoSingleton<LocalizeManager>.Instance.strFor(LocalizedStrCode.FlashInfo_REvent_EconomicCrisis_Description, null),
@@ -53,6 +55,8 @@ public class EconomicCrisisRandomEvent : TallenorFlashInfo
 		base.endExecute (sController);
 		Region r = pTargetRegion.toRegion();
 		uint income = (uint)((float)r.baseIncome * pBonusIncomePercent);
+		if (income < pRoundIncome)
+			income = (uint)pRoundIncome;
 		Bonus b = new Bonus(BonusType.Income, income, true, type.ToString());
 		r.removeBonus(b);
 	}

@@ -36,7 +36,7 @@ public class TreasuryChangeRandomEvent : TallenorFlashInfo
 		description = string.Format("{0}\nTreasury {1}{2}", description,
 			treasuryChange > 0 ? "+" : "-",
 			LocalizeManager.formatLocalDevise((ulong)Mathf.Abs(treasuryChange)));
-		pNation.treasury += (ulong)treasuryChange;
+		pNation.treasury = (ulong)System.Math.Max(0L, (long)pNation.treasury + treasuryChange);
 	}
 
 	public override void fromDictionary(Dictionary<string, object> parser)

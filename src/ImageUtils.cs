@@ -18,9 +18,9 @@ public class ImageUtils
         if (SystemUtil.isOnAndroidDevice() || SystemUtil.isOnIOSDevice())
         {
             modifiedCaptureFilePath = SystemUtil.fileName(captureFilePath);
-            if (SystemUtil.fileExists(modifiedCaptureFilePath))
+            if (SystemUtil.fileExists(SystemUtil.combinePath(SystemUtil.persistentDataPath(), modifiedCaptureFilePath)))
             {
-                SystemUtil.deleteFile(modifiedCaptureFilePath);
+                SystemUtil.deleteFile(SystemUtil.combinePath(SystemUtil.persistentDataPath(), modifiedCaptureFilePath));
             }
             // Unity writes the capture at the end of the frame, so the file may not exist yet when
             // this method returns.

@@ -157,12 +157,12 @@ public class TallenorFlashInfoManager : MonoSingleton<TallenorFlashInfoManager>
     }
 
 	public TallenorFlashInfo[] infosEventsForPlayer(PlayerId player) {
-		if ( !pFlashInfos.ContainsKey(player) ) { return null; }
+		if ( pFlashInfos == null || !pFlashInfos.ContainsKey(player) ) { return null; }
 		return pFlashInfos[player];
 	}
 
 	public TallenorFlashInfo[] infosEventsNotShownForPlayer(PlayerId player, bool markAsShown = false) {
-		if ( !pFlashInfos.ContainsKey(player) ) { return null; }
+		if ( pFlashInfos == null || !pFlashInfos.ContainsKey(player) ) { return null; }
 		List<TallenorFlashInfo> events = new List<TallenorFlashInfo>();
 		TallenorFlashInfo[] fInfos = pFlashInfos[player];
 		for (int i = 0, count = fInfos.Length; i < count; i++)
@@ -177,7 +177,7 @@ public class TallenorFlashInfoManager : MonoSingleton<TallenorFlashInfoManager>
 	}
 
 	public TallenorFlashInfo[] infosEventsNewForPlayer(PlayerId player, ScenarioController sController) {
-        if ( !pFlashInfos.ContainsKey(player) || sController == null ) { return null; }
+        if ( pFlashInfos == null || !pFlashInfos.ContainsKey(player) || sController == null ) { return null; }
         List<TallenorFlashInfo> events = new List<TallenorFlashInfo>();
         TallenorFlashInfo[] fInfos = this.pFlashInfos[player];
         for (int i = 0, count = fInfos.Length; i < count; i++)

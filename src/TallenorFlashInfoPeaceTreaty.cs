@@ -24,7 +24,7 @@ public class TallenorFlashInfoPeaceTreaty : TallenorFlashInfo
         if ( sController == null || sController.nations == null ) { return; }
         base.execute(sController);
         sController.nations.setRelation(nationA, nationB, NationRelationType.Neutral, sController.turnCount);
-        this.description = string.Format(LocalizeManager.Instance.strFor(LocalizedStrCode.Alert_PeaceTreatySigned_Msg), nationA.toNation().nameAdjF, nationB.toNation().nameAdjF);
+        this.description = string.Format(LocalizeManager.Instance.strFor(LocalizedStrCode.Alert_PeaceTreatySigned_Msg), ((nationA.toNation() == null) ? string.Empty : nationA.toNation().nameAdjF), ((nationB.toNation() == null) ? string.Empty : nationB.toNation().nameAdjF));
     }
     
     public override Dictionary<string, object> toDictionary() {

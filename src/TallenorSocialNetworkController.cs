@@ -274,6 +274,12 @@ public class TallenorSocialNetworkController
 				this.facebookPostMessageCompleted(string.Empty, null);
 			}
 		}
+		else
+		{
+			this.hideProgressDialog();
+			this.removeActionQueue(SocialNetworkAction.FacebookPostMessageWithCapture, false);
+			this.failActionQueue();
+		}
 	}
 
 	public void facebookPrepareMessageWithLink(string scoreText, Action successReturnAction = null, Action failedReturnAction = null)
@@ -489,6 +495,12 @@ public class TallenorSocialNetworkController
 				twitterPostMessageCompleted(string.Empty, null);
 			}
 		}
+		else
+		{
+			this.hideProgressDialog();
+			this.removeActionQueue(SocialNetworkAction.TwitterPostMessageWithCapture, false);
+			this.failActionQueue();
+		}
 	}
 
 	private void twitterInitializedEvent()
@@ -542,6 +554,7 @@ public class TallenorSocialNetworkController
 
 	private void twitterRequestDidFailEvent(string error)
 	{
+		this.hideProgressDialog();
 		Debugger.LogError(">> TallenorSocialNetworkController >> twitterRequestDidFailEvent: " + error);
 		this.failActionQueue();
 	}

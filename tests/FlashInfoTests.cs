@@ -441,6 +441,29 @@ public class FlashInfoTests : GameWithFlashInfosTest
 	}
 
 	[Fact]
+	public void noEventIsListedForAPlayerBeforeAnyIsAdded()
+	{
+		loadScenario();
+		Assert.Null(manager.infosEventsForPlayer(human.id));
+		Assert.Null(manager.infosEventsNotShownForPlayer(human.id));
+		Assert.Null(manager.infosEventsNewForPlayer(human.id, gc.scenario));
+	}
+
+	[Fact]
+	public void aTreasuryLossBeyondTheTreasuryEmptiesIt()
+	{
+		loadScenario();
+		Nation england = human.nationId.toNation();
+		england.treasury = 4000;
+		TreasuryChangeRandomEvent loss = new TreasuryChangeRandomEvent(0);
+		loss.fromDictionary(new Dictionary<string, object> { { "treasuryKValueMin", -10L }, { "treasuryKValueMax", -10L } });
+
+		loss.execute(gc.scenario);
+
+		Assert.Equal(0ul, england.treasury);
+	}
+
+	[Fact]
 	public void flashInfosAreSavedWithAGameAndLoadedBack()
 	{
 		loadScenario();

@@ -1,5 +1,6 @@
 // Sharing on social networks (issue 7, J44): on a desktop build the controller reports success
-// without posting, as its code says; the capture it shares is written at its creation.
+// without posting, as its code says; the capture it shares is written at its creation, and without
+// it the share reports failure.
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -22,6 +23,22 @@ public class SocialTests : GameTest
 		Assert.True(succeeded > 2);
 		// the plug-ins were not called: they would have answered with their failure events
 		Assert.Equal(0, failed);
+
+		social.deInitialize();
+	}
+
+	[Fact]
+	public void sharingWithoutTheCaptureFileReportsFailure()
+	{
+		TallenorSocialNetworkController social = new TallenorSocialNetworkController();
+		File.Delete(SystemUtil.combinePath(Application.persistentDataPath, Preferences.lastCaptureFileName));
+		int succeeded = 0, failed = 0;
+
+		social.facebookPreparePostScoreWithCapture("1200 VP", () => succeeded++, () => failed++);
+		Assert.Equal(1, failed);
+		social.twitterPrepareMessageWithCapture("1200 VP", () => succeeded++, () => failed++);
+		Assert.Equal(2, failed);
+		Assert.Equal(0, succeeded);
 
 		social.deInitialize();
 	}
