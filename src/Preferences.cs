@@ -303,7 +303,7 @@ public static class Preferences
 			return armyMaxMovements;
 		}
 		if(type == UnitType.Navy) {
-			return armyMaxMovements;
+			return navyMaxMovements;
 		}
 		if(type == UnitType.Vehicle) {
 			return 0;
@@ -320,27 +320,27 @@ public static class Preferences
 	
 	public static uint groundRegionsMinArmyAllowedInLifePoints {
 		get { return pGroundRegionsMinArmyAllowedInLifePoints; }
-		set { if(value > groundRegionsMaxArmyAllowedInLifePoints) { pGroundRegionsMinArmyAllowedInLifePoints = groundRegionsMaxArmyAllowedInLifePoints; } }
+		set { if(value > groundRegionsMaxArmyAllowedInLifePoints) { pGroundRegionsMinArmyAllowedInLifePoints = groundRegionsMaxArmyAllowedInLifePoints; } else { pGroundRegionsMinArmyAllowedInLifePoints = value; } }
 	}
 	public static uint groundRegionsMinNavyAllowedInLifePoints {
 		get { return pGroundRegionsMinNavyAllowedInLifePoints; }
-		set { if(value > groundRegionsMaxNavyAllowedInLifePoints) { pGroundRegionsMinNavyAllowedInLifePoints = groundRegionsMaxNavyAllowedInLifePoints; } }
+		set { if(value > groundRegionsMaxNavyAllowedInLifePoints) { pGroundRegionsMinNavyAllowedInLifePoints = groundRegionsMaxNavyAllowedInLifePoints; } else { pGroundRegionsMinNavyAllowedInLifePoints = value; } }
 	}
 	public static uint groundRegionsMinVehicleAllowedInLifePoints {
 		get { return pGroundRegionsMinVehicleAllowedInLifePoints; }
-		set { if(value > groundRegionsMaxVehicleAllowedInLifePoints) { pGroundRegionsMinVehicleAllowedInLifePoints = groundRegionsMaxVehicleAllowedInLifePoints; } }
+		set { if(value > groundRegionsMaxVehicleAllowedInLifePoints) { pGroundRegionsMinVehicleAllowedInLifePoints = groundRegionsMaxVehicleAllowedInLifePoints; } else { pGroundRegionsMinVehicleAllowedInLifePoints = value; } }
 	}
 	public static uint seaRegionsMinArmyAllowedInLifePoints {
 		get { return pSeaRegionsMinArmyAllowedInLifePoints; }
-		set { if(value > seaRegionsMaxArmyAllowedInLifePoints) { pSeaRegionsMinArmyAllowedInLifePoints = groundRegionsMaxArmyAllowedInLifePoints; } }
+		set { if(value > seaRegionsMaxArmyAllowedInLifePoints) { pSeaRegionsMinArmyAllowedInLifePoints = seaRegionsMaxArmyAllowedInLifePoints; } else { pSeaRegionsMinArmyAllowedInLifePoints = value; } }
 	}
 	public static uint seaRegionsMinNavyAllowedInLifePoints {
 		get { return pSeaRegionsMinNavyAllowedInLifePoints; }
-		set { if(value > seaRegionsMaxNavyAllowedInLifePoints) { pSeaRegionsMinNavyAllowedInLifePoints = seaRegionsMaxNavyAllowedInLifePoints; } }
+		set { if(value > seaRegionsMaxNavyAllowedInLifePoints) { pSeaRegionsMinNavyAllowedInLifePoints = seaRegionsMaxNavyAllowedInLifePoints; } else { pSeaRegionsMinNavyAllowedInLifePoints = value; } }
 	}
 	public static uint seaRegionsMinVehicleAllowedInLifePoints {
 		get { return pSeaRegionsMinVehicleAllowedInLifePoints; }
-		set { if(value > seaRegionsMaxVehicleAllowedInLifePoints) { pSeaRegionsMinVehicleAllowedInLifePoints = seaRegionsMaxVehicleAllowedInLifePoints; } }
+		set { if(value > seaRegionsMaxVehicleAllowedInLifePoints) { pSeaRegionsMinVehicleAllowedInLifePoints = seaRegionsMaxVehicleAllowedInLifePoints; } else { pSeaRegionsMinVehicleAllowedInLifePoints = value; } }
 	}
 	
 	private static uint pGroundRegionsMaxArmyAllowedInLifePoints = 4294967295;
@@ -352,27 +352,27 @@ public static class Preferences
 	
 	public static uint groundRegionsMaxArmyAllowedInLifePoints { 
 		get { return pGroundRegionsMaxArmyAllowedInLifePoints; }
-		set { if(value < groundRegionsMinArmyAllowedInLifePoints) { pGroundRegionsMaxArmyAllowedInLifePoints = groundRegionsMinArmyAllowedInLifePoints; } }
+		set { if(value < groundRegionsMinArmyAllowedInLifePoints) { pGroundRegionsMaxArmyAllowedInLifePoints = groundRegionsMinArmyAllowedInLifePoints; } else { pGroundRegionsMaxArmyAllowedInLifePoints = value; } }
 	} 
 	public static uint groundRegionsMaxNavyAllowedInLifePoints { 
 		get { return pGroundRegionsMaxNavyAllowedInLifePoints; }
-		set { if(value < groundRegionsMinNavyAllowedInLifePoints) { pGroundRegionsMaxNavyAllowedInLifePoints = groundRegionsMinNavyAllowedInLifePoints; } }
+		set { if(value < groundRegionsMinNavyAllowedInLifePoints) { pGroundRegionsMaxNavyAllowedInLifePoints = groundRegionsMinNavyAllowedInLifePoints; } else { pGroundRegionsMaxNavyAllowedInLifePoints = value; } }
 	} 
 	public static uint groundRegionsMaxVehicleAllowedInLifePoints { 
 		get { return pGroundRegionsMaxVehicleAllowedInLifePoints; }
-		set { if(value < groundRegionsMinVehicleAllowedInLifePoints) { pGroundRegionsMaxVehicleAllowedInLifePoints = groundRegionsMinVehicleAllowedInLifePoints; } }
+		set { if(value < groundRegionsMinVehicleAllowedInLifePoints) { pGroundRegionsMaxVehicleAllowedInLifePoints = groundRegionsMinVehicleAllowedInLifePoints; } else { pGroundRegionsMaxVehicleAllowedInLifePoints = value; } }
 	} 
 	public static uint seaRegionsMaxArmyAllowedInLifePoints { 
 		get { return pSeaRegionsMaxArmyAllowedInLifePoints; }
-		set { if(value < seaRegionsMinArmyAllowedInLifePoints) { pSeaRegionsMaxArmyAllowedInLifePoints = seaRegionsMinArmyAllowedInLifePoints; } }
+		set { if(value < seaRegionsMinArmyAllowedInLifePoints) { pSeaRegionsMaxArmyAllowedInLifePoints = seaRegionsMinArmyAllowedInLifePoints; } else { pSeaRegionsMaxArmyAllowedInLifePoints = value; } }
 	} 
 	public static uint seaRegionsMaxNavyAllowedInLifePoints { 
 		get { return pSeaRegionsMaxNavyAllowedInLifePoints; }
-		set { if(value < seaRegionsMinNavyAllowedInLifePoints) { pSeaRegionsMaxNavyAllowedInLifePoints = seaRegionsMinNavyAllowedInLifePoints; } }
+		set { if(value < seaRegionsMinNavyAllowedInLifePoints) { pSeaRegionsMaxNavyAllowedInLifePoints = seaRegionsMinNavyAllowedInLifePoints; } else { pSeaRegionsMaxNavyAllowedInLifePoints = value; } }
 	} 
 	public static uint seaRegionsMaxVehicleAllowedInLifePoints { 
 		get { return pSeaRegionsMaxVehicleAllowedInLifePoints; }
-		set { if(value < seaRegionsMinVehicleAllowedInLifePoints) { pSeaRegionsMaxVehicleAllowedInLifePoints = seaRegionsMinVehicleAllowedInLifePoints; } }
+		set { if(value < seaRegionsMinVehicleAllowedInLifePoints) { pSeaRegionsMaxVehicleAllowedInLifePoints = seaRegionsMinVehicleAllowedInLifePoints; } else { pSeaRegionsMaxVehicleAllowedInLifePoints = value; } }
 	} 
 	
 	public static uint regionMaxCity = 1;
@@ -396,27 +396,27 @@ public static class Preferences
 	
 	public static int spyApproxPercentIncomeValueMin { 
 		get { return pSpyApproxPercentIncomeValueMin; } 
-		set { if(value > spyApproxPercentIncomeValueMax) { pSpyApproxPercentIncomeValueMin = spyApproxPercentIncomeValueMax; } }
+		set { if(value > spyApproxPercentIncomeValueMax) { pSpyApproxPercentIncomeValueMin = spyApproxPercentIncomeValueMax; } else { pSpyApproxPercentIncomeValueMin = value; } }
 	}
 	public static int spyApproxPercentIncomeValueMax { 
 		get { return pSpyApproxPercentIncomeValueMax; } 
-		set { if(value < spyApproxPercentIncomeValueMin) { pSpyApproxPercentIncomeValueMax = spyApproxPercentIncomeValueMin; } }
+		set { if(value < spyApproxPercentIncomeValueMin) { pSpyApproxPercentIncomeValueMax = spyApproxPercentIncomeValueMin; } else { pSpyApproxPercentIncomeValueMax = value; } }
 	}
 	public static int spyApproxPercentArmyCountMin { 
 		get { return pSpyApproxPercentArmyCountMin; } 
-		set { if(value > spyApproxPercentArmyCountMax) { pSpyApproxPercentArmyCountMin = spyApproxPercentArmyCountMax; } }
+		set { if(value > spyApproxPercentArmyCountMax) { pSpyApproxPercentArmyCountMin = spyApproxPercentArmyCountMax; } else { pSpyApproxPercentArmyCountMin = value; } }
 	}
 	public static int spyApproxPercentArmyCountMax { 
 		get { return pSpyApproxPercentArmyCountMax; }
-		set { if(value < spyApproxPercentArmyCountMin) { pSpyApproxPercentArmyCountMax = spyApproxPercentArmyCountMin; } }
+		set { if(value < spyApproxPercentArmyCountMin) { pSpyApproxPercentArmyCountMax = spyApproxPercentArmyCountMin; } else { pSpyApproxPercentArmyCountMax = value; } }
 	}
 	public static int spyApproxPercentNavyCountMin { 
 		get { return spyApproxPercentArmyCountMin; } 
-		set { if(value > spyApproxPercentArmyCountMax) { pSpyApproxPercentArmyCountMin = spyApproxPercentArmyCountMax; } }
+		set { if(value > spyApproxPercentArmyCountMax) { pSpyApproxPercentArmyCountMin = spyApproxPercentArmyCountMax; } else { pSpyApproxPercentArmyCountMin = value; } }
 	}
 	public static int spyApproxPercentNavyCountMax { 
 		get { return spyApproxPercentArmyCountMax; } 
-		set { if(value < spyApproxPercentArmyCountMin) { pSpyApproxPercentArmyCountMax = spyApproxPercentArmyCountMin; } }
+		set { if(value < spyApproxPercentArmyCountMin) { pSpyApproxPercentArmyCountMax = spyApproxPercentArmyCountMin; } else { pSpyApproxPercentArmyCountMax = value; } }
 	}
 	
 	/* ARMY */
@@ -433,11 +433,11 @@ public static class Preferences
 	
 	public static ulong economicHelpMajorLoanMightEndWarMinRange { 
 		get { return pEconomicHelpMajorLoanMightEndWarMinRange; } 
-		set { if(value > economicHelpMajorLoanMightEndWarMaxRange) { pEconomicHelpMajorLoanMightEndWarMinRange = economicHelpMajorLoanMightEndWarMaxRange; } }
+		set { if(value > economicHelpMajorLoanMightEndWarMaxRange) { pEconomicHelpMajorLoanMightEndWarMinRange = economicHelpMajorLoanMightEndWarMaxRange; } else { pEconomicHelpMajorLoanMightEndWarMinRange = value; } }
 	}
 	public static ulong economicHelpMajorLoanMightEndWarMaxRange { 
 		get { return pEconomicHelpMajorLoanMightEndWarMaxRange; } 
-		set { if(value < economicHelpMajorLoanMightEndWarMinRange) { pEconomicHelpMajorLoanMightEndWarMaxRange = economicHelpMajorLoanMightEndWarMinRange; } }
+		set { if(value < economicHelpMajorLoanMightEndWarMinRange) { pEconomicHelpMajorLoanMightEndWarMaxRange = economicHelpMajorLoanMightEndWarMinRange; } else { pEconomicHelpMajorLoanMightEndWarMaxRange = value; } }
 	}
 	
 	public static uint economicHelpAILoanEndWar = 6000000;

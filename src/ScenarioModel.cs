@@ -131,7 +131,7 @@ public class ScenarioModel
 
 	public SeasonType turn2Season (int turn)
 	{
-		int res = turn%4;
+		int res = (turn + LocalTypes.enumType2Int (seasonBegin))%4;
 		switch (res) {
 		case 3:
 			return SeasonType.Winter;
@@ -181,17 +181,19 @@ public class ScenarioModel
 
 	public ScenarioEraType eraForYear (int year)
 	{
-		if (pEraYears == null || !pEraYears.ContainsKey ((uint)year))
+		if (pEraYears == null)
 		{
 			return ScenarioEraType.None;
 		}
 
 		var eraType = ScenarioEraType.None;
+		uint eraYear = 0;
 		foreach (var item in pEraYears)
 		{
-			if (item.Key <= (uint)year)
+			if (item.Key <= (uint)year && item.Key >= eraYear)
 			{
 				eraType = item.Value;
+				eraYear = item.Key;
 			}
 		}
 

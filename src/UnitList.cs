@@ -18,6 +18,8 @@ public class UnitList
 		
 		T unit = new T();
 		unit.id = (uint)count();
+		while (unitWithId(unit.id) != null) unit.id = (uint)(unit.id.value + 1);
+		unit.nationId = nationId;
 		unit.nationChanged();
 		unit.addLifePoints(lifePoints);
 

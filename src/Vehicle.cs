@@ -41,7 +41,7 @@ public class Vehicle : Unit {
         if ( unitId == LocalTypes.noID ) {
             return;
         }
-        ArrayList list = new ArrayList( pTransportedUnits );
+        ArrayList list = pTransportedUnits == null ? new ArrayList() : new ArrayList( pTransportedUnits );
         if ( list.Contains( unitId ) ) {
             return;
         }
@@ -54,7 +54,7 @@ public class Vehicle : Unit {
         if ( unitId == LocalTypes.noID ) {
             return;
         }
-        ArrayList list = new ArrayList( pTransportedUnits );
+        ArrayList list = pTransportedUnits == null ? new ArrayList() : new ArrayList( pTransportedUnits );
         if ( list.Contains( unitId ) ) {
             list.Remove( unitId );
         } else {
@@ -84,8 +84,8 @@ public class Vehicle : Unit {
         base.fromDictionary( parser );
         if ( parser.ContainsKey( "transportedUnits" ) ) {
             List<object> tUnits = parser[ "transportedUnits" ] as List<object>;
-            foreach ( int i in tUnits ) {
-                addUnit( i );
+            foreach ( object i in tUnits ) {
+                addUnit( Convert.ToInt32( i ) );
             }
         }
         return true;

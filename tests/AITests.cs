@@ -56,6 +56,17 @@ public class AIRuleTests : OrderGameTest
 	}
 
 	[Fact]
+	public void thePredilectionTheaterDebugCommandReadsAndSetsThePeaceValue()
+	{
+		int war = Preferences.aiPresenceCountPredilectionTheaterWar, peace = Preferences.aiPresenceCountPredilectionTheaterPeace;
+		Assert.EndsWith(" : " + peace, DebugCommandPreferences.aiPresenceCountPredilectionTheater(new[] { "cmd", "Peace" }).message);
+		DebugCommandPreferences.aiPresenceCountPredilectionTheater(new[] { "cmd", "Peace", "7" });
+		Assert.Equal(7, Preferences.aiPresenceCountPredilectionTheaterPeace);
+		Assert.Equal(war, Preferences.aiPresenceCountPredilectionTheaterWar);
+		Preferences.aiPresenceCountPredilectionTheaterPeace = peace;
+	}
+
+	[Fact]
 	public void itSpendsItsSharesOfTheTreasuryAndNoMore()
 	{
 		Nation de = nation(1);

@@ -101,4 +101,46 @@ public class ProfileAndScoresTests : GameTest
 		Assert.Equal("Last played Summer 1936, 1 turns", ours.descriptionLabel.text);
 		Assert.False(ours.winnerTexture.enabled);
 	}
+
+	[Fact]
+	public void preferencesSettersKeepInRangeValuesAndTheNavyHasItsOwnMoveLimit()
+	{
+		uint navyMoves = Preferences.navyMaxMovements, groundMin = Preferences.groundRegionsMinArmyAllowedInLifePoints;
+		int incomeMin = Preferences.spyApproxPercentIncomeValueMin, armyMin = Preferences.spyApproxPercentArmyCountMin;
+		ulong loanMin = Preferences.economicHelpMajorLoanMightEndWarMinRange, loanMax = Preferences.economicHelpMajorLoanMightEndWarMaxRange;
+		try
+		{
+			Preferences.navyMaxMovements = 7;
+			Assert.Equal(7u, Preferences.maxMovementsForUnitType(UnitType.Navy));
+			Preferences.groundRegionsMaxArmyAllowedInLifePoints = 50;
+			Preferences.groundRegionsMinArmyAllowedInLifePoints = 3;
+			Assert.Equal(50u, Preferences.groundRegionsMaxArmyAllowedInLifePoints);
+			Assert.Equal(3u, Preferences.groundRegionsMinArmyAllowedInLifePoints);
+			Preferences.seaRegionsMinArmyAllowedInLifePoints = 9; // above the sea maximum, 0
+			Assert.Equal(0u, Preferences.seaRegionsMinArmyAllowedInLifePoints);
+			Preferences.seaRegionsMaxNavyAllowedInLifePoints = 4;
+			Preferences.seaRegionsMinNavyAllowedInLifePoints = 2;
+			Assert.Equal(2u, Preferences.seaRegionsMinNavyAllowedInLifePoints);
+			Preferences.spyApproxPercentIncomeValueMin = 5;
+			Preferences.spyApproxPercentArmyCountMin = 15;
+			Assert.Equal(5, Preferences.spyApproxPercentIncomeValueMin);
+			Assert.Equal(15, Preferences.spyApproxPercentArmyCountMin);
+			Preferences.economicHelpMajorLoanMightEndWarMaxRange = 5000000;
+			Preferences.economicHelpMajorLoanMightEndWarMinRange = 400000;
+			Assert.Equal(400000ul, Preferences.economicHelpMajorLoanMightEndWarMinRange);
+			Assert.Equal(5000000ul, Preferences.economicHelpMajorLoanMightEndWarMaxRange);
+		}
+		finally
+		{
+			Preferences.navyMaxMovements = navyMoves;
+			Preferences.groundRegionsMaxArmyAllowedInLifePoints = uint.MaxValue;
+			Preferences.groundRegionsMinArmyAllowedInLifePoints = groundMin;
+			Preferences.seaRegionsMinNavyAllowedInLifePoints = 0;
+			Preferences.seaRegionsMaxNavyAllowedInLifePoints = 0;
+			Preferences.spyApproxPercentIncomeValueMin = incomeMin;
+			Preferences.spyApproxPercentArmyCountMin = armyMin;
+			Preferences.economicHelpMajorLoanMightEndWarMaxRange = loanMax;
+			Preferences.economicHelpMajorLoanMightEndWarMinRange = loanMin;
+		}
+	}
 }

@@ -1,4 +1,5 @@
 // Saving a game through the save screen, and loading it back through ScenarioController.load.
+using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -213,5 +214,40 @@ public class SaveLoadTests : GameTest
 		Assert.False(new NationId(TallenorId.noID).valid());
 		Assert.Null(new RegionId(TallenorId.noID).toRegion());
 		Assert.Null(NationId.parse("not a number").toNation());
+	}
+
+	[Fact]
+	public void seasonsCountFromTheStartSeasonAndAnEraLastsUntilTheNextOne()
+	{
+		ScenarioModel model = new ScenarioModel("autumn start");
+		model.setSeasonBegin(SeasonType.Autumn);
+		Assert.Equal(SeasonType.Autumn, model.turn2Season(0));
+		Assert.Equal(SeasonType.Spring, model.turn2Season(2));
+		model.setEraYear(ScenarioEraType.Colonialism, 1900);
+		model.setEraYear(ScenarioEraType.Imperialism, 1800);
+		Assert.Equal(ScenarioEraType.None, model.eraForYear(1750));
+		Assert.Equal(ScenarioEraType.Imperialism, model.eraForYear(1850));
+		Assert.Equal(ScenarioEraType.Colonialism, model.eraForYear(1900));
+	}
+
+	[Fact]
+	public void addedUnitsTakeTheirNationAndAFreeIdAndAVehicleKeepsItsLoadThroughASave()
+	{
+		UnitList units = new UnitList();
+		NationId de = new NationId(1);
+		units.addUnit<Army>(3, de);
+		units.addUnit<Army>(4, de);
+		Assert.True(units.removeUnit(new UnitId(0)));
+		Army added = units.addUnit<Army>(5, de);
+		Assert.Same(added, units.unitWithId(added.id));
+		Assert.Equal(9u, units.unitCountForNation(de, UnitType.Army));
+
+		Vehicle vehicle = new Vehicle(new UnitId(7), 1, de);
+		vehicle.addUnit(1);
+		vehicle.addUnit(2);
+		units.addUnit(vehicle);
+		UnitList loaded = new UnitList();
+		Assert.True(loaded.fromDictionary(MiniJSON.Json.Deserialize(MiniJSON.Json.Serialize(units.toDictionary())) as Dictionary<string, object>));
+		Assert.Equal(new List<object> { 1, 2 }, loaded.unitWithId(new UnitId(7)).toDictionary()["transportedUnits"] as List<object>);
 	}
 }
