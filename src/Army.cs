@@ -75,7 +75,6 @@ public class Army : Unit
 	
 	public override bool fromDictionary(Dictionary<string, object> parser)
 	{ 
-		base.fromDictionary(parser); 
-		return true;
+		return base.fromDictionary(parser);
 	}
 }

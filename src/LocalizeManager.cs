@@ -33,7 +33,7 @@ public class LocalizeManager : MonoSingleton<LocalizeManager> {
 		if(pLocalizedStrings == null || 
 		   !pLocalizedStrings.ContainsKey(strCode))
 		{
-			return strCode.ToString();
+			return defaultStr ?? strCode.ToString();
 		}
 		
 		return pLocalizedStrings[strCode];
@@ -139,7 +139,7 @@ public class LocalizeManager : MonoSingleton<LocalizeManager> {
 
 	public static string firstCharToUpper(string str)
 	{
-		if (string.IsNullOrEmpty(str))
+		if (string.IsNullOrWhiteSpace(str))
 			return string.Empty; 
 
 		str = str.Trim();
@@ -223,6 +223,7 @@ public class LocalizeManager : MonoSingleton<LocalizeManager> {
 		{
 			pLocalizedStrings = new Dictionary<LocalizedStrCode, string>();	
 		}
+		pLocalizedStrings.Clear();
 
 		foreach(KeyValuePair<string, object> entry in locales)
 		{

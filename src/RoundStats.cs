@@ -11,6 +11,7 @@ public class RoundStats
 
   public RoundStats(int round)
   {
+    this.round = round;
   }
 
   public int round { get; set; }

@@ -39,8 +39,7 @@ public class SeaRegion : Region
 
     public override bool fromDictionary(Dictionary<string, object> parser)
     {
-        base.fromDictionary(parser);
-        return true;
+        return base.fromDictionary(parser);
     }
 
     public override string log(string infos = "")
