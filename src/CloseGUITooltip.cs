@@ -10,6 +10,7 @@ public class CloseGUITooltip: TallenorGUITooltip
 	{
 		text = MonoSingleton<LocalizeManager>.Instance.strFor(LocalizedStrCode.GUIInfoBox_ClicToClose);
 		base.OnTooltip(show);
-		MonoSingleton<TooltipManager>.Instance.showTooltip(text);
+		if (show)
+			MonoSingleton<TooltipManager>.Instance.showTooltip(text);
 	}
 }

@@ -13,7 +13,7 @@ public class GUIBackgroundSwitcher : MonoBehaviour
 			if (MonoSingleton<GameController>.Instance.players != null && MonoSingleton<GameController>.Instance.players.current != null)
 			{
 				Nation nation = (MonoSingleton<GameController>.Instance.players.current.nationId.valid() ? MonoSingleton<GameController>.Instance.players.current.nationId.toNation() : null);
-				if (MonoSingleton<GameController>.Instance.nations == null)
+				if (MonoSingleton<GameController>.Instance.nations == null || nation == null)
 				{
 					return;
 				}

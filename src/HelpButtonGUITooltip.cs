@@ -10,6 +10,7 @@ public class HelpButtonGUITooltip: TallenorGUITooltip
 	{
 		text = MonoSingleton<LocalizeManager>.Instance.strFor(LocalizedStrCode.GeneralStrings_Help_TT_ClickToShow);
 		base.OnTooltip(show);
-		MonoSingleton<TooltipManager>.Instance.showTooltip(text);
+		if (show)
+			MonoSingleton<TooltipManager>.Instance.showTooltip(text);
 	}
 }

@@ -58,6 +58,16 @@ public class UiTests : GameTest
 	}
 
 	[Fact]
+	public void theHelpButtonsTooltipHidesWhenThePointerLeaves()
+	{
+		HelpButtonGUITooltip help = new GameObject("Help").AddComponent<HelpButtonGUITooltip>();
+		help.OnTooltip(true);
+		Assert.Equal(LocalizeManager.Instance.strFor(LocalizedStrCode.GeneralStrings_Help_TT_ClickToShow), UITooltip.shownText);
+		help.OnTooltip(false);
+		Assert.Null(UITooltip.shownText);
+	}
+
+	[Fact]
 	public void theDebugConsoleRunsATypedCommand()
 	{
 		Preferences.debugMode = true;
@@ -148,6 +158,11 @@ public class UiTests : GameTest
 		fonts.label3 = new GameObject("L3").AddComponent<UILabel>();
 		new GameObject("Doomed").AddComponent<WaitAndDestroy>();
 		new GameObject("Test2D3D").AddComponent<Test2D3D>();
+		// a background for a player whose nation is not known
+		GameController.Instance.players.current = new Player(new PlayerId(9), (NationId)TallenorId.noID, "Nobody");
+		GameObject background = new GameObject("Background");
+		background.SetActive(false);
+		background.AddComponent<GUIBackgroundSwitcher>().nationsBackground = new Texture[] { new Texture2D(1, 1) };
 
 		System.IO.TextWriter console = System.Console.Out;
 		System.IO.StringWriter log = new System.IO.StringWriter();
@@ -155,6 +170,7 @@ public class UiTests : GameTest
 		try
 		{
 			helpers.SendMessage("OnSelect", true);
+			background.SetActive(true);
 			Engine.Run(100);
 		}
 		finally
