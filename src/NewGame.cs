@@ -21,7 +21,7 @@ public class NewGame : MonoBehaviour
 	}
 	
 	private void Update(){
-		if (Input.GetKey(KeyCode.Return)){
+		if (Input.GetKeyDown(KeyCode.Return)){
 			onLaunchNewGame();
 		}
 	}

@@ -34,6 +34,7 @@ public class PlayerSelectionWidget : MonoBehaviour
 		}
 		else if (player.playerType == PlayerType.Computer)
 		{
+			nationAIUnitFactor = getCurrentNationAIUnitFactor();
 			this.setPlayerAsComputer();
 		}
 		else

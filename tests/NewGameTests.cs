@@ -38,6 +38,20 @@ public class NewGameTests : GameTest
 		}
 	}
 
+	/// <summary>A player slot of the screen with its widgets, as its scene holds it; it starts at the next frame.</summary>
+	static PlayerSelectionWidget addSlot(NewGame screen, int index)
+	{
+		PlayerSelectionWidget slot = addWidget<PlayerSelectionWidget>(screen.gameObject, "Player" + index);
+		slot.playerIndex = index;
+		slot.playerTypeSprite = addWidget<UISprite>(slot.gameObject, "Type");
+		slot.playerTypeSprite.atlas = new GameObject("Atlas_NewGame").AddComponent<UIAtlas>();
+		slot.playerTypeButton = addWidget<UIButton>(slot.gameObject, "TypeButton");
+		slot.aiRankPreviousButton = addWidget<UIButton>(slot.gameObject, "Previous");
+		slot.aiRankNextButton = addWidget<UIButton>(slot.gameObject, "Next");
+		slot.aiRankSprite = addWidget<UISprite>(slot.gameObject, "Rank");
+		return slot;
+	}
+
 	/// <summary>The message box opened by the last alert, given its widgets as its scene would, then started.</summary>
 	static GUIMessageBox openedMessageBox()
 	{
@@ -94,14 +108,7 @@ public class NewGameTests : GameTest
 	{
 		NewGame screen = openNewGame();
 		choosePlayers();
-		PlayerSelectionWidget slot = addWidget<PlayerSelectionWidget>(screen.gameObject, "Player0");
-		slot.playerIndex = 0;
-		slot.playerTypeSprite = addWidget<UISprite>(slot.gameObject, "Type");
-		slot.playerTypeSprite.atlas = new GameObject("Atlas_NewGame").AddComponent<UIAtlas>();
-		slot.playerTypeButton = addWidget<UIButton>(slot.gameObject, "TypeButton");
-		slot.aiRankPreviousButton = addWidget<UIButton>(slot.gameObject, "Previous");
-		slot.aiRankNextButton = addWidget<UIButton>(slot.gameObject, "Next");
-		slot.aiRankSprite = addWidget<UISprite>(slot.gameObject, "Rank");
+		PlayerSelectionWidget slot = addSlot(screen, 0);
 		Engine.Step();
 		Player player = gc.players.playerAtIndex(0);
 		Nation nation = player.nationId.toNation();
@@ -128,6 +135,42 @@ public class NewGameTests : GameTest
 		score.SendMessage("OnClick");
 		Assert.Equal(1000, gc.scenario.current.winningScore);
 		Assert.Equal(1000, gc.userProfile.lastWinningScore);
+	}
+
+	[Fact]
+	public void aComputersSlotShowsAndKeepsItsNationsStoredAIFactor()
+	{
+		NewGame screen = openNewGame();
+		choosePlayers();
+		Player player = gc.players.playerAtIndex(1);
+		gc.userProfile.setTypeForPlayer(player.id, PlayerType.Computer);
+		player.nationId.toNation().aiUnitFactor = (uint)NationAIUnitFactor.CAPTAIN;
+		PlayerSelectionWidget slot = addSlot(screen, 1);
+		Engine.Step();
+
+		Assert.Equal((uint)NationAIUnitFactor.CAPTAIN, player.nationId.toNation().aiUnitFactor);
+		Assert.Equal("NewGame_Nation_AI_Unit_Factor_2", slot.aiRankSprite.spriteName);
+	}
+
+	[Fact]
+	public void anAlertCancelledWhileReturnIsStillHeldStaysClosed()
+	{
+		openNewGame();
+		choosePlayers(PlayerType.Computer, PlayerType.Computer);
+		Input.PressKey(KeyCode.Return);
+		Input.SetKey(KeyCode.Return, true);
+		try
+		{
+			Engine.Step();
+			openedMessageBox().onCancelButton();
+			runUntil(() => GameObject.Find("S_GUI_MessageBox") == null);
+			Engine.Run(5);
+		}
+		finally
+		{
+			Input.SetKey(KeyCode.Return, false);
+		}
+		Assert.Null(GameObject.Find("S_GUI_MessageBox"));
 	}
 
 	[Fact]
