@@ -115,7 +115,7 @@ public class GUINationInfos : MonoBehaviour {
         if(armyLossesDefenseValue != null && __currentNation != null)
         {
         	if(__currentNation != null)
-				armyLossesDefenseValue.text = LocalizeManager.formatLocalNumber(MonoSingleton<StatisticsManager>.Instance.attackerLifePointsLost(__fromTurn, __currentPlayerId, UnitType.Army));
+				armyLossesDefenseValue.text = LocalizeManager.formatLocalNumber(MonoSingleton<StatisticsManager>.Instance.defenseLifePointsLost(__fromTurn, __currentPlayerId, UnitType.Army, true));
 			else
 				armyLossesDefenseValue.text = "-";
         }
@@ -131,7 +131,7 @@ public class GUINationInfos : MonoBehaviour {
 		if(navyLossesDefenseValue != null)
 		{
 			if(__currentNation != null)
-				navyLossesDefenseValue.text = LocalizeManager.formatLocalNumber(MonoSingleton<StatisticsManager>.Instance.attackerLifePointsLost(__fromTurn, __currentPlayerId, UnitType.Navy));
+				navyLossesDefenseValue.text = LocalizeManager.formatLocalNumber(MonoSingleton<StatisticsManager>.Instance.defenseLifePointsLost(__fromTurn, __currentPlayerId, UnitType.Navy, true));
 			else
 				navyLossesDefenseValue.text = "-";
 		}
@@ -147,7 +147,7 @@ public class GUINationInfos : MonoBehaviour {
 		if(armyKillsDefenseValue != null)
 		{
 			if(__currentNation != null)
-				armyKillsDefenseValue.text = LocalizeManager.formatLocalNumber(MonoSingleton<StatisticsManager>.Instance.defenderLifePointsLost(__fromTurn, __currentPlayerId, UnitType.Army));
+				armyKillsDefenseValue.text = LocalizeManager.formatLocalNumber(MonoSingleton<StatisticsManager>.Instance.defenseLifePointsLost(__fromTurn, __currentPlayerId, UnitType.Army, false));
 			else
 				armyKillsDefenseValue.text = "-";
 		}
@@ -163,7 +163,7 @@ public class GUINationInfos : MonoBehaviour {
 		if(navyKillsDefenseValue != null)
 		{
 			if(__currentNation != null)
-				navyKillsDefenseValue.text = LocalizeManager.formatLocalNumber(MonoSingleton<StatisticsManager>.Instance.defenderLifePointsLost(__fromTurn, __currentPlayerId, UnitType.Navy));
+				navyKillsDefenseValue.text = LocalizeManager.formatLocalNumber(MonoSingleton<StatisticsManager>.Instance.defenseLifePointsLost(__fromTurn, __currentPlayerId, UnitType.Navy, false));
 			else
 				navyKillsDefenseValue.text = "-";
 		}

@@ -232,6 +232,27 @@ public class StatisticsManager : MonoSingleton<StatisticsManager>
 		}
 		return (int)lost;
 	}
+
+	//  Life points lost in the battles fought for the player's regions: by its own units (defender) or by the attackers
+	public int defenseLifePointsLost(int fromTurn, PlayerId id, UnitType unitType, bool defender)
+	{
+		Player player = id == null || !id.valid() ? null : id.toPlayer();
+		uint lost = 0;
+		foreach (KeyValuePair<int, Dictionary<uint, StatisticsPlayer>> turn in pTurns)
+		{
+			if (turn.Key < fromTurn || player == null)
+				continue;
+			foreach (StatisticsPlayer stat in turn.Value.Values)
+			{
+				foreach (BattleStats stats in stat.battles())
+				{
+					if (Order.sameId(stats.defenderRegionNationForRound(stats.firstBattleRound()), player.nationId))
+						lost += defender ? stats.totalDefenderUnitLost(unitType) : stats.totalAttackerUnitLost(unitType);
+				}
+			}
+		}
+		return (int)lost;
+	}
 	#endregion
 
 	#region Log

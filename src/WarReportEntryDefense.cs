@@ -78,7 +78,7 @@ public class WarReportEntryDefense: MonoBehaviour
 			Nation attackedNation = battleStats.defenderRegionNationForRound(battleStats.lastBattleRound()).toNation();
 			if (attackedNation != null) {
 				if (defensePV != null) {
-					defensePV.text = battleStats.attackerVP(defendedRegion.id, attackedNation.id).ToString();
+					defensePV.text = battleStats.totalDefenderVP().ToString();
 				}
 				
 				var atlas = attackedNationFlag.atlas;

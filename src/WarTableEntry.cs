@@ -44,7 +44,7 @@ public class WarTableEntry: MonoBehaviour
 		
 		int i;
 		int enemyNationIndex = 0;
-		for (i = 0; i < otherNationsCount; i++) {
+		for (i = 0; i < otherNationsCount && enemyNationIndex < nationVsFlag.Length; i++) {
 			if (!otherNations[i].valid() || 
 				otherNations[i].toNation() == null ||
 				otherNations[i].toNation().isMinor) continue;

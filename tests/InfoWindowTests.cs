@@ -105,6 +105,48 @@ public class InfoWindowTests : OrderGameTest
 	}
 
 	[Fact]
+	public void nationInfosShowTheLossesAndKillsInDefenseApartFromThoseInAttack()
+	{
+		// France attacks the Rhineland: its army and fleet lose 4 and 2 life points, Germany's 7 and 3
+		Player france = gc.players.playerForNation(nation(2).id);
+		BattlefieldRoundStats round = new BattlefieldRoundStats();
+		round.defenderNation = nation(1).id;
+		round.addTotalDefenderKilled(UnitType.Army, 7);
+		round.addTotalDefenderKilled(UnitType.Navy, 3);
+		UnitOffenseGroupInfos group = new UnitOffenseGroupInfos(0, new Unit[] { new Army(new UnitId(90), 10, nation(2).id), new Navy(new UnitId(91), 10, nation(2).id) }, region(4).id);
+		group.unitLostInAttack(UnitType.Army, 4);
+		group.unitLostInAttack(UnitType.Navy, 2);
+		BattleStats battle = new BattleStats(france.id, nation(2).id, region(8).id);
+		battle.addUnitOffenseGroup(group);
+		battle.addRound(0, round, new[] { 0 });
+		stats.addBattleStats(0, france.id, region(8).id, battle);
+		gc.players.current = gc.players.playerForNation(nation(1).id);
+
+		GUINationInfos gui = open<GUINationInfos>(gc.showGUINationsInfos, "S_GUI_NationInfos", g => wired(g));
+
+		Assert.Equal("7 3 4 2", string.Join(" ", gui.armyLossesDefenseValue.text, gui.navyLossesDefenseValue.text, gui.armyKillsDefenseValue.text, gui.navyKillsDefenseValue.text));
+		Assert.Equal("0 0 0 0", string.Join(" ", gui.armyLossesAttackValue.text, gui.navyLossesAttackValue.text, gui.armyKillsAttackValue.text, gui.navyKillsAttackValue.text));
+	}
+
+	[Fact]
+	public void aDefenseRowShowsTheDefendersPointsAndAWarRowFillsOnlyItsFlagSlots()
+	{
+		MoveOrder move = frenchAttackOnRhineland();
+		BattleStats battle = stats.statsForAttackedRegion(0, move.playerId, region(8).id);
+		WarReportEntryDefense defense = row<WarReportEntryDefense>();
+		defense.updateReport(region(8), battle);
+		Assert.Equal(battle.totalDefenderVP().ToString(), defense.defensePV.text);
+
+		// France is at war with Germany and England, its row has one flag slot
+		gc.nations.setRelation(nation(2).id, nation(0).id, NationRelationType.Enemy, 0);
+		WarTableEntry table = row<WarTableEntry>();
+		table.nationVsFlag = new UISprite[] { table.nationVsFlag[0] };
+		table.nationVsDeclarationOfWarYearLabels = new UILabel[] { table.nationVsDeclarationOfWarYearLabels[0] };
+		table.setNation(nation(2));
+		Assert.True(table.nationVsFlag[0].gameObject.activeSelf);
+	}
+
+	[Fact]
 	public void warReportAndWarTableRowsShowTheBattleTheMoveAndTheWar()
 	{
 		MoveOrder move = frenchAttackOnRhineland();
