@@ -258,7 +258,7 @@ public class GUIRegionInfos : MonoBehaviour {
             regionLandTypeLabel.text = string.Format(MonoSingleton<LocalizeManager>.Instance.strFor(LocalizedStrCode.GUIRegionInfos_TerrainCombatModifier_Value), __name, __modifier);
         }
 
-        bool __ecoHelped = MonoSingleton<StatisticsManager>.Instance.ecoHelped(MonoSingleton<GameController>.Instance.scenario.current.turnCount, MonoSingleton<GameController>.Instance.players.current.id, __r.id);
+        bool __ecoHelped = MonoSingleton<GameController>.Instance.players.current != null && MonoSingleton<StatisticsManager>.Instance.ecoHelped(MonoSingleton<GameController>.Instance.scenario.current.turnCount, MonoSingleton<GameController>.Instance.players.current.id, __r.id);
         if(__ecoHelped)
         {
 

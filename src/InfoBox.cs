@@ -218,7 +218,7 @@ public class InfoBox : MonoBehaviour
 
     public void show(bool show)
     {
-        Debugger.Log("INFOBOX show(" + show + ") -> MESSAGE " + message.text, Debugger.ColorLogType.yellow);
+        Debugger.Log("INFOBOX show(" + show + ") -> MESSAGE " + (message != null ? message.text : string.Empty), Debugger.ColorLogType.yellow);
 
         if( show )
         {

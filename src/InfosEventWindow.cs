@@ -122,6 +122,7 @@ public class InfosEventWindow : MonoBehaviour
 		if (!loader.isDone || !string.IsNullOrEmpty(loader.error))
 		{
 			Debugger.LogError("Loading failed (" + loader.error + ") for image " + fullPath);
+			loader.Dispose();
 			yield break;
 		}
 		Debugger.Log("Loading success for image " + fullPath);

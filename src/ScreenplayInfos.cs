@@ -63,6 +63,7 @@ public class ScreenplayInfos : MonoBehaviour {
 		}
 		if (!loader.isDone || !string.IsNullOrEmpty(loader.error)) {
 			Debugger.LogError("Loading failed (" + loader.error + ") for image " + fullPath);
+			loader.Dispose();
 			yield break;
 		}
 		Debugger.Log ("Loading success for image " + fullPath);
