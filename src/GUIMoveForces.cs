@@ -209,7 +209,7 @@ public class GUIMoveForces : MonoBehaviour {
 						navySlider.enabled = false;
 						navySlider.value = 0;
 						disableSlider(navySlider);
-					} else if(pArmyLifePointsToMove == 0 && !navySlider.enabled && portToPortMove && ( pNavyUnit.lifePoints > pMinNavyRegionAllowed )) {
+					} else if(pArmyLifePointsToMove == 0 && !navySlider.enabled && portToPortMove && pNavyUnit != null && ( pNavyUnit.lifePoints > pMinNavyRegionAllowed )) {
 						navySlider.enabled = true;
 						navySlider.value = 0;
 						enableSlider(navySlider);
@@ -246,7 +246,7 @@ public class GUIMoveForces : MonoBehaviour {
 			pNavyLifePointsToMove = (uint)(navySlider.value*(float)(pNavyUnit.lifePoints-pMinNavyRegionAllowed));
 			navyValueInput.value = LocalizeManager.formatLocalNumber(Navy.unitCountForLifePoints(pNavyLifePointsToMove));
 			
-			if(!adjacentGroundMove) {
+			if(!adjacentGroundMove && pArmyUnit != null) {
 				//move armies to nearest island.
 				float minArmyValueBasedOnnavyValue = ((float)pNavyLifePointsToMove / (float)pArmyUnit.lifePoints);
 				if(armySlider.value > minArmyValueBasedOnnavyValue) {

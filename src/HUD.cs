@@ -68,7 +68,10 @@ public class HUD : MonoBehaviour
     public void setUserInteractions(bool allowed)
     {        
         // enable / disable nations selection
-        nationsRoot.setUserInteractions(allowed);
+        if (nationsRoot != null)
+        {
+            nationsRoot.setUserInteractions(allowed);
+        }
 
         // enable / disable end turn button
         if (endTurnButton != null)

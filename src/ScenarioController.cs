@@ -116,7 +116,7 @@ public class ScenarioController
 				minor_count++;
 		}
 
-		percentage=(float)region_count/(float)minor_count;
+		percentage=(float)minor_count/(float)region_count;
 
 		if (percentage<Preferences.scenarioEraImperialLimit)
 			return ScenarioEraType.Imperialism;
@@ -297,7 +297,7 @@ public class ScenarioController
 
 						destination_reg=move.regionDestinationId.toRegion();
 
-						Debugger.Log("Ordre NON termine ajout de la destination : "+destination_reg.name);
+						Debugger.Log("Ordre NON termine ajout de la destination : "+(destination_reg != null ? destination_reg.name : string.Empty));
 						if (destination_reg != null)
 						{
 							if (battlefields == null)

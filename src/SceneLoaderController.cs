@@ -32,7 +32,7 @@ public class SceneLoaderController
     {
 		get 
 		{ 
-			if (this.scenesLoaded != null)
+			if (this.scenesLoaded != null && this.scenesLoaded.Length > 0)
 				return this.scenesLoaded[this.scenesLoaded.Length-1];
 			
 			return null;
@@ -180,7 +180,7 @@ public class SceneLoaderController
 	
 	public void closeGUIScenes()
 	{
-		if (this.model.isGUI())
+		if (this.model.isGUI() && !this.loading)
 		{
 			this.popScene();
 		}

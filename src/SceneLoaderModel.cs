@@ -23,7 +23,7 @@ public class SceneLoaderModel
     {
         get
         {
-            if (scenes != null)
+            if (scenes != null && scenes.Length > 0)
 				return this.scenes[this.scenes.Length -1] ;
 			
 			return string.Empty;

@@ -2,6 +2,7 @@
 // window's scene opened by the GameController, its widgets given where the scene would, then the
 // handler its button calls.
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -247,19 +248,9 @@ public class CommandTests : OrderGameTest
 	[Fact]
 	public void moveAddsAnOrderAndItsArrowThenCancelGivesTheTroopsBack()
 	{
-		Region england = region(1), scotland = region(2);
+		Region england = region(1);
 		uint army = lp(england, UnitType.Army);
-		select(1);
-		gc.regions.highlightRegion(scotland.id, true);
-		GUIMoveForces gui = open<GUIMoveForces>(gc.showGUIMoveForces, "S_GUI_MoveForces", g =>
-		{
-			g.armySlider = slider(g.onChangeArmyStrenght);
-			g.navySlider = slider(g.onChangeNavyStrenght);
-			g.armyValueInput = widget<UIInput>();
-			g.navyValueInput = widget<UIInput>();
-			g.armyValueLabel = widget<UILabel>();
-			g.navyValueLabel = widget<UILabel>();
-		});
+		GUIMoveForces gui = openMove(1, 2);
 
 		gui.armySlider.value = 0.5f;
 		gui.onValidate();
@@ -282,6 +273,60 @@ public class CommandTests : OrderGameTest
 		Assert.Null(england.connectionForOrderId(move.id));
 		Assert.Equal(army, lp(england, UnitType.Army));
 		Assert.Empty(gc.orders.cancelQueue());
+	}
+
+	GUIMoveForces openMove(uint from, uint to)
+	{
+		select(from);
+		gc.regions.highlightRegion(new RegionId(to), true);
+		return open<GUIMoveForces>(gc.showGUIMoveForces, "S_GUI_MoveForces", g =>
+		{
+			g.armySlider = slider(g.onChangeArmyStrenght);
+			g.navySlider = slider(g.onChangeNavyStrenght);
+			g.armyValueInput = widget<UIInput>();
+			g.navyValueInput = widget<UIInput>();
+			g.armyValueLabel = widget<UILabel>();
+			g.navyValueLabel = widget<UILabel>();
+		});
+	}
+
+	// England holding its navy alone sends it to Normandy (no ground link); holding its army alone, to Scotland
+	[Theory]
+	[InlineData(UnitType.Army, 3u)]
+	[InlineData(UnitType.Navy, 2u)]
+	public void aPortHoldingOneUnitTypeMovesItBackAndForthThenSendsIt(UnitType missing, uint to)
+	{
+		gc.userProfile.showMoveWithoutArmyAlertHints = false;
+		gc.units.removeUnit(region(1).unitIdForType(missing));
+		GUIMoveForces gui = openMove(1, to);
+		UISlider moved = missing == UnitType.Army ? gui.navySlider : gui.armySlider;
+
+		moved.value = 0.5f;
+		moved.value = 0f;
+		moved.value = 0.5f;
+		gui.onValidate();
+
+		MoveOrder move = Assert.IsType<MoveOrder>(Assert.Single(gc.orders.ordersForPlayer(gc.players.current.id)));
+		Assert.Equal(0u, missing == UnitType.Army ? move.movedArmyUnitLifePoints : move.movedNavyUnitLifePoints);
+		Assert.True((missing == UnitType.Army ? move.movedNavyUnitLifePoints : move.movedArmyUnitLifePoints) > 0);
+	}
+
+	[Fact]
+	public void aDoneAttackOnARegionOffTheMapLetsTheNextMovesRun()
+	{
+		PlayerId en = gc.players.current.id;
+		MoveOrder lost = new MoveOrder();
+		lost.fromDictionary(new Dictionary<string, object> { { "id", 900L }, { "playerId", 0L }, { "type", "Attack" },
+			{ "regionOriginId", 1L }, { "regionDestinationId", 99L }, { "nationId", 0L }, { "done", true } });
+		gc.orders.addOrderForPlayer(lost, en);
+		MoveOrder next = new MoveOrder(en, region(1).id, region(2).id, 5, 0);
+		gc.orders.addOrderForPlayer(next, en);
+		uint army = lp(region(2), UnitType.Army);
+
+		gc.scenario.executeMovementOrders();
+
+		Assert.True(next.done);
+		Assert.Equal(army + next.movedArmyUnitLifePoints, lp(region(2), UnitType.Army));
 	}
 
 	[Theory]

@@ -499,4 +499,47 @@ public class GameSceneTests : GameSceneTest
 		Assert.NotNull(GameObject.Find("S_GUI_RegionInfos"));
 		Assert.False(messageBoxShown);
 	}
+
+	[Fact]
+	public void aHudWithoutNationFlagsStillTurnsTheEndTurnButtonOnAndOff()
+	{
+		HUD bare = new GameObject("HUD").AddComponent<HUD>();
+		bare.endTurnButton = new GameObject("EndTurn").AddComponent<UIButton>();
+		bare.setUserInteractions(false);
+		Assert.False(bare.endTurnButton.enabled);
+		bare.setUserInteractions(true);
+		Assert.True(bare.endTurnButton.enabled);
+	}
+
+	[Fact]
+	public void closingTheWindowsWhileOneLoadsThenWithNoSceneLeftGoesOn()
+	{
+		gc.sceneLoader.pushScene("S_GUI_LanguageBox", true, false);
+		gc.hideVisibleGUI();
+		runUntil(() => !gc.sceneLoader.loading);
+		Assert.NotNull(GameObject.Find("S_GUI_LanguageBox"));
+
+		gc.hideVisibleGUI();
+		gc.closeCurrentScene();
+		Engine.Step();
+		Assert.Null(GameObject.Find("S_GUI_LanguageBox"));
+		Assert.False(gc.sceneLoader.visibleSceneIsGUI());
+	}
+
+	[Fact]
+	public void scenarioEraFollowsTheShareOfRegionsTheMinorsHold()
+	{
+		gc.scenario.scenarioBaseDirPath = SystemUtil.combinePath(Preferences.pathToGameMapsDir, "Europe1936", string.Empty);
+		Assert.True(gc.scenario.load(true));
+		// 6 of the 31 regions
+		Assert.Equal(ScenarioEraType.EmpireExtension, gc.scenario.scenarioEraByMinorPercent());
+		foreach (uint nation in new uint[] { 6, 0 })
+		{
+			for (int i = 0; i < gc.regions.count; i++)
+				if (gc.regions.regionAtIndex(i).nationId.valid())
+					gc.regions.regionAtIndex(i).changeNationality(new NationId(nation), gc.scenario.year);
+			// 24 of 31, then none
+			Assert.Equal(nation == 6 ? ScenarioEraType.Colonialism : ScenarioEraType.EmpireExtension, gc.scenario.scenarioEraByMinorPercent());
+		}
+	}
 }
