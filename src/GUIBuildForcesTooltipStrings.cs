@@ -16,7 +16,7 @@ public class GUIBuildForcesTooltipStrings : MonoBehaviour {
 		
 		if(commandIcon != null){
 			commandIcon.text = LocalizeManager.Instance.strFor(LocalizedStrCode.GameScene_TT_Command_BuildForces);
-			commandIcon.text = LocalizeManager.Instance.strFor(LocalizedStrCode.GameScene_TT_Command_BuildForces_Desc);
+			commandIcon.advText = LocalizeManager.Instance.strFor(LocalizedStrCode.GameScene_TT_Command_BuildForces_Desc);
 		}
 		if(buildForcesButton != null){
 			buildForcesButton.text = string.Format(LocalizeManager.Instance.strFor(LocalizedStrCode.GeneralStrings_PressToAction),

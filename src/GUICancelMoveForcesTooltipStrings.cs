@@ -9,7 +9,7 @@ public class GUICancelMoveForcesTooltipStrings : MonoBehaviour {
 		
 		if(commandIcon != null){
 			commandIcon.text = LocalizeManager.Instance.strFor(LocalizedStrCode.GameScene_TT_Command_CancelMove);
-			commandIcon.text = LocalizeManager.Instance.strFor(LocalizedStrCode.GameScene_TT_Command_CancelMove_Desc);
+			commandIcon.advText = LocalizeManager.Instance.strFor(LocalizedStrCode.GameScene_TT_Command_CancelMove_Desc);
 		}
 	}
 }

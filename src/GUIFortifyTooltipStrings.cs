@@ -10,7 +10,7 @@ public class GUIFortifyTooltipStrings : MonoBehaviour {
 	private void Start() {
 		if(this.commandIcon != null) {
 			this.commandIcon.text = MonoSingleton<LocalizeManager>.Instance.strFor(LocalizedStrCode.GameScene_TT_Command_Fortification);
-            this.commandIcon.text = MonoSingleton<LocalizeManager>.Instance.strFor(LocalizedStrCode.GameScene_TT_Command_Fortification_Desc);
+            this.commandIcon.advText = String.Format(MonoSingleton<LocalizeManager>.Instance.strFor(LocalizedStrCode.GameScene_TT_Command_Fortification_Desc), Preferences.fortifiedShotsMultiplier.ToString());
         }
 		
 		if(this.fortifyButton != null) {

@@ -8,7 +8,7 @@ public class GUIMoveForcesTooltipStrings : MonoBehaviour {
 	private void Start() {
 		if(commandIcon != null) {
 			commandIcon.text = LocalizeManager.Instance.strFor(LocalizedStrCode.GameScene_TT_Command_MoveForces);
-			commandIcon.text = LocalizeManager.Instance.strFor(LocalizedStrCode.GameScene_TT_Command_MoveForces_Desc);						
+			commandIcon.advText = LocalizeManager.Instance.strFor(LocalizedStrCode.GameScene_TT_Command_MoveForces_Desc);						
 		}
 		
 		if(moveForcesButton != null) {

@@ -102,6 +102,7 @@ public class GUISpy : MonoBehaviour
             catch (NotEnoughTreasuryException)
             {
                 AlertManager.Instance.alertSpyNotEnoughTreasury(onOkCannotSpy);
+                order = null;
             }
                 
         // Adds the result.

@@ -132,7 +132,7 @@ public class GamePhaseCommands : MonoBehaviour
 						else
 						{
 							spy.gameObject.SetActive(true);
-							bool flag3 = (float)nation2.treasury > Mathf.Min(Preferences.spyUnfortifiedRegionCost, Preferences.spyFortifiedRegionCost);
+							bool flag3 = (float)nation2.treasury > (region.fortified ? Preferences.spyFortifiedRegionCost : Preferences.spyUnfortifiedRegionCost);
 							enableButton(spy, flag3);
 							arrayList.Add(spy);
 						}

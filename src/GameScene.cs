@@ -982,7 +982,7 @@ public class GameScene : MonoBehaviour
             }
             else if (lReg.landType == RegionLandType.Desert)
             {
-                MonoSingleton<SoundManager>.Instance.playSFX(Preferences.REG_Savanah);
+                MonoSingleton<SoundManager>.Instance.playSFX(Preferences.REG_Desert);
             }
             else if (lReg.landType == RegionLandType.Forest)
             {
@@ -994,7 +994,7 @@ public class GameScene : MonoBehaviour
             }
             else if (lReg.landType == RegionLandType.Plain)
             {
-                MonoSingleton<SoundManager>.Instance.playSFX(Preferences.REG_Desert);
+                MonoSingleton<SoundManager>.Instance.playSFX(Preferences.REG_Savanah);
             }
             else if (lReg.landType == RegionLandType.Water)
             {

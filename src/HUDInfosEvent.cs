@@ -42,6 +42,13 @@ public class HUDInfosEvent : MonoBehaviour
 
 	public void OnTooltip(bool show)
 	{
-		MonoSingleton<TooltipManager>.Instance.showTooltip(infos.title);
+		if (show)
+		{
+			MonoSingleton<TooltipManager>.Instance.showTooltip(infos.title);
+		}
+		else
+		{
+			MonoSingleton<TooltipManager>.Instance.hideTooltip();
+		}
 	}
 }

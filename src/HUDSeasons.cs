@@ -49,6 +49,8 @@ public class HUDSeasons : MonoBehaviour {
         if (winter != null && season == SeasonType.Winter)
             seasonSprite = winter;
 
+        if (seasonSprite == null) return;
+
         // Each target is re-enabled and resized to the template's width and height, so the targets
         // do not need to match the template's size beforehand.
         for (int i = 0; i < targetsCount; ++i)
