@@ -21,6 +21,7 @@ public class MvtLeftTooltip : TallenorGUITooltip
 
         base.OnTooltip(show);
 
-        TooltipManager.Instance.showTooltip(text);
+        if (show)
+            TooltipManager.Instance.showTooltip(text);
     }
 }
