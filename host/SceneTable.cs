@@ -1,6 +1,6 @@
 // The host's scene table: it does Unity's part of building a scene and no more.
 // Scenes are not written: each scene name gets one root GameObject named like the scene,
-// holding the root script the code names for it and SceneCommon (shared/DESIGN.md, Start).
+// holding the root script the code names for it and SceneCommon.
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Computer players (issue 6). AIRuleTests: the shipped scenario loaded as a new game (England
+// Computer players. AIRuleTests: the shipped scenario loaded as a new game (England
 // human, the others computer); TallenorIA's rules with Germany (player 1) playing, and peace bought
 // from a computer at war. AITurnTests: whole turns and seasons through the game scene's turn flow.
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Achievements and online stats (issue 7, J42 and J43): with Preferences.enableStatsAndAchievements
+// Achievements and online stats: with Preferences.enableStatsAndAchievements
 // on, the game scene's checks unlock the achievements whose rule holds; the base controller stands
 // for the platform's stats.
 using System;

@@ -1,4 +1,4 @@
-// Battle animations (issue 8, J26): with the animations on, the end of a season replays the moves
+// Battle animations: with the animations on, the end of a season replays the moves
 // and battles on the map's views from the statistics, then calls the game scene back; the turn
 // goes on as with the animations off.
 using System;

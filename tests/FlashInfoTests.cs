@@ -1,4 +1,4 @@
-// Random events and flash infos (issue 7, J27 and J28's flash infos): drawn and executed at a human
+// Random events and flash infos: drawn and executed at a human
 // turn start by the game scene, shown in the HUD's events strip and InfosEventWindow, ended when
 // their turns are over, saved with a game and loaded back.
 using System;

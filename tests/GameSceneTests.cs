@@ -1,4 +1,4 @@
-// The game scene (issue 5): start-up, region selection and the command bar, keyboard shortcuts,
+// The game scene: start-up, region selection and the command bar, keyboard shortcuts,
 // HUD and info box, help alerts. GameSceneTest builds the game scene as its scene would: the
 // scene table's root (GameScene + SceneCommon) with the HUD, the command bar, the info box and the
 // map on child objects, wired before the scene wakes up.

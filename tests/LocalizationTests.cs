@@ -1,4 +1,4 @@
-// Issue 2: localization (J35 first half) and the JSON file reading and writing it rests on.
+// Localization and the JSON file reading and writing it rests on.
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;

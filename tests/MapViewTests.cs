@@ -1,4 +1,4 @@
-// Map views (issue 8, J47/J37): the map builds a view per region with its anchors and connection
+// Map views: the map builds a view per region with its anchors and connection
 // views; a move order shows its arrow on the map and loses it when cancelled; a region's tooltip
 // says what the current player may know of it.
 using System.Linq;

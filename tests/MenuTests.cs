@@ -1,4 +1,4 @@
-// The screens a user moves through (issue 11): the main menu and the screens its buttons open, the
+// The screens a user moves through: the main menu and the screens its buttons open, the
 // options of a game with its save, the load of a saved game on a new start, the language box, the
 // end of a game. The saves screens get their widgets as their scenes hold them.
 using System;

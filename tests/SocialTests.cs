@@ -1,4 +1,4 @@
-// Sharing on social networks (issue 7, J44): on a desktop build the controller reports success
+// Sharing on social networks: on a desktop build the controller reports success
 // without posting, as its code says; the capture it shares is written at its creation, and without
 // it the share reports failure.
 using System.IO;

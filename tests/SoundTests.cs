@@ -1,4 +1,4 @@
-// Sound (issue 8, J36; issue 16): the music playlist filtered by category tokens in the file names,
+// Sound: the music playlist filtered by category tokens in the file names,
 // SFX and jingles through AssetManager, and the profile's volumes, with the shipped placeholder
 // sounds (two silent MP3 frames, 52 ms, each); a file that is not there is a silent clip of length 0.
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Issue 2: the program's start (J01) and the scene navigation (J02): windows pushed over a scene,
+// The program's start and the scene navigation: windows pushed over a scene,
 // onInFrontEvent, pop, queued pushes, loading tips.
 using System;
 using System.Collections.Generic;

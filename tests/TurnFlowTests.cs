@@ -1,4 +1,4 @@
-// The turn flow (issue 5): end of a turn, next player, seasons, the hot-seat timer, elimination,
+// The turn flow: end of a turn, next player, seasons, the hot-seat timer, elimination,
 // victory and the rank screen, autosave; and a whole game of two humans.
 using System.IO;
 using UnityEngine;

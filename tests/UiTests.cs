@@ -1,5 +1,5 @@
-// Sound, tooltips, the language and fonts, the rules, the debug console and the helpers (issue 8:
-// J35 second half, J36, J37, J40, J45, J49), each run through the program's own classes.
+// Sound, tooltips, the language and fonts, the rules, the debug console and the helpers,
+// each run through the program's own classes.
 using System.Linq;
 using UnityEngine;
 using Xunit;
