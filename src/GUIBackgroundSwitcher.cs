@@ -7,8 +7,8 @@ public class GUIBackgroundSwitcher : MonoBehaviour
 
 	private void Awake()
 	{
-		UITexture component = GetComponent<UITexture>();
-		if (!(component == null) && nationsBackground.Length != 0)
+		UITexture background = GetComponent<UITexture>();
+		if (!(background == null) && nationsBackground.Length != 0)
 		{
 			if (MonoSingleton<GameController>.Instance.players != null && MonoSingleton<GameController>.Instance.players.current != null)
 			{
@@ -17,18 +17,18 @@ public class GUIBackgroundSwitcher : MonoBehaviour
 				{
 					return;
 				}
-				int num = MonoSingleton<GameController>.Instance.nations.indexForNation(nation.id);
-				if (nationsBackground == null || nationsBackground.Length <= num)
+				int nationIndex = MonoSingleton<GameController>.Instance.nations.indexForNation(nation.id);
+				if (nationsBackground == null || nationsBackground.Length <= nationIndex)
 				{
 					return;
 				}
-				component.mainTexture = nationsBackground[num];
-				component.MakePixelPerfect();
+				background.mainTexture = nationsBackground[nationIndex];
+				background.MakePixelPerfect();
 			}
 			else
 			{
-				component.mainTexture = nationsBackground[Random.Range(0, nationsBackground.Length)];
-				component.MakePixelPerfect();
+				background.mainTexture = nationsBackground[Random.Range(0, nationsBackground.Length)];
+				background.MakePixelPerfect();
 			}
 		}
 	}

@@ -6,23 +6,23 @@ public class LoadGameButton : MonoBehaviour
 {
 	private void Start()
 	{
-		DirectoryInfo[] allDirNameFromPath = SystemUtil.getAllDirNameFromPath(Preferences.pathToUserSaveDir);
-		if (allDirNameFromPath == null || allDirNameFromPath.Length == 0)
+		DirectoryInfo[] saveDirs = SystemUtil.getAllDirNameFromPath(Preferences.pathToUserSaveDir);
+		if (saveDirs == null || saveDirs.Length == 0)
 		{
-			UIButton component = GetComponent<UIButton>();
-			if (component == null)
+			UIButton button = GetComponent<UIButton>();
+			if (button == null)
 			{
 				return;
 			}
-			component.isEnabled = false;
-			UILabel[] componentsInChildren = component.GetComponentsInChildren<UILabel>();
-			if (componentsInChildren == null || componentsInChildren.Length == 0)
+			button.isEnabled = false;
+			UILabel[] labels = button.GetComponentsInChildren<UILabel>();
+			if (labels == null || labels.Length == 0)
 			{
 				return;
 			}
-			for (int i = 0; i < componentsInChildren.Length; i++)
+			for (int i = 0; i < labels.Length; i++)
 			{
-				componentsInChildren[i].color = new Color(0f, 0f, 0f, 0.5f);
+				labels[i].color = new Color(0f, 0f, 0f, 0.5f);
 			}
 		}
 	}

@@ -22,13 +22,13 @@ public class ScoreTooltip : TallenorGUITooltip
                 GameController.Instance.players.current.score,
                 GameController.Instance.scenario.current.winningScore);
 
-        string string1 = string.Format(string.Format("{0}",LocalizeManager.Instance.strFor(LocalizedStrCode.GameScene_TT_VP_Desc)), GameController.Instance.scenario.current.winningScore);
+        string vpDescription = string.Format(string.Format("{0}",LocalizeManager.Instance.strFor(LocalizedStrCode.GameScene_TT_VP_Desc)), GameController.Instance.scenario.current.winningScore);
 
-        string string2 = (GameController.Instance.scenario.current.winningScore == -1)
+        string winLevel = (GameController.Instance.scenario.current.winningScore == -1)
             ? LocalizeManager.Instance.strFor(LocalizedStrCode.NewGame_TT_VPWinLevel_Infinite)
             : string.Format(string.Format("{0}", LocalizeManager.Instance.strFor(LocalizedStrCode.NewGame_TT_VPWinLevel)), GameController.Instance.scenario.current.winningScore.ToString());
 
-        advText = string.Format("{0}\n{1}", string1, string2);
+        advText = string.Format("{0}\n{1}", vpDescription, winLevel);
 
         base.OnTooltip(show);
     }
