@@ -42,7 +42,7 @@ public class NewGameScreenplayList : MonoBehaviour
             {
                 continue;
             }
-            ScreenplayEntity spg = (ScreenplayEntity)Instantiate(screenPlayEntityPrefab);
+            ScreenplayEntity spg = Instantiate(screenPlayEntityPrefab);
             if (spg == null)
             {
                 continue;

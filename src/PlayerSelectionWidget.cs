@@ -187,7 +187,6 @@ public class PlayerSelectionWidget : MonoBehaviour
 	{
 		Nation nation = pPlayerID.toPlayer().nationId.toNation();
 
-		NationAIUnitFactor value = nation != null? LocalTypes.int2NationAIUnitFactor((int)nation.aiUnitFactor): NationAIUnitFactor.SOLDIER;
-		return value;
+		return nation != null? LocalTypes.int2NationAIUnitFactor((int)nation.aiUnitFactor): NationAIUnitFactor.SOLDIER;
 	}
 }

@@ -17,7 +17,7 @@ public class RulesGUIButtonTooltip: TallenorGUITooltip
 	}
 	public void PrepareStrings()
 	{
-		showRulesButton = GetComponent<ShowRulesButton>() as ShowRulesButton;
+		showRulesButton = GetComponent<ShowRulesButton>();
 		
 		if (showRulesButton == null) { enabled = false; return; }
 		

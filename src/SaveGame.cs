@@ -160,7 +160,7 @@ public class SaveGame : MonoBehaviour
 		if (savedEntityPrefab == null)
 			return false;
 		
-		SavedGameEntity entry = Instantiate (savedEntityPrefab) as SavedGameEntity;
+		SavedGameEntity entry = Instantiate (savedEntityPrefab);
 		if (entry == null || savedEntityRoot == null)
 			return false;
 		entry.transform.parent = savedEntityRoot.transform;

@@ -69,7 +69,7 @@ public class ScreenplayInfos : MonoBehaviour {
 		Debugger.Log ("Loading success for image " + fullPath);
 		mainImage.mainTexture = loader.texture;
 		
-		TweenAlpha tweenAlpha = mainImage.GetComponent<TweenAlpha>() as TweenAlpha;
+		TweenAlpha tweenAlpha = mainImage.GetComponent<TweenAlpha>();
 		if (tweenAlpha != null) {
 			tweenAlpha.enabled = true;
 			tweenAlpha.ResetToBeginning ();

@@ -36,7 +36,7 @@ public class WarReportDetails: MonoBehaviour
 	}
 	
 	public void show(Boolean show) {
-		UIPanel panel = GetComponent<UIPanel>() as UIPanel;
+		UIPanel panel = GetComponent<UIPanel>();
 		panel.alpha = show ? 1f : 0f;
 	}
 }

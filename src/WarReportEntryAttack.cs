@@ -76,8 +76,7 @@ public class WarReportEntryAttack: MonoBehaviour
 				attackPV.color = battleStats.attackerWonLastBattle() ? Preferences.textGainColor : Preferences.textLossColor;
 			}
 			
-			var atlas = attackedNationFlag.atlas;
-			var spriteNames = atlas.GetListOfSprites();
+			var spriteNames = attackedNationFlag.atlas.GetListOfSprites();
 			string spriteName = ResourceManager.flagRoundedNameForNation(attackedNation);
 			
 			if (spriteNames.Contains(spriteName))

@@ -68,8 +68,7 @@ public class WarReportEntryDefense: MonoBehaviour
 			winLose.MakePixelPerfect();
 		}
 
-		Color backgroundColor = battleStats.defenderWonLastBattle() ? Preferences.backgoundGainColor : Preferences.backgroundLossColor;
-		background.defaultColor = backgroundColor;
+		background.defaultColor = battleStats.defenderWonLastBattle() ? Preferences.backgoundGainColor : Preferences.backgroundLossColor;
 		
 		if (pvBackground != null)
 		  pvBackground.color = battleStats.defenderWonLastBattle() ? Preferences.backgoundGainColor : Preferences.backgroundLossColor;
@@ -81,8 +80,7 @@ public class WarReportEntryDefense: MonoBehaviour
 					defensePV.text = battleStats.totalDefenderVP().ToString();
 				}
 				
-				var atlas = attackedNationFlag.atlas;
-				var spriteNames = atlas.GetListOfSprites();
+				var spriteNames = attackedNationFlag.atlas.GetListOfSprites();
 				string spriteName = ResourceManager.flagRoundedNameForNation(attackedNation);
 				
 				if (spriteNames.Contains(spriteName))
