@@ -1557,14 +1557,14 @@ public class AnimationController : MonoBehaviour {
                                 break;
                             }
                             finalDefenderArmy.gameObject.SetActive(true);
-                            UISprite anchorSprite2 = regionDefenderArmyAnchor.GetComponent<UISprite>();
-                            if (anchorSprite2 != null) {
-                                anchorSprite2.enabled = true;
+                            UISprite defenderAnchorSprite = regionDefenderArmyAnchor.GetComponent<UISprite>();
+                            if (defenderAnchorSprite != null) {
+                                defenderAnchorSprite.enabled = true;
                             }
-                            RegionAnchorUnitView anchorUnitView2 = regionDefenderArmyAnchor.GetComponent<RegionAnchorUnitView>();
-                            if (anchorUnitView2 != null) {
+                            RegionAnchorUnitView defenderAnchorUnitView = regionDefenderArmyAnchor.GetComponent<RegionAnchorUnitView>();
+                            if (defenderAnchorUnitView != null) {
                                 //Update flag
-                                anchorUnitView2.setFlagForNation(originDefenderNationId.toNation());
+                                defenderAnchorUnitView.setFlagForNation(originDefenderNationId.toNation());
                             }
                 
                             //Turn army

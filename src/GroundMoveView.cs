@@ -95,9 +95,9 @@ public class GroundMoveView : MoveView
 			
 			Vector3 middle = new Vector3( (end.x - start.x) / 2 + start.x, (end.y - start.y) / 2 + start.y, 0 ); // (A + B) / 2
 			float height = (end - start).magnitude * Preferences.moveArrowHeight;
-			Vector3 temp = Vector3.Cross(end - start, Vector3.forward);
-			temp.Normalize();
-			Vector3 middleUp = height * temp + middle;
+			Vector3 normal = Vector3.Cross(end - start, Vector3.forward);
+			normal.Normalize();
+			Vector3 middleUp = height * normal + middle;
 			Vector3 lastMiddle = middleUp;
 			
 			// les arrow and this...

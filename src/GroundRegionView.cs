@@ -338,8 +338,8 @@ public class GroundRegionView : RegionView
     public override string tooltipAdvancedDescription()
     {
         Region r = region;
-        uint i = 0;
-        uint j = 0;
+        uint armyCount = 0;
+        uint navyCount = 0;
 
         StringBuilder sb = new StringBuilder();
         SpyData spyData = null;
@@ -358,13 +358,13 @@ public class GroundRegionView : RegionView
         if (r.unitTypePresent(UnitType.Army))
         {
             UnitId armyId = r.unitIdForType(UnitType.Army);
-            i = armyId.valid() ? Army.unitCountForLifePoints(armyId.toUnit().lifePoints) : 0;
+            armyCount = armyId.valid() ? Army.unitCountForLifePoints(armyId.toUnit().lifePoints) : 0;
         }
 
         if (r.unitTypePresent(UnitType.Navy))
         {
             UnitId navyId = r.unitIdForType(UnitType.Navy);
-            j = navyId.valid() ? Navy.unitCountForLifePoints(navyId.toUnit().lifePoints) : 0;
+            navyCount = navyId.valid() ? Navy.unitCountForLifePoints(navyId.toUnit().lifePoints) : 0;
         }
 
         sb.Append(tooltipDescription());
@@ -383,10 +383,10 @@ public class GroundRegionView : RegionView
                 sb.Append(LocalizeManager.formatLocalDevise(r.income));
                 sb.Append("\n");
                 sb.Append("{Army} ");
-                sb.Append(LocalizeManager.formatLocalNumber(i));
+                sb.Append(LocalizeManager.formatLocalNumber(armyCount));
                 sb.Append("\n");
                 sb.Append("{Navy} ");
-                sb.Append(LocalizeManager.formatLocalNumber(j));
+                sb.Append(LocalizeManager.formatLocalNumber(navyCount));
                 if (r.fortified || r.supplyCenter || r.port)
                 {
                     sb.Append("\n");

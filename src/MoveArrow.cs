@@ -49,13 +49,13 @@ public class MoveArrow : MonoBehaviour
 			GameController.Instance.showAlert("ERREUR", string.Format("Prefab for MoveArrow invalid : {0}", prefabArrow), MsBoxType.ERROR);
 			return null;
 		}
-		GameObject objMoveArrow1 = (UnityEngine.Object.Instantiate(prefab) as GameObject);
-		if (objMoveArrow1 == null)
+		GameObject moveArrowObject = (UnityEngine.Object.Instantiate(prefab) as GameObject);
+		if (moveArrowObject == null)
 		{
 			return null;
 		}
-		objMoveArrow1.transform.parent = parentTransform;
-		MoveArrow moveArrow = objMoveArrow1.GetComponent<MoveArrow>();
+		moveArrowObject.transform.parent = parentTransform;
+		MoveArrow moveArrow = moveArrowObject.GetComponent<MoveArrow>();
 		prefab = null;
 		return moveArrow;
 	}

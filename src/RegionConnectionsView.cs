@@ -26,21 +26,21 @@ public class RegionConnectionsView: MonoBehaviour
 
             if ((order as MoveOrder).movedNavyUnitLifePoints > 0)
             {
-                SeaMoveView star = SeaMoveView.create(transform, origin, connection);
-                if (star != null)
+                SeaMoveView seaMoveView = SeaMoveView.create(transform, origin, connection);
+                if (seaMoveView != null)
                 {
-                    star.setConnection(origin, connection);
+                    seaMoveView.setConnection(origin, connection);
                 }
-                return star;
+                return seaMoveView;
             }
             else
             {
-                GroundMoveView star = GroundMoveView.create(transform, origin, connection);
-                if (star != null)
+                GroundMoveView groundMoveView = GroundMoveView.create(transform, origin, connection);
+                if (groundMoveView != null)
                 {
-                    star.setConnection(origin, connection);
+                    groundMoveView.setConnection(origin, connection);
                 }
-                return star;
+                return groundMoveView;
             }
         }
 
