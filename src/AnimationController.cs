@@ -166,7 +166,7 @@ public class AnimationController : MonoBehaviour {
     {
         //Check valid element
         Player currentPlayer = null; MoveOrder currentOrder = null;
-        while (currentPlayer == null || (currentOrder == null || currentOrder as MoveOrder == null)) {
+        while (currentPlayer == null || currentOrder == null) {
             //Check valid player
             currentPlayer = loopCurrentPlayer;
             if (currentPlayer == null) {
@@ -737,7 +737,7 @@ public class AnimationController : MonoBehaviour {
 
         //Army loading
         MonoSingleton<SoundManager>.Instance.addAndPlayEmbeddedSFX(Preferences.COM_SeaMove, anchorAttackViewArmy.gameObject);
-        yield return StartCoroutine(LerpPos(regionArmyAttackAnchor, regionNavyAttackAnchor.transform.position, navyInstanceDepth, 0.5f));
+        yield return StartCoroutine(LerpPos(regionArmyAttackAnchor, regionNavyAttackAnchor.transform.position, navyInstanceDepth, spriteMoveSpeed));
         yield return StartCoroutine(LerpFadeAnchor(armyAnchorSprite, false, spriteShowSpeed));
         yield return StartCoroutine(LerpFadeAnchor(navyAnchorSprite, false, spriteShowSpeed));
         
@@ -773,7 +773,7 @@ public class AnimationController : MonoBehaviour {
         
         //Army Move
         MonoSingleton<SoundManager>.Instance.addAndPlayEmbeddedSFX(Preferences.COM_GroundMove, regionNavyAttackAnchor);
-        yield return StartCoroutine(LerpPos(regionArmyAttackAnchor, anchorDefenseViewArmy.transform.position, armyInstanceDepth, 0.5f));
+        yield return StartCoroutine(LerpPos(regionArmyAttackAnchor, anchorDefenseViewArmy.transform.position, armyInstanceDepth, spriteMoveSpeed));
 
         //Check gain or loss of UnitLifePoints (Army)
         if (Preferences.enableGainAndLossVariableAnimations)
@@ -1500,13 +1500,13 @@ public class AnimationController : MonoBehaviour {
                                     if (defenderNavyRemainingLife <= 0) {
                                         MonoSingleton<SoundManager>.Instance.addAndPlayEmbeddedSFX(Preferences.COM_SeaCombatLost, regionDefenderNavyAnchor);
                                         if (Input.GetKey(Preferences.debugKeyCode) == false) {
-                                            yield return StartCoroutine(LerpScaleAnchor(regionDefenderNavyAnchor, Vector2.one, new Vector2(1, 0), UIWidget.Pivot.Bottom, 0.5f)); //Vertical scale down
+                                            yield return StartCoroutine(LerpScaleAnchor(regionDefenderNavyAnchor, Vector2.one, new Vector2(1, 0), UIWidget.Pivot.Bottom, spriteScaleSpeed)); //Vertical scale down
                                         }
                                     }
                                 } else {
                                     MonoSingleton<SoundManager>.Instance.addAndPlayEmbeddedSFX(Preferences.COM_SeaCombatLost, (enableAttackerUnitsAnimations) ? regionAttackerNavyAnchor : regionDefenderNavyAnchor);
                                     if (Input.GetKey(Preferences.debugKeyCode) == false) {
-                                        yield return StartCoroutine(LerpScaleAnchor(regionAttackerNavyAnchor, Vector2.one, new Vector2(1, 0), UIWidget.Pivot.Bottom, 0.5f)); //Vertical scale down
+                                        yield return StartCoroutine(LerpScaleAnchor(regionAttackerNavyAnchor, Vector2.one, new Vector2(1, 0), UIWidget.Pivot.Bottom, spriteScaleSpeed)); //Vertical scale down
                                     }
                                 }
                                 
@@ -1514,7 +1514,7 @@ public class AnimationController : MonoBehaviour {
 
                             //Attacker navy moves to defender port
                             if (defenderNavyRemainingLife <= 0 && invasion == true && groundFight == true && enableMoveAttackerTravelAnimations) {
-                                yield return StartCoroutine(LerpPos(regionAttackerNavyAnchor, finalDefenderNavyPosition, navyInstanceDepth, 0.5f));
+                                yield return StartCoroutine(LerpPos(regionAttackerNavyAnchor, finalDefenderNavyPosition, navyInstanceDepth, spriteMoveSpeed));
                             }
                         }
 
@@ -1546,7 +1546,7 @@ public class AnimationController : MonoBehaviour {
 
                                 //Move attacker army to defender position
                                 if(enableMoveAttackerTravelAnimations && !invasion) {
-                                    StartCoroutine(LerpPos(regionAttackerArmyAnchor, finalAttackerArmyPosition, armyInstanceDepth, 0.5f));
+                                    StartCoroutine(LerpPos(regionAttackerArmyAnchor, finalAttackerArmyPosition, armyInstanceDepth, spriteMoveSpeed));
                                 }
                                 yield return StartCoroutine(LerpFadeAnchor(regionAttackerArmyAnchor, true, spriteShowSpeed));
                             }
@@ -1616,7 +1616,7 @@ public class AnimationController : MonoBehaviour {
                             if (forceNonEmptyDefenderGroundCombatFightAnimation == false && attackerArmyRemainingLife == 0) {
                                 MonoSingleton<SoundManager>.Instance.addAndPlayEmbeddedSFX(Preferences.COM_GroundCombatLost, (enableAttackerUnitsAnimations) ? regionAttackerArmyAnchor : regionDefenderArmyAnchor);
                                 if (Input.GetKey(Preferences.debugKeyCode) == false) {
-                                    yield return StartCoroutine(LerpScaleAnchor(regionAttackerArmyAnchor, Vector2.one, new Vector2(0, 1), UIWidget.Pivot.Center, 0.5f)); //Horizontal scale down
+                                    yield return StartCoroutine(LerpScaleAnchor(regionAttackerArmyAnchor, Vector2.one, new Vector2(0, 1), UIWidget.Pivot.Center, spriteScaleSpeed)); //Horizontal scale down
                                 }
                             } else {
                                 bool instantProjectileHit = (forceNonEmptyDefenderGroundCombatFightAnimation == true) || ((finalAttackerArmy.gameObject.activeSelf) && !(forceDisableInstantProjectileHitAnimations) && enableInstantProjectileHitAnimations);
@@ -1637,10 +1637,10 @@ public class AnimationController : MonoBehaviour {
                                 //Defender defeated
                                 if (defenderArmyRemainingLife <= 0) {
                                     if (Input.GetKey(Preferences.debugKeyCode) == false) {
-                                        yield return StartCoroutine(LerpScaleAnchor(regionDefenderArmyAnchor, Vector2.one, new Vector2(0, 1), UIWidget.Pivot.Center, 0.5f)); //Horizontal scale down
+                                        yield return StartCoroutine(LerpScaleAnchor(regionDefenderArmyAnchor, Vector2.one, new Vector2(0, 1), UIWidget.Pivot.Center, spriteScaleSpeed)); //Horizontal scale down
                                     }
                                     if (enableMoveAttackerTravelAnimations) {
-                                        StartCoroutine(LerpPos(regionAttackerArmyAnchor, finalDefenderArmyPosition, armyInstanceDepth, 0.5f));
+                                        StartCoroutine(LerpPos(regionAttackerArmyAnchor, finalDefenderArmyPosition, armyInstanceDepth, spriteMoveSpeed));
                                     }
                                 }
                             }
@@ -2238,7 +2238,7 @@ public class AnimationController : MonoBehaviour {
             yield break;
         }
         
-		int bursts = Mathf.Clamp((int)(offensiveForceCount/25), 1, armyMaxBurstProjectiles);
+		int bursts = Mathf.Clamp(offensiveForceCount/armyBurstProjectilesDivider, 1, armyMaxBurstProjectiles);
 		for (int i = 0; i < bursts; i++) {
             if (emitter == null) {
                 yield break;
@@ -2321,7 +2321,7 @@ public class AnimationController : MonoBehaviour {
             yield break;
         }
         
-		int bursts = Mathf.Clamp((int)(offensiveForceCount/25), 1, navyMaxBurstProjectiles);
+		int bursts = Mathf.Clamp(offensiveForceCount/navyBurstProjectilesDivider, 1, navyMaxBurstProjectiles);
 		for (int i = 0; i < bursts; i++) {
             if (emitter == null) {
                 yield break;
@@ -2777,7 +2777,7 @@ public class AnimationController : MonoBehaviour {
             Debugger.LogWarning(" >> AnimationController >> isNavyMovement : order == null");
             return false;
         }
-        if (((order as MoveOrder).result as MoveOrderResult).movedNavyUnitLifePoints > 0) {
+        if ((order.result as MoveOrderResult).movedNavyUnitLifePoints > 0) {
             return true;
         } else {
             return false;
@@ -2789,7 +2789,7 @@ public class AnimationController : MonoBehaviour {
             Debugger.LogWarning(" >> AnimationController >> isArmyMovement : order == null");
             return false;
         }
-        if (((order as MoveOrder).result as MoveOrderResult).movedArmyUnitLifePoints > 0) {
+        if ((order.result as MoveOrderResult).movedArmyUnitLifePoints > 0) {
             return true;
         } else {
             return false;

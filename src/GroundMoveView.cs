@@ -32,8 +32,7 @@ public class GroundMoveView : MoveView
 		    groundMoveViewGameObject.transform.parent = parentTransform;
 		    gmv = groundMoveViewGameObject.GetComponent<GroundMoveView>();
 		    gmv.moveOrderArrowView = (MoveOrderArrowView.create(groundMoveViewGameObject.transform, originRegion, connection));
-		    OrderId orderId = connection.properties.orderId;
-		    gmv.moveOrderUnitView = (MoveOrderUnitView.create(groundMoveViewGameObject.transform, orderId));
+		    gmv.moveOrderUnitView = (MoveOrderUnitView.create(groundMoveViewGameObject.transform, connection.properties.orderId));
 		    gmv.anchorGameObject = gmv.moveOrderUnitView.gameObject;
 		    
 		    prefab = null;
