@@ -32,8 +32,7 @@ public class GroundMoveView : MoveView
 		    groundMoveViewGameObject.transform.parent = parentTransform;
 		    gmv = groundMoveViewGameObject.GetComponent<GroundMoveView>();
 		    gmv.moveOrderArrowView = (MoveOrderArrowView.create(groundMoveViewGameObject.transform, originRegion, connection));
-		    OrderId orderId = connection.properties.orderId;
-		    gmv.moveOrderUnitView = (MoveOrderUnitView.create(groundMoveViewGameObject.transform, orderId));
+		    gmv.moveOrderUnitView = (MoveOrderUnitView.create(groundMoveViewGameObject.transform, connection.properties.orderId));
 		    gmv.anchorGameObject = gmv.moveOrderUnitView.gameObject;
 		    
 		    prefab = null;
@@ -95,9 +94,9 @@ public class GroundMoveView : MoveView
 			
 			Vector3 middle = new Vector3( (end.x - start.x) / 2 + start.x, (end.y - start.y) / 2 + start.y, 0 ); // (A + B) / 2
 			float height = (end - start).magnitude * Preferences.moveArrowHeight;
-			Vector3 temp = Vector3.Cross(end - start, Vector3.forward);
-			temp.Normalize();
-			Vector3 middleUp = height * temp + middle;
+			Vector3 normal = Vector3.Cross(end - start, Vector3.forward);
+			normal.Normalize();
+			Vector3 middleUp = height * normal + middle;
 			Vector3 lastMiddle = middleUp;
 			
 			// les arrow and this...
