@@ -64,34 +64,34 @@ public class GamePhaseCommands : MonoBehaviour
 	{
 		Region region = ((MonoSingleton<GameController>.Instance.regions != null) ? MonoSingleton<GameController>.Instance.regions.currentSelected : null);
 		Player player = null;
-		Nation nation = null;
-		Nation nation2 = null;
+		Nation regionNation = null;
+		Nation playerNation = null;
 		SeasonType season = SeasonType.Spring;
 		int year = 0;
 		bool allowAdvCommand = false;
 		hidden = !show;
 		if (show)
 		{
-			string text = "Commands To Show :";
-			ArrayList arrayList = new ArrayList();
+			string commandsLog = "Commands To Show :";
+			ArrayList shownButtons = new ArrayList();
 			if (region != null)
 			{
 				if (infos != null)
 				{
 					infos.gameObject.SetActive(show);
-					arrayList.Add(infos);
+					shownButtons.Add(infos);
 				}
-				nation = (region.nationId.valid() ? region.nationId.toNation() : null);
+				regionNation = (region.nationId.valid() ? region.nationId.toNation() : null);
 				player = ((MonoSingleton<GameController>.Instance.players != null) ? MonoSingleton<GameController>.Instance.players.current : null);
-				nation2 = ((player == null) ? null : (player.nationId.valid() ? player.nationId.toNation() : null));
+				playerNation = ((player == null) ? null : (player.nationId.valid() ? player.nationId.toNation() : null));
 				season = ((MonoSingleton<GameController>.Instance.scenario.current == null) ? season : MonoSingleton<GameController>.Instance.scenario.current.season);
 				allowAdvCommand = ((MonoSingleton<GameController>.Instance.scenario.current == null) ? allowAdvCommand : MonoSingleton<GameController>.Instance.scenario.current.allowAdvCommand);
 				year = ((MonoSingleton<GameController>.Instance.scenario.current == null) ? year : MonoSingleton<GameController>.Instance.scenario.current.year);
-				if (nation != null && player != null && nation2 != null)
+				if (regionNation != null && player != null && playerNation != null)
 				{
 					if (move != null)
 					{
-						if (!(region is GroundRegion) || nation.id != nation2.id || region.nbConnections() == 0 || (region.connectionsForType(RegionConnectionType.AdjacentGround) == null && !region.unitTypePresent(UnitType.Navy)))
+						if (!(region is GroundRegion) || regionNation.id != playerNation.id || region.nbConnections() == 0 || (region.connectionsForType(RegionConnectionType.AdjacentGround) == null && !region.unitTypePresent(UnitType.Navy)))
 						{
 							move.gameObject.SetActive(false);
 						}
@@ -99,89 +99,89 @@ public class GamePhaseCommands : MonoBehaviour
 						{
 							move.gameObject.SetActive(true);
 							UnitId unitId = region.unitIdForType(UnitType.Army);
-							bool flag = (unitId.valid() ? (unitId.toUnit().lifePoints > Preferences.groundRegionsMinArmyAllowedInLifePoints) : false);
+							bool canMove = (unitId.valid() ? (unitId.toUnit().lifePoints > Preferences.groundRegionsMinArmyAllowedInLifePoints) : false);
 							unitId = region.unitIdForType(UnitType.Navy);
-							flag = flag || (unitId.valid() ? (unitId.toUnit().lifePoints > Preferences.groundRegionsMinNavyAllowedInLifePoints) : false);
-							flag = flag && player.orderCountLeft(UnitType.Army) != 0;
-							enableButton(move, flag);
-							arrayList.Add(move);
+							canMove = canMove || (unitId.valid() ? (unitId.toUnit().lifePoints > Preferences.groundRegionsMinNavyAllowedInLifePoints) : false);
+							canMove = canMove && player.orderCountLeft(UnitType.Army) != 0;
+							enableButton(move, canMove);
+							shownButtons.Add(move);
 						}
-						text = text + " Move ? " + move.gameObject.activeSelf;
+						commandsLog = commandsLog + " Move ? " + move.gameObject.activeSelf;
 					}
 					if (build != null)
 					{
-						if (season != 0 || !region.supplyCenter || !(region is GroundRegion) || nation.id != nation2.id || !allowAdvCommand)
+						if (season != 0 || !region.supplyCenter || !(region is GroundRegion) || regionNation.id != playerNation.id || !allowAdvCommand)
 						{
 							build.gameObject.SetActive(false);
 						}
 						else
 						{
 							build.gameObject.SetActive(true);
-							bool flag2 = (float)nation2.treasury > Mathf.Min(nation.costForUnitType(UnitType.Army, 1u), nation.costForUnitType(UnitType.Navy, 1u));
-							enableButton(build, flag2);
-							arrayList.Add(build);
+							bool canBuild = (float)playerNation.treasury > Mathf.Min(regionNation.costForUnitType(UnitType.Army, 1u), regionNation.costForUnitType(UnitType.Navy, 1u));
+							enableButton(build, canBuild);
+							shownButtons.Add(build);
 						}
-						text = text + " Build ? " + build.gameObject.activeSelf;
+						commandsLog = commandsLog + " Build ? " + build.gameObject.activeSelf;
 					}
 					if (spy != null)
 					{
-						if (season != 0 || !(region is GroundRegion) || nation.id == nation2.id || player.spiedOnYear(region.id, year) || !allowAdvCommand)
+						if (season != 0 || !(region is GroundRegion) || regionNation.id == playerNation.id || player.spiedOnYear(region.id, year) || !allowAdvCommand)
 						{
 							spy.gameObject.SetActive(false);
 						}
 						else
 						{
 							spy.gameObject.SetActive(true);
-							bool flag3 = (float)nation2.treasury > (region.fortified ? Preferences.spyFortifiedRegionCost : Preferences.spyUnfortifiedRegionCost);
-							enableButton(spy, flag3);
-							arrayList.Add(spy);
+							bool canSpy = (float)playerNation.treasury > (region.fortified ? Preferences.spyFortifiedRegionCost : Preferences.spyUnfortifiedRegionCost);
+							enableButton(spy, canSpy);
+							shownButtons.Add(spy);
 						}
-						text = text + " Spy ? " + spy.gameObject.activeSelf;
+						commandsLog = commandsLog + " Spy ? " + spy.gameObject.activeSelf;
 					}
 					if (ecoHelp != null)
 					{
-						if (season != 0 || !(region is GroundRegion) || nation.id == nation2.id || (!nation.isMinor && !region.supplyCenter) || !allowAdvCommand)
+						if (season != 0 || !(region is GroundRegion) || regionNation.id == playerNation.id || (!regionNation.isMinor && !region.supplyCenter) || !allowAdvCommand)
 						{
 							ecoHelp.gameObject.SetActive(false);
 						}
 						else
 						{
 							ecoHelp.gameObject.SetActive(true);
-							bool flag4 = nation2.treasury != 0;
-							enableButton(ecoHelp, flag4);
-							arrayList.Add(ecoHelp);
+							bool canHelp = playerNation.treasury != 0;
+							enableButton(ecoHelp, canHelp);
+							shownButtons.Add(ecoHelp);
 						}
-						text = text + " EcoHelp ? " + ecoHelp.gameObject.activeSelf;
+						commandsLog = commandsLog + " EcoHelp ? " + ecoHelp.gameObject.activeSelf;
 					}
 					if (fortify != null)
 					{
-						if (season != 0 || !(region is GroundRegion) || region.fortified || nation.id != nation2.id || !allowAdvCommand)
+						if (season != 0 || !(region is GroundRegion) || region.fortified || regionNation.id != playerNation.id || !allowAdvCommand)
 						{
 							fortify.gameObject.SetActive(false);
 						}
 						else
 						{
 							fortify.gameObject.SetActive(true);
-							bool flag5 = nation2.treasury > Preferences.fortifyAmount;
-							enableButton(fortify, flag5);
-							arrayList.Add(fortify);
+							bool canFortify = playerNation.treasury > Preferences.fortifyAmount;
+							enableButton(fortify, canFortify);
+							shownButtons.Add(fortify);
 						}
-						text = text + " Fortify ? " + fortify.gameObject.activeSelf;
+						commandsLog = commandsLog + " Fortify ? " + fortify.gameObject.activeSelf;
 					}
 					if (subversion != null)
 					{
-						if (season != 0 || !(region is GroundRegion) || !nation.isMinor || !allowAdvCommand)
+						if (season != 0 || !(region is GroundRegion) || !regionNation.isMinor || !allowAdvCommand)
 						{
 							subversion.gameObject.SetActive(false);
 						}
 						else
 						{
 							subversion.gameObject.SetActive(true);
-							bool flag6 = nation2.treasury > Preferences.subversionAmountStep;
-							enableButton(subversion, flag6);
-							arrayList.Add(subversion);
+							bool canSubvert = playerNation.treasury > Preferences.subversionAmountStep;
+							enableButton(subversion, canSubvert);
+							shownButtons.Add(subversion);
 						}
-						text = text + " Subversion ? " + subversion.gameObject.activeSelf;
+						commandsLog = commandsLog + " Subversion ? " + subversion.gameObject.activeSelf;
 					}
 				}
 				else
@@ -213,15 +213,15 @@ public class GamePhaseCommands : MonoBehaviour
 				}
 				region = null;
 				player = null;
-				nation = null;
-				nation2 = null;
+				regionNation = null;
+				playerNation = null;
 				if (positionGizmos != null && positionGizmos.Length != 0)
 				{
-					int num = 0;
-					foreach (UIButton item in arrayList)
+					int slotIndex = 0;
+					foreach (UIButton button in shownButtons)
 					{
-						item.transform.position = positionGizmos[Mathf.Min(arrayList.Count, positionGizmos.Length) - 1].transform.GetChild(num).position;
-						num++;
+						button.transform.position = positionGizmos[Mathf.Min(shownButtons.Count, positionGizmos.Length) - 1].transform.GetChild(slotIndex).position;
+						slotIndex++;
 					}
 				}
 			}

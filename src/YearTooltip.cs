@@ -7,24 +7,24 @@ public class YearTooltip : TallenorGUITooltip
         if (GameController.Instance.scenario != null && GameController.Instance.scenario.current != null && show)
         {
 
-            string string1 = LocalizeManager.Instance.seasonType2LocalizedStr(
+            string seasonName = LocalizeManager.Instance.seasonType2LocalizedStr(
                     GameController.Instance.scenario.current.season);
 
-            string string2 = string.Empty;
+            string seasonDescription = string.Empty;
 
             SeasonType season = GameController.Instance.scenario.current.season;
             switch (season)
             {
                 case SeasonType.Spring:
-                    string2 = LocalizeManager.Instance.strFor(LocalizedStrCode.GeneralStrings_Season_Spring_Desc);
+                    seasonDescription = LocalizeManager.Instance.strFor(LocalizedStrCode.GeneralStrings_Season_Spring_Desc);
                     break;
             }
 
-            string string3 = string.Format("{0}", LocalizeManager.Instance.strFor(LocalizedStrCode.GameScene_TT_Year));
-            string string4 = string.Format(string3, string1, GameController.Instance.scenario.current.year);
+            string yearFormat = string.Format("{0}", LocalizeManager.Instance.strFor(LocalizedStrCode.GameScene_TT_Year));
+            string yearText = string.Format(yearFormat, seasonName, GameController.Instance.scenario.current.year);
 
-            text = string.Format("{0}", string4);
-            advText = string.Format("{0}", string2);
+            text = string.Format("{0}", yearText);
+            advText = string.Format("{0}", seasonDescription);
         }
         else
         {
