@@ -76,7 +76,7 @@ public class GUIBuildForces : MonoBehaviour {
 		Nation nationPlayer = null;
 		if(playerTreasuryValue != null && GameController.Instance.players != null && GameController.Instance.players.current != null){
 			nationPlayer = GameController.Instance.players.current.nationId.toNation();
-			pTempTreasury = (ulong)(nationPlayer == null ? 0L : (long)nationPlayer.treasury);
+			pTempTreasury = nationPlayer == null ? 0 : nationPlayer.treasury;
 			playerTreasuryValue.text = LocalizeManager.formatLocalDevise(pTempTreasury);
 		}
 		

@@ -59,7 +59,7 @@ public class GUIEconomicHelp : MonoBehaviour {
             if (MonoSingleton<GameController>.Instance.players.current != null) {
                 player = MonoSingleton<GameController>.Instance.players.current;
                 if (player.nationId.valid()) {
-                    this.pNationTreasuryShort = (ulong)(player.nationId.toNation().treasury / this.pTreasuryShortenizer);
+                    this.pNationTreasuryShort = player.nationId.toNation().treasury / this.pTreasuryShortenizer;
                     this.pTempTreasury = this.pNationTreasuryShort;
                 }
                 this.playerTreasuryValue.text = LocalizeManager.formatLocalDevise(this.pTempTreasury * this.pTreasuryShortenizer);

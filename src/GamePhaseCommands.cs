@@ -110,7 +110,7 @@ public class GamePhaseCommands : MonoBehaviour
 					}
 					if (build != null)
 					{
-						if (season != 0 || !region.supplyCenter || !(region is GroundRegion) || regionNation.id != playerNation.id || !allowAdvCommand)
+						if (season != SeasonType.Spring || !region.supplyCenter || !(region is GroundRegion) || regionNation.id != playerNation.id || !allowAdvCommand)
 						{
 							build.gameObject.SetActive(false);
 						}
@@ -125,7 +125,7 @@ public class GamePhaseCommands : MonoBehaviour
 					}
 					if (spy != null)
 					{
-						if (season != 0 || !(region is GroundRegion) || regionNation.id == playerNation.id || player.spiedOnYear(region.id, year) || !allowAdvCommand)
+						if (season != SeasonType.Spring || !(region is GroundRegion) || regionNation.id == playerNation.id || player.spiedOnYear(region.id, year) || !allowAdvCommand)
 						{
 							spy.gameObject.SetActive(false);
 						}
@@ -140,7 +140,7 @@ public class GamePhaseCommands : MonoBehaviour
 					}
 					if (ecoHelp != null)
 					{
-						if (season != 0 || !(region is GroundRegion) || regionNation.id == playerNation.id || (!regionNation.isMinor && !region.supplyCenter) || !allowAdvCommand)
+						if (season != SeasonType.Spring || !(region is GroundRegion) || regionNation.id == playerNation.id || (!regionNation.isMinor && !region.supplyCenter) || !allowAdvCommand)
 						{
 							ecoHelp.gameObject.SetActive(false);
 						}
@@ -155,7 +155,7 @@ public class GamePhaseCommands : MonoBehaviour
 					}
 					if (fortify != null)
 					{
-						if (season != 0 || !(region is GroundRegion) || region.fortified || regionNation.id != playerNation.id || !allowAdvCommand)
+						if (season != SeasonType.Spring || !(region is GroundRegion) || region.fortified || regionNation.id != playerNation.id || !allowAdvCommand)
 						{
 							fortify.gameObject.SetActive(false);
 						}
@@ -170,7 +170,7 @@ public class GamePhaseCommands : MonoBehaviour
 					}
 					if (subversion != null)
 					{
-						if (season != 0 || !(region is GroundRegion) || !regionNation.isMinor || !allowAdvCommand)
+						if (season != SeasonType.Spring || !(region is GroundRegion) || !regionNation.isMinor || !allowAdvCommand)
 						{
 							subversion.gameObject.SetActive(false);
 						}
