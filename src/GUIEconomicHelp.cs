@@ -144,8 +144,8 @@ public class GUIEconomicHelp : MonoBehaviour {
             this.showImpossiblePeaceRoot(true); // error --> cannot perform peace ...
             return;
         }
-        Player currPlayer = MonoSingleton<GameController>.Instance.players.playerForNation(region_nation.id);
-        if(currPlayer == null) {
+        Player foreignPlayer = MonoSingleton<GameController>.Instance.players.playerForNation(region_nation.id);
+        if(foreignPlayer == null) {
 			this.showImpossiblePeaceRoot(true); // error --> cannot perform peace ...
 			return;
 		}
@@ -156,7 +156,7 @@ public class GUIEconomicHelp : MonoBehaviour {
 			return;
 		}
 		
-		ulong totalNecessaryForPeace = EconomicHelpOrder.loanAIEndWar(relation, MonoSingleton<GameController>.Instance.players.current, currPlayer);
+		ulong totalNecessaryForPeace = EconomicHelpOrder.loanAIEndWar(relation, MonoSingleton<GameController>.Instance.players.current, foreignPlayer);
         region_nation = MonoSingleton<GameController>.Instance.players.current.nationId.toNation();
         if (region_nation == null) {
             this.showImpossiblePeaceRoot(true); // error --> cannot perform peace ...
