@@ -9,16 +9,16 @@ public class HUDAchievementEvent : MonoBehaviour
 
 	public void show(bool show = true)
 	{
-		TweenPosition component = GetComponent<TweenPosition>();
-		if (!(component == null))
+		TweenPosition tween = GetComponent<TweenPosition>();
+		if (!(tween == null))
 		{
 			if (show)
 			{
-				component.PlayForward();
+				tween.PlayForward();
 			}
 			else
 			{
-				component.PlayReverse();
+				tween.PlayReverse();
 			}
 		}
 	}

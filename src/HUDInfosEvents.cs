@@ -17,8 +17,8 @@ public class HUDInfosEvents : MonoBehaviour
 		{
 			return;
 		}
-		int num = fInfo.Length;
-		for (int i = 0; i < num; i++)
+		int count = fInfo.Length;
+		for (int i = 0; i < count; i++)
 		{
 			addInfoEvent(fInfo[i]);
 		}
@@ -40,12 +40,12 @@ public class HUDInfosEvents : MonoBehaviour
 			descriptionWindow.show();
 			return;
 		}
-		UIGrid component = GetComponent<UIGrid>();
-		if (component == null)
+		UIGrid grid = GetComponent<UIGrid>();
+		if (grid == null)
 		{
 			return;
 		}
-		if (component.GetChildList().Count == maxEventVisible)
+		if (grid.GetChildList().Count == maxEventVisible)
 		{
 			if (pWaitingFlashInfo == null)
 			{
@@ -54,47 +54,47 @@ public class HUDInfosEvents : MonoBehaviour
 			pWaitingFlashInfo.Add(fInfo);
 			return;
 		}
-		UnityEngine.Object @object = Resources.Load(Preferences.prefabsInfoEventPath);
-		if (@object == null)
+		UnityEngine.Object prefab = Resources.Load(Preferences.prefabsInfoEventPath);
+		if (prefab == null)
 		{
 			MonoSingleton<GameController>.Instance.showAlert("ERREUR", string.Format("Prefab for infoEvent invalid : {0}", Preferences.prefabsInfoEventPath), MsBoxType.ERROR);
 			return;
 		}
-		GameObject gameObject = UnityEngine.Object.Instantiate(@object) as GameObject;
-		if (gameObject == null)
+		GameObject eventObject = UnityEngine.Object.Instantiate(prefab) as GameObject;
+		if (eventObject == null)
 		{
-			@object = null;
+			prefab = null;
 			return;
 		}
-		gameObject.name = fInfo.title;
-		HUDInfosEvent component2 = gameObject.GetComponent<HUDInfosEvent>();
-		if (component2 == null)
+		eventObject.name = fInfo.title;
+		HUDInfosEvent infosEvent = eventObject.GetComponent<HUDInfosEvent>();
+		if (infosEvent == null)
 		{
-			@object = null;
+			prefab = null;
 			return;
 		}
-		component2.setInfosEvent(fInfo);
-		component2.onCloseDelegate = onCloseEvent;
-		component.AddChild(gameObject.transform);
-		gameObject.transform.localPosition = new Vector3(50f, fromUnder ? (-10) : ((maxEventVisible - 1) * 100 + 10), 0f);
-		gameObject.transform.localScale = Vector3.one;
-		component.Reposition();
-		@object = null;
+		infosEvent.setInfosEvent(fInfo);
+		infosEvent.onCloseDelegate = onCloseEvent;
+		grid.AddChild(eventObject.transform);
+		eventObject.transform.localPosition = new Vector3(50f, fromUnder ? (-10) : ((maxEventVisible - 1) * 100 + 10), 0f);
+		eventObject.transform.localScale = Vector3.one;
+		grid.Reposition();
+		prefab = null;
 	}
 
 	public void clear()
 	{
-		UIGrid component = GetComponent<UIGrid>();
-		if (component == null)
+		UIGrid grid = GetComponent<UIGrid>();
+		if (grid == null)
 		{
 			return;
 		}
-		int count = component.GetChildList().Count;
-		for (int num = count - 1; num >= 0; num--)
+		int count = grid.GetChildList().Count;
+		for (int i = count - 1; i >= 0; i--)
 		{
-			NGUITools.Destroy(component.GetChild(num).gameObject);
+			NGUITools.Destroy(grid.GetChild(i).gameObject);
 		}
-		component.Reposition();
+		grid.Reposition();
 	}
 
 	public void onCloseEvent(HUDInfosEvent info)
@@ -103,13 +103,13 @@ public class HUDInfosEvents : MonoBehaviour
 		{
 			return;
 		}
-		UIGrid component = GetComponent<UIGrid>();
-		if (component == null)
+		UIGrid grid = GetComponent<UIGrid>();
+		if (grid == null)
 		{
 			return;
 		}
 		NGUITools.Destroy(info.gameObject);
-		component.Reposition();
+		grid.Reposition();
 		if (pWaitingFlashInfo != null && pWaitingFlashInfo.size != 0)
 		{
 			addInfoEvent(pWaitingFlashInfo[pWaitingFlashInfo.size - 1], false);

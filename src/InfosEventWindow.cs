@@ -54,21 +54,21 @@ public class InfosEventWindow : MonoBehaviour
 		}
 		if (backgroundMainImage != null && !string.IsNullOrEmpty(fInfo.background))
 		{
-			string text = SystemUtil.combineResourcesPath(Preferences.pathToGameGraphicsData, TallenorFlashInfoManager.isFlashInfo(fInfo.type) ? Preferences.gameFlashInfosDir : Preferences.gameRandomEventsDir, fInfo.backgroundFilename());
+			string backgroundPath = SystemUtil.combineResourcesPath(Preferences.pathToGameGraphicsData, TallenorFlashInfoManager.isFlashInfo(fInfo.type) ? Preferences.gameFlashInfosDir : Preferences.gameRandomEventsDir, fInfo.backgroundFilename());
 			if (!SystemUtil.isOnAndroidDevice())
 			{
-				text = SystemUtil.ressourceFilePath(text);
+				backgroundPath = SystemUtil.ressourceFilePath(backgroundPath);
 			}
-			sBackgroundMainPath = text;
+			sBackgroundMainPath = backgroundPath;
 		}
 		if (foregroundMainImage != null && !string.IsNullOrEmpty(fInfo.foreground))
 		{
-			string text2 = SystemUtil.combineResourcesPath(Preferences.pathToGameGraphicsData, TallenorFlashInfoManager.isFlashInfo(fInfo.type) ? Preferences.gameFlashInfosDir : Preferences.gameRandomEventsDir, fInfo.foreground);
+			string foregroundPath = SystemUtil.combineResourcesPath(Preferences.pathToGameGraphicsData, TallenorFlashInfoManager.isFlashInfo(fInfo.type) ? Preferences.gameFlashInfosDir : Preferences.gameRandomEventsDir, fInfo.foreground);
 			if (!SystemUtil.isOnAndroidDevice())
 			{
-				text2 = SystemUtil.ressourceFilePath(text2);
+				foregroundPath = SystemUtil.ressourceFilePath(foregroundPath);
 			}
-			sForegroundMainPath = text2;
+			sForegroundMainPath = foregroundPath;
 		}
 		inited = true;
 	}

@@ -49,10 +49,10 @@ public class RegionsToConquerAchievement : TallenorAchievement
             // Because regionsConquered has already shown that every listed id is held, matching
             // counts mean the nation holds no other region. For example, with 3 listed ids and 4
             // held regions the test fails, and with 3 held regions it passes.
-            RegionId[] _ar = sController.regions.regionsForNation(sController.players.current.nationId) ;
-	    	if (_ar.Length==0)
+            RegionId[] nationRegions = sController.regions.regionsForNation(sController.players.current.nationId) ;
+	    	if (nationRegions.Length==0)
 				return false;
-            if (regionIdsToConquer.Length != _ar.Length)
+            if (regionIdsToConquer.Length != nationRegions.Length)
                 return false;
         }
         return true;
@@ -60,9 +60,9 @@ public class RegionsToConquerAchievement : TallenorAchievement
     //--------------------------------------------------------------------
     public bool regionsConquered(ScenarioController sController)
     {
-        RegionId[] _ar = sController.regions.regionsForNation(sController.players.current.nationId) ;
+        RegionId[] nationRegions = sController.regions.regionsForNation(sController.players.current.nationId) ;
     	// A nation with no regions fails even when every entry in the list is noID.
-    	if (_ar.Length==0)
+    	if (nationRegions.Length==0)
 			return false;
         foreach (uint i in regionIdsToConquer)
         {
@@ -72,7 +72,7 @@ public class RegionsToConquerAchievement : TallenorAchievement
             bool found=false;
 			// This is a linear scan of the nation's regions for each listed id, and the first
 			// match ends the inner loop.
-			foreach (uint _u in _ar)
+			foreach (uint _u in nationRegions)
 			{
 				RegionId _r = (RegionId)_u;
 				if (_r==rId) 

@@ -27,8 +27,8 @@ public class SuperSpyRandomEvent : TallenorFlashInfo
             return;
 
         // Give some data
-        int value = SystemUtil.randomRange(0, regionsId.Length - 1);
-        Region region = regionsId[value].toRegion();
+        int index = SystemUtil.randomRange(0, regionsId.Length - 1);
+        Region region = regionsId[index].toRegion();
         if (region == null)
             return;
 
@@ -39,16 +39,16 @@ public class SuperSpyRandomEvent : TallenorFlashInfo
         if (unitTarget == null || !unitTarget.valid())
             return;
 
-        Unit army = unitTarget.toUnit();
-        if (army == null)
+        Unit unit = unitTarget.toUnit();
+        if (unit == null)
             return;
 
-        uint armyPower = army.lifePoints;
+        uint armyPower = unit.lifePoints;
 
         unitTarget = region.unitIdForType(UnitType.Navy);
-        army = unitTarget.toUnit();
+        unit = unitTarget.toUnit();
 
-        uint navyPower = army == null ? 0 : army.lifePoints;
+        uint navyPower = unit == null ? 0 : unit.lifePoints;
 
         SpyData data = new SpyData(region.income, armyPower < 1 ? (uint)1 : armyPower, navyPower < 0 ? (uint)0 : navyPower, 0f, 0f, 0f, sController.year);
         sController.players.current.addSpyDatas(region.id, data);

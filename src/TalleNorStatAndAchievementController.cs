@@ -65,16 +65,16 @@ public class TalleNorStatAndAchievementController : MonoBehaviour
 		// The manager singleton provides the array. Each entry is refreshed in place through
 		// updateAchievement, which does nothing in the base class, and then the same array is
 		// handed back to the manager.
-		TallenorAchievement[] ar = MonoSingleton<TallenorStatAndAchievementManager>.Instance.listAchievements() ;
+		TallenorAchievement[] achievements = MonoSingleton<TallenorStatAndAchievementManager>.Instance.listAchievements() ;
 		// On a null or empty list the method returns early, so setAchievementList is never called
 		// with nothing.
-		if (ar==null || ar.Length==0)
+		if (achievements==null || achievements.Length==0)
 			return ;
-		foreach (TallenorAchievement acv in ar)
+		foreach (TallenorAchievement achievement in achievements)
 		{
-			updateAchievement(acv);
+			updateAchievement(achievement);
 		}
-		MonoSingleton<TallenorStatAndAchievementManager>.Instance.setAchievementList(ar) ;
+		MonoSingleton<TallenorStatAndAchievementManager>.Instance.setAchievementList(achievements) ;
 	}
 
 	public virtual void	updateAchievement(TallenorAchievement achievement)
@@ -99,14 +99,14 @@ public class TalleNorStatAndAchievementController : MonoBehaviour
 		// Stats follow the same pattern as achievements: read the list from the manager, refresh
 		// each entry, then hand the array back. The value that updateFloatStat returns is not
 		// stored on the stat here.
-		TallenorOnlineStat[] ar = MonoSingleton<TallenorStatAndAchievementManager>.Instance.listStats() ;
-		if (ar==null || ar.Length==0)
+		TallenorOnlineStat[] stats = MonoSingleton<TallenorStatAndAchievementManager>.Instance.listStats() ;
+		if (stats==null || stats.Length==0)
 			return ;
-		foreach (TallenorOnlineStat stat in ar)
+		foreach (TallenorOnlineStat stat in stats)
 		{
 			updateFloatStat(stat);
 		}
-		MonoSingleton<TallenorStatAndAchievementManager>.Instance.setStatList(ar) ;
+		MonoSingleton<TallenorStatAndAchievementManager>.Instance.setStatList(stats) ;
     }
 	//- - - - - - - - - - - - - - - - - - - - - - - - - - - - - - -
 	public float updateFloatStatWithName(string apiName)

@@ -68,8 +68,8 @@ public class TallenorFlashInfoManager : MonoSingleton<TallenorFlashInfoManager>
     {
         TallenorFlashInfo[] events = TallenorFlashInfoManager.listEvents();
         if ( events == null ) { return null; }
-        int count = SystemUtil.randomRange(0, events.Length - 1);
-        return events[count];
+        int index = SystemUtil.randomRange(0, events.Length - 1);
+        return events[index];
     }
 
     public static TallenorFlashInfo[] updateRandomEventList(SeasonType forSeason)

@@ -8,10 +8,10 @@ public class TallenorRate : MonoBehaviour
 {
 	public UISprite[] rateSprites;
 
-	public void setRate(int __v, int nbDesiredLevels)
+	public void setRate(int value, int nbDesiredLevels)
 	{
 		int levels = nbDesiredLevels < 0 ? 0 : nbDesiredLevels;
-		int rate = Mathf.Clamp(__v, 0, levels);
+		int rate = Mathf.Clamp(value, 0, levels);
 
 		int count = rateSprites == null ? 0 : rateSprites.Length;
 		for (int i = 0; i < count; i++)
@@ -23,8 +23,8 @@ public class TallenorRate : MonoBehaviour
 		}
 	}
 
-	public void show(bool p0)
+	public void show(bool show)
 	{
-		gameObject.SetActive(p0);
+		gameObject.SetActive(show);
 	}
 }

@@ -408,11 +408,11 @@ public class TallenorSocialNetworkController
 		this.failActionQueue();
 	}
 
-	private void facebookGraphRequestCompletedEvent(object obj)
+	private void facebookGraphRequestCompletedEvent(object result)
 	{
 		this.hideProgressDialog();
 		Debugger.Log("graphRequestCompletedEvent");
-		Prime31.Utils.logObject(obj);
+		Prime31.Utils.logObject(result);
 
 		this.removeActionQueue();
 		continueActionQueue();

@@ -107,9 +107,9 @@ public class TallenorStatAndAchievementManager : MonoSingleton<TallenorStatAndAc
 		return this.pAchievements;
 	}
 
-	public void setAchievementList(TallenorAchievement[] ar)
+	public void setAchievementList(TallenorAchievement[] achievements)
 	{
-		this.pAchievements = ar;
+		this.pAchievements = achievements;
 	}
 
 	public TallenorOnlineStat[] listStats()
@@ -117,9 +117,9 @@ public class TallenorStatAndAchievementManager : MonoSingleton<TallenorStatAndAc
 		return this.pStats;
 	}
 
-	public void setStatList(TallenorOnlineStat[] ar)
+	public void setStatList(TallenorOnlineStat[] stats)
 	{
-		this.pStats = ar;
+		this.pStats = stats;
 	}
 
 	public bool isAchievementUnlocked(string apiName)

@@ -42,17 +42,17 @@ public class WorldToConquerAchievement : TallenorAchievement
     	if (sController.regions==null)
 			return false ;
     	// An alias that matches no nation makes the check fail.
-    	Nation _nat = sController.nations.nationsWithAlias(leaderNationAlias) ;
-    	if (_nat==null)
+    	Nation leaderNation = sController.nations.nationsWithAlias(leaderNationAlias) ;
+    	if (leaderNation==null)
 			return false ;
-		string[] _fullArs = sController.regions.theatersFullForNation(_nat.id) ;
-		if (_fullArs==null || _fullArs.Length==0)
+		string[] fullTheaters = sController.regions.theatersFullForNation(leaderNation.id) ;
+		if (fullTheaters==null || fullTheaters.Length==0)
 			return false ;
-        string[] arNames =  sController.regions.listConquerableTheaters() ;
-		if (arNames==null || arNames.Length==0)
+        string[] conquerableTheaters =  sController.regions.listConquerableTheaters() ;
+		if (conquerableTheaters==null || conquerableTheaters.Length==0)
 			return false ;
 		// Only the counts are compared, not the theater names. For example, 4 full theaters
 		// against 4 conquerable theaters passes, and 3 against 4 fails.
-		return _fullArs.Length>=arNames.Length ;
+		return fullTheaters.Length>=conquerableTheaters.Length ;
     }
 }
