@@ -9,7 +9,7 @@ public class LocalRevoltRandomEvent : TallenorFlashInfo
     {
         chanceOfOccuring = 2f;
         setSeasons(true, false, false, false);
-        pTargetRegion = (RegionId)TallenorId.noID;
+        pTargetRegion = TallenorId.noID;
 
         type = FlashInfoType.LocalRevolt;
         title = MonoSingleton<LocalizeManager>.Instance.strFor(LocalizedStrCode.FlashInfo_REvent_LocalRevolt_Title);

@@ -8,7 +8,7 @@ public class LocalUnrestRandomEvent : TallenorFlashInfo
     {
         chanceOfOccuring = 5f;
         setSeasons(true, false, false, false);
-        pTargetRegion = (RegionId)TallenorId.noID;
+        pTargetRegion = TallenorId.noID;
 
         type = FlashInfoType.LocalUnrest;
         title = MonoSingleton<LocalizeManager>.Instance.strFor(LocalizedStrCode.FlashInfo_REvent_LocalUnrest_Title);

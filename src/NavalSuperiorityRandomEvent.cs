@@ -7,7 +7,7 @@ public class NavalSuperiorityRandomEvent : TallenorFlashInfo
     public NavalSuperiorityRandomEvent(int turnBegin) : base(turnBegin)
     {
         chanceOfOccuring = 1f;
-        pTargetRegion = (RegionId)TallenorId.noID;
+        pTargetRegion = TallenorId.noID;
 
         type = FlashInfoType.NavalSuperiority;
         title = "Naval Superiority";
@@ -38,7 +38,7 @@ public class NavalSuperiorityRandomEvent : TallenorFlashInfo
         if (regions == null)
             return false;
 
-        pTargetRegion = (RegionId)TallenorId.noID;
+        pTargetRegion = TallenorId.noID;
         int size = regions.Length;
         float value = 0f;
 
@@ -51,7 +51,7 @@ public class NavalSuperiorityRandomEvent : TallenorFlashInfo
             size = 0x00;
         }
 
-        return pTargetRegion != (RegionId)TallenorId.noID;
+        return pTargetRegion != TallenorId.noID;
     }
 
     public override Dictionary<string, object> toDictionary()

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 public class NewSourceIronRandomEvent : TallenorFlashInfo
 {
     protected ulong pBonusIncome;
-    protected NationId pTargetNation = (NationId)TallenorId.noID;
+    protected NationId pTargetNation = TallenorId.noID;
 
     public NewSourceIronRandomEvent(int turnBegin) : base(turnBegin)
     {
@@ -88,7 +88,7 @@ public class NewSourceIronRandomEvent : TallenorFlashInfo
     {
         base.fromDictionary(parser);
 
-        pTargetNation = ParserUtil.getNationIdFromDict(parser, "targetNation", (NationId)TallenorId.noID);
+        pTargetNation = ParserUtil.getNationIdFromDict(parser, "targetNation", TallenorId.noID);
         pBonusIncome = ParserUtil.getUInt64FromDict(parser, "bonusIncome", pBonusIncome);
     }
 }

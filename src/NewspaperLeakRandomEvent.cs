@@ -7,7 +7,7 @@ public class NewspaperLeakRandomEvent : TallenorFlashInfo
     public NewspaperLeakRandomEvent(int turnBegin) : base(turnBegin)
     {
         chanceOfOccuring = 1f;
-        pTargetRegion = (RegionId)TallenorId.noID;
+        pTargetRegion = TallenorId.noID;
 
         type = FlashInfoType.NewspaperLeak;
         title = "Newspaper Leak";
@@ -38,7 +38,7 @@ public class NewspaperLeakRandomEvent : TallenorFlashInfo
         if (regions == null)
             return false;
 
-        pTargetRegion = (RegionId)TallenorId.noID;
+        pTargetRegion = TallenorId.noID;
         int size = regions.Length;
         float value = 0f;
 
@@ -51,7 +51,7 @@ public class NewspaperLeakRandomEvent : TallenorFlashInfo
             size = 0x00;
         }
 
-        return pTargetRegion != (RegionId)TallenorId.noID;
+        return pTargetRegion != TallenorId.noID;
     }
 
     public override Dictionary<string, object> toDictionary()

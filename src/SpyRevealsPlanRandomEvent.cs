@@ -7,7 +7,7 @@ public class SpyRevealsPlanRandomEvent : TallenorFlashInfo
     public SpyRevealsPlanRandomEvent(int turnBegin) : base(turnBegin)
     {
         chanceOfOccuring = 1f;
-        pTargetRegion = (RegionId)TallenorId.noID;
+        pTargetRegion = TallenorId.noID;
 
         type = FlashInfoType.SpyRevealsPlan;
         title = "Spy Reveals Plan";
@@ -39,7 +39,7 @@ public class SpyRevealsPlanRandomEvent : TallenorFlashInfo
         if (regions == null)
             return false;
 
-        pTargetRegion = (RegionId)TallenorId.noID;
+        pTargetRegion = TallenorId.noID;
         int size = regions.Length;
         float value = 0f;
 
@@ -52,7 +52,7 @@ public class SpyRevealsPlanRandomEvent : TallenorFlashInfo
             size = 0x00;
         }
 
-        return pTargetRegion != (RegionId)TallenorId.noID;
+        return pTargetRegion != TallenorId.noID;
     }
 
     public override Dictionary<string, object> toDictionary()

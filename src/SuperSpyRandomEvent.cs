@@ -7,7 +7,7 @@ public class SuperSpyRandomEvent : TallenorFlashInfo
     public SuperSpyRandomEvent(int turnBegin) : base(turnBegin)
     {
         chanceOfOccuring = 1f;
-        pTargetRegion = (RegionId)TallenorId.noID;
+        pTargetRegion = TallenorId.noID;
 
         type = FlashInfoType.SuperSpy;
         title = MonoSingleton<LocalizeManager>.Instance.strFor(LocalizedStrCode.FlashInfo_REvent_SuperSpy_Title);
@@ -75,7 +75,7 @@ public class SuperSpyRandomEvent : TallenorFlashInfo
         if (regions == null)
             return false;
 
-        pTargetRegion = (RegionId)TallenorId.noID;
+        pTargetRegion = TallenorId.noID;
         int size = regions.Length;
         float value = 0f;
 
@@ -88,7 +88,7 @@ public class SuperSpyRandomEvent : TallenorFlashInfo
             size = 0x00;
         }
 
-        return pTargetRegion != (RegionId)TallenorId.noID;
+        return pTargetRegion != TallenorId.noID;
     }
 
     public override Dictionary<string, object> toDictionary()

@@ -114,8 +114,7 @@ public class TalleNorStatAndAchievementController : MonoBehaviour
 	    // The value -666.666 marks a stat that was not found. Since the base getStat always fails,
 	    // the base class logs the miss and returns this value.
 	    float fvalue = -666.666f;
-	    bool b = getStat(apiName,out fvalue) ;
-	    if (!b)
+	    if (!getStat(apiName,out fvalue))
 	    	Debugger.Log("No stat found with APIName:"+apiName);
 	    return fvalue ;
 	}

@@ -354,8 +354,7 @@ public class JuniorGeneralAchievement : TallenorAchievement
     }
     public override string log()
     {
-        string logger = base.log();
-        return logger + String.Format("\tnewGameLaunchedLimit: {0}", newGameLaunchedLimit);
+        return base.log() + String.Format("\tnewGameLaunchedLimit: {0}", newGameLaunchedLimit);
     }
 }
 
@@ -396,8 +395,7 @@ public class WarPartyAchievement : TallenorAchievement
 
     public override string log()
     {
-        string logger = base.log();
-        return logger + String.Format("\tnewMultiplayerGameLaunchedLimit: {0}", newMultiplayerGameLaunchedLimit);
+        return base.log() + String.Format("\tnewMultiplayerGameLaunchedLimit: {0}", newMultiplayerGameLaunchedLimit);
     }
 }
 
@@ -487,8 +485,7 @@ public class RedArmyAchievement : TallenorAchievement
 
     public override string log()
     {
-        string logger = base.log();
-        return logger + String.Format("\tarmyCountLimit: {0}", armyCountLimit);
+        return base.log() + String.Format("\tarmyCountLimit: {0}", armyCountLimit);
     }
 }
 
@@ -545,8 +542,7 @@ public class BerlinBlockadeAchievement : TallenorAchievement
 
     public override string log()
     {
-        string logger = base.log();
-        return logger;
+        return base.log();
     }
 }
 
@@ -692,8 +688,7 @@ public class CresusAchievement : TallenorAchievement
 
     public override string log()
     {
-        string logger = base.log();
-        return logger + String.Format("\t tresuryAmountToCollect: {0}", tresuryAmountToCollect);
+        return base.log() + String.Format("\t tresuryAmountToCollect: {0}", tresuryAmountToCollect);
     }
 }
 

@@ -20,8 +20,7 @@ public class TallenorFlashInfoNationReport : TallenorFlashInfo
     }
 
     public override Dictionary<string, object> toDictionary() {
-        Dictionary<string, object> data = base.toDictionary();
-        return data;
+        return base.toDictionary();
     }
     
     public override void fromDictionary(Dictionary<string, object> parser) {

@@ -94,7 +94,7 @@ public class TallenorSocialNetworkController
 	public void continueActionQueue()
 	{
 		hideProgressDialog();
-		if ((SocialNetworkAction)this.wantedAction == SocialNetworkAction.None) return;
+		if (this.wantedAction == SocialNetworkAction.None) return;
 
 		if (this.wantedAction == SocialNetworkAction.FacebookPostMessageWithCapture)
 		{
@@ -297,7 +297,7 @@ public class TallenorSocialNetworkController
 	{
 		Debugger.Log(">> TallenorSocialNetworkController >> facebookPostMessageWithLink");
 
-		string imageUrl = string.Format(Preferences.onlineGameCaptureUrl, ((int)(UnityEngine.Random.Range(1f, (float)Preferences.onlineGameCaptureCount))));
+		string imageUrl = string.Format(Preferences.onlineGameCaptureUrl, ((int)(UnityEngine.Random.Range(1f, Preferences.onlineGameCaptureCount))));
 
 		Dictionary<string, object> parameters = new Dictionary<string, object>
 		{
