@@ -1055,8 +1055,8 @@ public class CommandCenterAchievement : TallenorAchievement
 
         // orderCountLeft for armies must be exactly 0. For example, 0 remaining gives true and 1
         // gives false.
-        uint nbArmies = sController.players.current.orderCountLeft(UnitType.Army);
-        if (nbArmies == 0)
+        uint armyOrdersLeft = sController.players.current.orderCountLeft(UnitType.Army);
+        if (armyOrdersLeft == 0)
         {
             return true;
         }
