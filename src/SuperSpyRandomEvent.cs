@@ -7,7 +7,7 @@ public class SuperSpyRandomEvent : TallenorFlashInfo
     public SuperSpyRandomEvent(int turnBegin) : base(turnBegin)
     {
         chanceOfOccuring = 1f;
-        pTargetRegion = (RegionId)TallenorId.noID;
+        pTargetRegion = TallenorId.noID;
 
         type = FlashInfoType.SuperSpy;
         title = MonoSingleton<LocalizeManager>.Instance.strFor(LocalizedStrCode.FlashInfo_REvent_SuperSpy_Title);
@@ -27,8 +27,8 @@ public class SuperSpyRandomEvent : TallenorFlashInfo
             return;
 
         // Give some data
-        int value = SystemUtil.randomRange(0, regionsId.Length - 1);
-        Region region = regionsId[value].toRegion();
+        int index = SystemUtil.randomRange(0, regionsId.Length - 1);
+        Region region = regionsId[index].toRegion();
         if (region == null)
             return;
 
@@ -39,16 +39,16 @@ public class SuperSpyRandomEvent : TallenorFlashInfo
         if (unitTarget == null || !unitTarget.valid())
             return;
 
-        Unit army = unitTarget.toUnit();
-        if (army == null)
+        Unit unit = unitTarget.toUnit();
+        if (unit == null)
             return;
 
-        uint armyPower = army.lifePoints;
+        uint armyPower = unit.lifePoints;
 
         unitTarget = region.unitIdForType(UnitType.Navy);
-        army = unitTarget.toUnit();
+        unit = unitTarget.toUnit();
 
-        uint navyPower = army == null ? 0 : army.lifePoints;
+        uint navyPower = unit == null ? 0 : unit.lifePoints;
 
         SpyData data = new SpyData(region.income, armyPower < 1 ? (uint)1 : armyPower, navyPower < 0 ? (uint)0 : navyPower, 0f, 0f, 0f, sController.year);
         sController.players.current.addSpyDatas(region.id, data);
@@ -75,7 +75,7 @@ public class SuperSpyRandomEvent : TallenorFlashInfo
         if (regions == null)
             return false;
 
-        pTargetRegion = (RegionId)TallenorId.noID;
+        pTargetRegion = TallenorId.noID;
         int size = regions.Length;
         float value = 0f;
 
@@ -88,7 +88,7 @@ public class SuperSpyRandomEvent : TallenorFlashInfo
             size = 0x00;
         }
 
-        return pTargetRegion != (RegionId)TallenorId.noID;
+        return pTargetRegion != TallenorId.noID;
     }
 
     public override Dictionary<string, object> toDictionary()

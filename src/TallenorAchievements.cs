@@ -354,8 +354,7 @@ public class JuniorGeneralAchievement : TallenorAchievement
     }
     public override string log()
     {
-        string logger = base.log();
-        return logger + String.Format("\tnewGameLaunchedLimit: {0}", newGameLaunchedLimit);
+        return base.log() + String.Format("\tnewGameLaunchedLimit: {0}", newGameLaunchedLimit);
     }
 }
 
@@ -396,8 +395,7 @@ public class WarPartyAchievement : TallenorAchievement
 
     public override string log()
     {
-        string logger = base.log();
-        return logger + String.Format("\tnewMultiplayerGameLaunchedLimit: {0}", newMultiplayerGameLaunchedLimit);
+        return base.log() + String.Format("\tnewMultiplayerGameLaunchedLimit: {0}", newMultiplayerGameLaunchedLimit);
     }
 }
 
@@ -487,8 +485,7 @@ public class RedArmyAchievement : TallenorAchievement
 
     public override string log()
     {
-        string logger = base.log();
-        return logger + String.Format("\tarmyCountLimit: {0}", armyCountLimit);
+        return base.log() + String.Format("\tarmyCountLimit: {0}", armyCountLimit);
     }
 }
 
@@ -545,8 +542,7 @@ public class BerlinBlockadeAchievement : TallenorAchievement
 
     public override string log()
     {
-        string logger = base.log();
-        return logger;
+        return base.log();
     }
 }
 
@@ -692,8 +688,7 @@ public class CresusAchievement : TallenorAchievement
 
     public override string log()
     {
-        string logger = base.log();
-        return logger + String.Format("\t tresuryAmountToCollect: {0}", tresuryAmountToCollect);
+        return base.log() + String.Format("\t tresuryAmountToCollect: {0}", tresuryAmountToCollect);
     }
 }
 
@@ -1060,8 +1055,8 @@ public class CommandCenterAchievement : TallenorAchievement
 
         // orderCountLeft for armies must be exactly 0. For example, 0 remaining gives true and 1
         // gives false.
-        uint nbArmies = sController.players.current.orderCountLeft(UnitType.Army);
-        if (nbArmies == 0)
+        uint armyOrdersLeft = sController.players.current.orderCountLeft(UnitType.Army);
+        if (armyOrdersLeft == 0)
         {
             return true;
         }
