@@ -144,8 +144,8 @@ public class BattlefieldRoundStats
     this.defenderWinGround = false;
     this.moralVictory = false;
     this.draw = false;
-    this.pAttackerVP = (Dictionary<int, int>) null;
-    this.pDefenderVP = (Dictionary<int, int>) null;
+    this.pAttackerVP = null;
+    this.pDefenderVP = null;
   }
 
   /// <summary>
@@ -154,7 +154,7 @@ public class BattlefieldRoundStats
   /// </summary>
   public void newUnitOffenseGroupInBattle(int uOGId)
   {
-    Debugger.Log("newUnitOffenseGroupInBattle " + (object) uOGId, Debugger.ColorLogType.cyan, false, false);
+    Debugger.Log("newUnitOffenseGroupInBattle " + uOGId, Debugger.ColorLogType.cyan, false, false);
     this.setAttackerVP(uOGId, 0);
     this.setDefenderVP(uOGId, 0);
   }
@@ -167,7 +167,7 @@ public class BattlefieldRoundStats
     if (this.pAttackerVP == null)
       this.pAttackerVP = new Dictionary<int, int>();
     this.pAttackerVP[unitOffenseGroupId] = vP;
-    Debugger.Log("setAttackerVP " + (object) unitOffenseGroupId + " Count = " + (object) this.pAttackerVP.Count, Debugger.ColorLogType.cyan, false, false);
+    Debugger.Log("setAttackerVP " + unitOffenseGroupId + " Count = " + this.pAttackerVP.Count, Debugger.ColorLogType.cyan, false, false);
   }
 
   /// <summary>
@@ -228,16 +228,16 @@ public class BattlefieldRoundStats
     {
       if (this.pAttackerVP == null)
         return 0;
-      int num = 0;
+      int total = 0;
       using (Dictionary<int, int>.Enumerator enumerator = this.pAttackerVP.GetEnumerator())
       {
         while (enumerator.MoveNext())
         {
           KeyValuePair<int, int> current = enumerator.Current;
-          num += current.Value;
+          total += current.Value;
         }
       }
-      return num;
+      return total;
     }
   }
 
@@ -247,16 +247,16 @@ public class BattlefieldRoundStats
     {
       if (this.pDefenderVP == null)
         return 0;
-      int num = 0;
+      int total = 0;
       using (Dictionary<int, int>.Enumerator enumerator = this.pDefenderVP.GetEnumerator())
       {
         while (enumerator.MoveNext())
         {
           KeyValuePair<int, int> current = enumerator.Current;
-          num += current.Value;
+          total += current.Value;
         }
       }
-      return num;
+      return total;
     }
   }
 
@@ -457,8 +457,8 @@ public class BattlefieldRoundStats
   public int[] unitOffenseGroupFoughtList()
   {
     if (this.pAttackerVP != null)
-      return new List<int>((IEnumerable<int>) this.pAttackerVP.Keys).ToArray();
-    return (int[]) null;
+      return new List<int>(this.pAttackerVP.Keys).ToArray();
+    return null;
   }
 
   /// <summary>
@@ -467,87 +467,87 @@ public class BattlefieldRoundStats
   /// </summary>
   public Dictionary<string, object> toDictionary()
   {
-    Dictionary<string, object> dictionary1 = new Dictionary<string, object>(1);
-    if ((int) this.totalAttackerArmyLost != 0)
-      dictionary1["totalAttackerArmyLost"] = (object) this.totalAttackerArmyLost;
-    if ((int) this.totalDefenderArmyLost != 0)
-      dictionary1["totalDefenderArmyLost"] = (object) this.totalDefenderArmyLost;
-    if ((int) this.totalArmyAttacker != 0)
-      dictionary1["totalArmyAttacker"] = (object) this.totalArmyAttacker;
-    if ((int) this.totalArmyDefender != 0)
-      dictionary1["totalArmyDefender"] = (object) this.totalArmyDefender;
-    if ((int) this.totalAttackerNavyLost != 0)
-      dictionary1["totalAttackerNavyLost"] = (object) this.totalAttackerNavyLost;
-    if ((int) this.totalDefenderNavyLost != 0)
-      dictionary1["totalDefenderNavyLost"] = (object) this.totalDefenderNavyLost;
-    if ((int) this.totalNavyAttacker != 0)
-      dictionary1["totalNavyAttacker"] = (object) this.totalNavyAttacker;
-    if ((int) this.totalNavyDefender != 0)
-      dictionary1["totalNavyDefender"] = (object) this.totalNavyDefender;
-    if ((int) this.totalDefenderArmyMoral != 0)
-      dictionary1["totalDefenderArmyMoral"] = (object) this.totalDefenderArmyMoral;
-    if ((int) this.totalDefenderNavyMoral != 0)
-      dictionary1["totalDefenderNavyMoral"] = (object) this.totalDefenderNavyMoral;
-    if ((int) this.totalDefenderArmyMoralLost != 0)
-      dictionary1["totalDefenderArmyMoralLost"] = (object) this.totalDefenderArmyMoralLost;
-    if ((int) this.totalDefenderNavyMoralLost != 0)
-      dictionary1["totalDefenderNavyMoralLost"] = (object) this.totalDefenderNavyMoralLost;
-    if ((int) this.totalAttackerArmyMoral != 0)
-      dictionary1["totalAttackerArmyMoral"] = (object) this.totalAttackerArmyMoral;
-    if ((int) this.totalAttackerNavyMoral != 0)
-      dictionary1["totalAttackerNavyMoral"] = (object) this.totalAttackerNavyMoral;
-    if ((int) this.totalAttackerArmyMoralLost != 0)
-      dictionary1["totalAttackerArmyMoralLost"] = (object) this.totalAttackerArmyMoralLost;
-    if ((int) this.totalAttackerNavyMoralLost != 0)
-      dictionary1["totalAttackerNavyMoralLost"] = (object) this.totalAttackerNavyMoralLost;
+    Dictionary<string, object> parser = new Dictionary<string, object>(1);
+    if (this.totalAttackerArmyLost != 0)
+      parser["totalAttackerArmyLost"] = this.totalAttackerArmyLost;
+    if (this.totalDefenderArmyLost != 0)
+      parser["totalDefenderArmyLost"] = this.totalDefenderArmyLost;
+    if (this.totalArmyAttacker != 0)
+      parser["totalArmyAttacker"] = this.totalArmyAttacker;
+    if (this.totalArmyDefender != 0)
+      parser["totalArmyDefender"] = this.totalArmyDefender;
+    if (this.totalAttackerNavyLost != 0)
+      parser["totalAttackerNavyLost"] = this.totalAttackerNavyLost;
+    if (this.totalDefenderNavyLost != 0)
+      parser["totalDefenderNavyLost"] = this.totalDefenderNavyLost;
+    if (this.totalNavyAttacker != 0)
+      parser["totalNavyAttacker"] = this.totalNavyAttacker;
+    if (this.totalNavyDefender != 0)
+      parser["totalNavyDefender"] = this.totalNavyDefender;
+    if (this.totalDefenderArmyMoral != 0)
+      parser["totalDefenderArmyMoral"] = this.totalDefenderArmyMoral;
+    if (this.totalDefenderNavyMoral != 0)
+      parser["totalDefenderNavyMoral"] = this.totalDefenderNavyMoral;
+    if (this.totalDefenderArmyMoralLost != 0)
+      parser["totalDefenderArmyMoralLost"] = this.totalDefenderArmyMoralLost;
+    if (this.totalDefenderNavyMoralLost != 0)
+      parser["totalDefenderNavyMoralLost"] = this.totalDefenderNavyMoralLost;
+    if (this.totalAttackerArmyMoral != 0)
+      parser["totalAttackerArmyMoral"] = this.totalAttackerArmyMoral;
+    if (this.totalAttackerNavyMoral != 0)
+      parser["totalAttackerNavyMoral"] = this.totalAttackerNavyMoral;
+    if (this.totalAttackerArmyMoralLost != 0)
+      parser["totalAttackerArmyMoralLost"] = this.totalAttackerArmyMoralLost;
+    if (this.totalAttackerNavyMoralLost != 0)
+      parser["totalAttackerNavyMoralLost"] = this.totalAttackerNavyMoralLost;
     if (this.attackerRetreat)
-      dictionary1["attackerRetreat"] = (object) this.attackerRetreat;
+      parser["attackerRetreat"] = this.attackerRetreat;
     if (this.attackerWinNaval)
-      dictionary1["attackerWinNaval"] = (object) this.attackerWinNaval;
+      parser["attackerWinNaval"] = this.attackerWinNaval;
     if (this.attackerWinGround)
-      dictionary1["attackerWinGround"] = (object) this.attackerWinGround;
+      parser["attackerWinGround"] = this.attackerWinGround;
     if (this.defenderRetreat)
-      dictionary1["defenderRetreat"] = (object) this.defenderRetreat;
+      parser["defenderRetreat"] = this.defenderRetreat;
     if (this.defenderWinNaval)
-      dictionary1["defenderWinNaval"] = (object) this.defenderWinNaval;
+      parser["defenderWinNaval"] = this.defenderWinNaval;
     if (this.defenderWinGround)
-      dictionary1["defenderWinGround"] = (object) this.defenderWinGround;
+      parser["defenderWinGround"] = this.defenderWinGround;
     if (this.moralVictory)
-      dictionary1["moralVictory"] = (object) this.moralVictory;
+      parser["moralVictory"] = this.moralVictory;
     if (this.draw)
-      dictionary1["draw"] = (object) this.draw;
+      parser["draw"] = this.draw;
     // The nation is stored as its raw value, and only when it differs from TallenorId.noID.
     if (this.defenderNation != (NationId) TallenorId.noID)
-      dictionary1["defenderNation"] = (object) this.defenderNation.value;
+      parser["defenderNation"] = this.defenderNation.value;
     // Each VP map is written as a nested string-keyed map, with group ids converted to strings. A
     // map that exists but is empty is still written.
     if (this.pAttackerVP != null)
     {
-      Dictionary<string, object> dictionary2 = new Dictionary<string, object>(this.pAttackerVP.Count);
+      Dictionary<string, object> vpParser = new Dictionary<string, object>(this.pAttackerVP.Count);
       using (Dictionary<int, int>.Enumerator enumerator = this.pAttackerVP.GetEnumerator())
       {
         while (enumerator.MoveNext())
         {
           KeyValuePair<int, int> current = enumerator.Current;
-          dictionary2[current.Key.ToString()] = (object) current.Value;
+          vpParser[current.Key.ToString()] = current.Value;
         }
       }
-      dictionary1["attackerVP"] = (object) dictionary2;
+      parser["attackerVP"] = vpParser;
     }
     if (this.pDefenderVP != null)
     {
-      Dictionary<string, object> dictionary2 = new Dictionary<string, object>(this.pDefenderVP.Count);
+      Dictionary<string, object> vpParser = new Dictionary<string, object>(this.pDefenderVP.Count);
       using (Dictionary<int, int>.Enumerator enumerator = this.pDefenderVP.GetEnumerator())
       {
         while (enumerator.MoveNext())
         {
           KeyValuePair<int, int> current = enumerator.Current;
-          dictionary2[current.Key.ToString()] = (object) current.Value;
+          vpParser[current.Key.ToString()] = current.Value;
         }
       }
-      dictionary1["defenderVP"] = (object) dictionary2;
+      parser["defenderVP"] = vpParser;
     }
-    return dictionary1;
+    return parser;
   }
 
   /// <summary>

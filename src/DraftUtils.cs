@@ -42,7 +42,7 @@ public class DraftUtils
 	public static uint lifePointsForRegionOrders(UnitType unitType, RegionId regionId)
 	{
 		uint lifePoints = 0;
-		Order[] orders = MonoSingleton<GameController>.Instance.orders.ordersForTypeAndRegionOrigin(OrderType.Move, (RegionId)regionId);
+		Order[] orders = MonoSingleton<GameController>.Instance.orders.ordersForTypeAndRegionOrigin(OrderType.Move, regionId);
 		foreach (Order order in orders) {
 			if (unitType == UnitType.Army) {
 				lifePoints += (order as MoveOrder).movedArmyUnitLifePoints;
@@ -51,7 +51,7 @@ public class DraftUtils
 			}
 		}
 		
-		orders = MonoSingleton<GameController>.Instance.orders.ordersForTypeAndRegionOrigin(OrderType.Attack, (RegionId)regionId);
+		orders = MonoSingleton<GameController>.Instance.orders.ordersForTypeAndRegionOrigin(OrderType.Attack, regionId);
 		foreach (Order order in orders) {
 			if (unitType == UnitType.Army) {
 				lifePoints += (order as MoveOrder).movedArmyUnitLifePoints;

@@ -40,7 +40,7 @@ public class TallenorId
         }
 		else
 		{
-            pId = (uint)UInt32.MaxValue;
+            pId = UInt32.MaxValue;
         }
 	}
 	#endregion
