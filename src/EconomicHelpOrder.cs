@@ -23,12 +23,12 @@ public class EconomicHelpOrder : Order
 	/// when the war lasts for a year or more, kept within the economicHelpMajorLoanMightEndWar range and
 	/// rounded up to a loan step.
 	/// </summary>
-	public static ulong loanAIEndWar(NationRelation relation, Player current, Player currPlayer)
+	public static ulong loanAIEndWar(NationRelation relation, Player payer, Player helpedPlayer)
 	{
 		double loan = Preferences.economicHelpAILoanEndWar;
 		double margin = Preferences.economicHelpAILoanRatioPeaceMargin;
 
-		if (current != null && currPlayer != null && currPlayer.score > current.score)
+		if (payer != null && helpedPlayer != null && helpedPlayer.score > payer.score)
 			loan *= 1.0 + margin;
 		else
 			loan *= 1.0 - margin;

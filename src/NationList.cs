@@ -138,14 +138,14 @@ public class NationList
 		return parser;
 	}
 
-	public void fromDictionary(Dictionary<string, object> dico_n)
+	public void fromDictionary(Dictionary<string, object> parser)
 	{
-		if (dico_n == null || !dico_n.ContainsKey("nations"))
+		if (parser == null || !parser.ContainsKey("nations"))
 		{
 			return;
 		}
 
-		List<object> nationsParser = dico_n["nations"] as List<object>;
+		List<object> nationsParser = parser["nations"] as List<object>;
 		if (nationsParser == null)
 		{
 			return;
@@ -170,14 +170,14 @@ public class NationList
 		}
 	}
 
-	public void stringsFromDictionary(Dictionary<string, object> dico_local_tot)
+	public void stringsFromDictionary(Dictionary<string, object> parser)
 	{
-		if (dico_local_tot == null || !dico_local_tot.ContainsKey("nations"))
+		if (parser == null || !parser.ContainsKey("nations"))
 		{
 			return;
 		}
 
-		Dictionary<string, object> nationsStrings = dico_local_tot["nations"] as Dictionary<string, object>;
+		Dictionary<string, object> nationsStrings = parser["nations"] as Dictionary<string, object>;
 		if (nationsStrings == null)
 		{
 			return;

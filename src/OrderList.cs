@@ -21,13 +21,13 @@ public class OrderList
 	}
 
 	#region Orders
-	public void addOrderForPlayer(MoveOrder aOrder, PlayerId id)
+	public void addOrderForPlayer(MoveOrder order, PlayerId id)
 	{
-		if (aOrder == null || id == null || !id.valid())
+		if (order == null || id == null || !id.valid())
 			return;
 		if (!pOrders.ContainsKey(id.value.Value))
 			pOrders[id.value.Value] = new List<Order>();
-		pOrders[id.value.Value].Add(aOrder);
+		pOrders[id.value.Value].Add(order);
 	}
 
 	public int orderCountForPlayer(PlayerId id)
@@ -164,13 +164,13 @@ public class OrderList
 		return parser;
 	}
 
-	public void fromDictionary(Dictionary<string, object> dico_o)
+	public void fromDictionary(Dictionary<string, object> parser)
 	{
 		reset();
-		if (dico_o == null)
+		if (parser == null)
 			return;
 
-		Dictionary<string, object> ordersParser = dico_o.ContainsKey("orders") ? dico_o["orders"] as Dictionary<string, object> : null;
+		Dictionary<string, object> ordersParser = parser.ContainsKey("orders") ? parser["orders"] as Dictionary<string, object> : null;
 		if (ordersParser != null)
 		{
 			foreach (KeyValuePair<string, object> pair in ordersParser)
@@ -188,7 +188,7 @@ public class OrderList
 			}
 		}
 
-		List<object> queueParser = dico_o.ContainsKey("cancelQueue") ? dico_o["cancelQueue"] as List<object> : null;
+		List<object> queueParser = parser.ContainsKey("cancelQueue") ? parser["cancelQueue"] as List<object> : null;
 		if (queueParser != null)
 		{
 			foreach (object value in queueParser)

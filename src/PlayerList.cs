@@ -223,14 +223,14 @@ public class PlayerList
 		return parser;
 	}
 
-	public void fromDictionary(Dictionary<string, object> dico_p)
+	public void fromDictionary(Dictionary<string, object> parser)
 	{
-		if (dico_p == null || !dico_p.ContainsKey("players"))
+		if (parser == null || !parser.ContainsKey("players"))
 		{
 			return;
 		}
 
-		List<object> playersParser = dico_p["players"] as List<object>;
+		List<object> playersParser = parser["players"] as List<object>;
 		if (playersParser == null)
 		{
 			return;
@@ -249,7 +249,7 @@ public class PlayerList
 			pPlayers.Add(player);
 		}
 
-		pCurrent = playerWithId(ParserUtil.getPlayerIdFromDict(dico_p, "currentPlayerId"));
+		pCurrent = playerWithId(ParserUtil.getPlayerIdFromDict(parser, "currentPlayerId"));
 	}
 	#endregion
 

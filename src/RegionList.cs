@@ -256,16 +256,16 @@ public class RegionList
 	#endregion
 
 	#region Connections
-	public void addConnectionUnidirectional(RegionId id, RegionConnection nc, bool updateView)
+	public void addConnectionUnidirectional(RegionId id, RegionConnection connection, bool updateView)
 	{
 		Region region = regionWithId(id);
-		if (region == null || nc == null)
+		if (region == null || connection == null)
 		{
 			return;
 		}
-		if (!region.addConnection(nc))
+		if (!region.addConnection(connection))
 		{
-			Debugger.LogWarning("[RegionList - addConnectionUnidirectional] connection " + nc.id + " already in region " + id);
+			Debugger.LogWarning("[RegionList - addConnectionUnidirectional] connection " + connection.id + " already in region " + id);
 			return;
 		}
 		if (updateView)
@@ -275,7 +275,7 @@ public class RegionList
 			{
 				foreach (RegionView view in views)
 				{
-					view.addConnectionView(id, nc);
+					view.addConnectionView(id, connection);
 				}
 			}
 		}
@@ -537,9 +537,9 @@ public class RegionList
 	/// <summary>
 	/// Highlights (or not) a region; a region highlighted this way is the destination picked.
 	/// </summary>
-	public void highlightRegion(RegionId pRegionDestinationId, bool highlight)
+	public void highlightRegion(RegionId regionDestinationId, bool highlight)
 	{
-		Region region = regionWithId(pRegionDestinationId);
+		Region region = regionWithId(regionDestinationId);
 		if (region == null)
 		{
 			return;
@@ -560,9 +560,9 @@ public class RegionList
 	/// <summary>
 	/// Highlights the playable regions a region reaches through its connections of a kind.
 	/// </summary>
-	public void highlightRegionConnections(RegionId pRegionOriginId, RegionConnectionType regionConnectionType)
+	public void highlightRegionConnections(RegionId regionOriginId, RegionConnectionType regionConnectionType)
 	{
-		Region origin = regionWithId(pRegionOriginId);
+		Region origin = regionWithId(regionOriginId);
 		RegionConnection[] connections = (origin == null) ? null : origin.connectionsForType(regionConnectionType);
 		if (connections == null)
 		{
@@ -653,14 +653,14 @@ public class RegionList
 		return parser;
 	}
 
-	public void fromDictionary(Dictionary<string, object> dico_r)
+	public void fromDictionary(Dictionary<string, object> parser)
 	{
-		if (dico_r == null || !dico_r.ContainsKey("regions"))
+		if (parser == null || !parser.ContainsKey("regions"))
 		{
 			return;
 		}
 
-		List<object> regionsParser = dico_r["regions"] as List<object>;
+		List<object> regionsParser = parser["regions"] as List<object>;
 		if (regionsParser == null)
 		{
 			return;
@@ -701,14 +701,14 @@ public class RegionList
 		}
 	}
 
-	public void stringsFromDictionary(Dictionary<string, object> dico_local_tot)
+	public void stringsFromDictionary(Dictionary<string, object> parser)
 	{
-		if (dico_local_tot == null || !dico_local_tot.ContainsKey("regions"))
+		if (parser == null || !parser.ContainsKey("regions"))
 		{
 			return;
 		}
 
-		Dictionary<string, object> regionsStrings = dico_local_tot["regions"] as Dictionary<string, object>;
+		Dictionary<string, object> regionsStrings = parser["regions"] as Dictionary<string, object>;
 		if (regionsStrings == null)
 		{
 			return;

@@ -312,10 +312,10 @@ public class StatisticsManager : MonoSingleton<StatisticsManager>
 		return parser;
 	}
 
-	public void fromDictionary(Dictionary<string, object> dico_n)
+	public void fromDictionary(Dictionary<string, object> parser)
 	{
 		pTurns = new SortedDictionary<int, Dictionary<uint, StatisticsPlayer>>();
-		Dictionary<string, object> turnsParser = dico_n == null || !dico_n.ContainsKey("turns") ? null : dico_n["turns"] as Dictionary<string, object>;
+		Dictionary<string, object> turnsParser = parser == null || !parser.ContainsKey("turns") ? null : parser["turns"] as Dictionary<string, object>;
 		if (turnsParser == null)
 			return;
 		foreach (KeyValuePair<string, object> turn in turnsParser)
