@@ -16,7 +16,7 @@ public class NewGame : MonoBehaviour
 		Player pl = null;
 		for (int i = 0, l = GameController.Instance.players.count; i < l; ++i) {
 			pl = GameController.Instance.players.playerAtIndex(i);
-			pl.playerType = GameController.Instance.userProfile.setTypeForPlayer(pl.id);
+			pl.playerType = GameController.Instance.userProfile.typeForPlayer(pl.id);
 		}
 	}
 	

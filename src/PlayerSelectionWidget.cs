@@ -26,7 +26,7 @@ public class PlayerSelectionWidget : MonoBehaviour
 		{
 			return;
 		}
-		player.playerType = GameController.Instance.userProfile.setTypeForPlayer(player.id);
+		player.playerType = GameController.Instance.userProfile.typeForPlayer(player.id);
 		pPlayerID = player.id;
 		if (player.playerType == PlayerType.Human)
 		{

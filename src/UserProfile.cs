@@ -264,7 +264,7 @@ public class UserProfile {
     }
 
 
-    public PlayerType setTypeForPlayer( PlayerId playerId ) {
+    public PlayerType typeForPlayer( PlayerId playerId ) {
         if ( pPlayersType == null || !pPlayersType.ContainsKey( playerId ) ) {
             return PlayerType.Computer;
         }

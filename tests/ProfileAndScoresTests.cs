@@ -23,7 +23,7 @@ public class ProfileAndScoresTests : GameTest
 	{
 		UserProfile profile = GameController.Instance.userProfile;
 		Assert.False(File.Exists(Preferences.gameUserConfigFile));
-		Assert.Equal(PlayerType.Human, profile.setTypeForPlayer(new PlayerId(0)));
+		Assert.Equal(PlayerType.Human, profile.typeForPlayer(new PlayerId(0)));
 		Assert.Equal("Theme_Colonial.mp3", Preferences.musicMainThemeSoundFile);
 
 		profile.soundVolume = 30;
@@ -48,8 +48,8 @@ public class ProfileAndScoresTests : GameTest
 		Assert.Equal("mine", loaded.lastSave);
 		Assert.Equal(800, loaded.lastWinningScore);
 		Assert.False(loaded.autoSave);
-		Assert.Equal(PlayerType.Disabled, loaded.setTypeForPlayer(new PlayerId(3)));
-		Assert.Equal(PlayerType.Human, loaded.setTypeForPlayer(new PlayerId(0)));
+		Assert.Equal(PlayerType.Disabled, loaded.typeForPlayer(new PlayerId(3)));
+		Assert.Equal(PlayerType.Human, loaded.typeForPlayer(new PlayerId(0)));
 	}
 
 	[Fact]
