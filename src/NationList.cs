@@ -1,5 +1,5 @@
 /*
- * Nation ids (nations.json, regions.json "nationId", units.json "nationId"), as the code implies
+ * Nation ids (nations.json, regions.json "nationId", units.json "nationId"), as the code uses
  * them (achievements: 0 England, 1 Germany, 3 United States, 4 Japan, 5 Russia; HUD order En, De,
  * Fr, Us, Jp, Ru; font glyph "{n6}" = minor flag):
  *   En = 0, De = 1, Fr = 2, Us = 3, Jp = 4, Ru = 5 (majors), minors from 6 on (6, 7, 8).
