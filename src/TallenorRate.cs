@@ -23,8 +23,8 @@ public class TallenorRate : MonoBehaviour
 		}
 	}
 
-	public void show(bool show)
+	public void show(bool visible)
 	{
-		gameObject.SetActive(show);
+		gameObject.SetActive(visible);
 	}
 }
